@@ -48,9 +48,9 @@ namespace Unity.MVC
 		#region IModel Interface Implementation
 		public virtual void NotifyChanged(ModelChangeType changeType)
 		{
-			// NO_CHANGE returns before anything else, so it fires neither the per-listener
+			// NONE returns before anything else, so it fires neither the per-listener
 			// progress event nor the completion event.
-			if(changeType == ModelChangeType.NO_CHANGE)
+			if(changeType == ModelChangeType.NONE)
 				return;
 			// Iterates a snapshot so a listener that registers or removes listeners during its
 			// callback does not change the loop in progress.

@@ -17,10 +17,10 @@ namespace UniError
 		/// them.
 		/// </summary>
 		public enum Category
-			{System, Resource, Data, User, Program}
+			{System, Resource, Data, User, Program, Bug, APPLICATION_ERROR}
 
 		public enum Action
-			{Abort, Reinit, Terminate}
+			{Abort, Reinit, Terminate, ACTION}
 		#endregion
 
 		#region Private Members
