@@ -1,4 +1,3 @@
-using Unity.UniError;
 
 namespace Unity.TimeboxerCore
 {

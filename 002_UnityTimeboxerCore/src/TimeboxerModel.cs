@@ -6,12 +6,11 @@ using Unity.TimeboxerCore.DataAccess;
 using Unity.TimeboxerCore.Exceptions;
 using Unity.TimeboxerCore.DTO;
 using Unity.TimeboxerCore.DomainEntities;
-using Unity.TimeboxerCore.Mentor.DTO.Rules;
 using Unity.TimeboxerCore.Mentor;
 using Unity.TimeboxerCore.Profiles;
 using NHibernate.Criterion;
 using NHibernate.Util;
-using Iesi.Collections;
+using Iesi.Collections.Generic;
 
 namespace Unity.TimeboxerCore
 {
@@ -395,7 +394,7 @@ namespace Unity.TimeboxerCore
                 IList<Timebox> tmpTBoxes = tbDAO.GetChildTimeboxes(parentId);
                 foreach (Timebox tb in tmpTBoxes)
                 {
-                    tboxes.Add(tb.DTO);
+                    tboxes.Add((TimeboxDTO)tb.DTO);
                 }
 
                 // Each facade call ends its own unit of work before returning DTOs, so callers
@@ -420,13 +419,13 @@ namespace Unity.TimeboxerCore
                 if (timeboxId != 0)
                 {
                     Timebox timebox = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
-                    tb = (timebox == null) ? null : timebox.DTO;
+                    tb = (timebox == null) ? null : (TimeboxDTO)timebox.DTO;
                 }
                 else
                 {
                     // Unlike the branch above, this has no null check. A missing project throws
                     // here.
-                    tb = tbDAO.GetEntityById<Project>(timeboxId).DTO;
+                    tb = (TimeboxDTO)tbDAO.GetEntityById<Project>(timeboxId).DTO;
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -478,9 +477,9 @@ namespace Unity.TimeboxerCore
                 // There is no null check. An unknown id throws at the next line.
                 Timebox timebox = (Timebox)tbDAO.GetEntityById<Timebox>(wdDto.Id);
 
-                // The incoming days are copied into a fresh ListSet, replacing the entity's set
+                // The incoming days are copied into a fresh LinkedHashSet, replacing the entity's set
                 // rather than editing it, and duplicates are dropped.
-                timebox.NonWorkingDays = new ListSet((ICollection)wdDto.NonWorkingDays);
+                timebox.NonWorkingDays = new LinkedHashSet<DateTime>(wdDto.NonWorkingDays);
                 timebox.WorkingWeek = wdDto.WorkingWeek;
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -536,7 +535,7 @@ namespace Unity.TimeboxerCore
                 _tbModel.NotifyChanged(ModelChangeType.REFACTOR);
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return timebox.DTO;
+                return (TimeboxDTO)timebox.DTO;
             }
 
             /// <summary>
@@ -738,7 +737,7 @@ namespace Unity.TimeboxerCore
                 if (task == null && t != null)
                 {
                     foreach (Task tT in t.GetRootLevelChildTasks())
-                        tboxes.Add(tT.DTO); // Root level tasks for timeboxes must be root tasks
+                        tboxes.Add((TaskDTO)tT.DTO); // Root level tasks for timeboxes must be root tasks
                 }
                 else
                 {
@@ -747,7 +746,7 @@ namespace Unity.TimeboxerCore
                     IList<Task> tmpTBoxes = taskDAO.GetTasks(t, task);
                     foreach (Task T in tmpTBoxes)
                     {
-                        tboxes.Add(T.DTO);
+                        tboxes.Add((TaskDTO)T.DTO);
                     }
                 }
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -774,7 +773,7 @@ namespace Unity.TimeboxerCore
                 IList<Task> tmpTBoxes = taskDAO.GetTasks(t);
                 foreach (Task T in tmpTBoxes)
                 {
-                    tboxes.Add(T.DTO);
+                    tboxes.Add((TaskDTO)T.DTO);
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -826,7 +825,7 @@ namespace Unity.TimeboxerCore
                         // tasks whose parent lies elsewhere still show as roots.
                         if (T.ParentTask == null || !Timebox.IsTimeboxChild(tb, T.ParentTask.ParentTimebox))
                         {
-                            tboxes.Add(T.DTO);
+                            tboxes.Add((TaskDTO)T.DTO);
                         }
 
                     }
@@ -839,7 +838,7 @@ namespace Unity.TimeboxerCore
                         // instance for the same id.
                         if (T.ParentTask == task)
                         {
-                            tboxes.Add(T.DTO);
+                            tboxes.Add((TaskDTO)T.DTO);
                         }
                     }
                 }
@@ -871,7 +870,7 @@ namespace Unity.TimeboxerCore
                     // get em all from the project
                     foreach(Task task in taskDAO.GetAllTasks())
                     {
-                        tboxes.Add(task.DTO);
+                        tboxes.Add((TaskDTO)task.DTO);
                     }
                 }
                 else
@@ -879,7 +878,7 @@ namespace Unity.TimeboxerCore
                     // get em from the timebox
                     foreach (Task task in tb.CascadedGetChildTasks())
                     {
-                        tboxes.Add(task.DTO);
+                        tboxes.Add((TaskDTO)task.DTO);
                     }
                 }
 
@@ -918,7 +917,7 @@ namespace Unity.TimeboxerCore
 
                 if (T != null)
                 {
-                    task = T.DTO;
+                    task = (TaskDTO)T.DTO;
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1135,7 +1134,7 @@ namespace Unity.TimeboxerCore
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return T.DTO;
+                return (TaskDTO)T.DTO;
             }
             #endregion
 
@@ -1271,7 +1270,7 @@ namespace Unity.TimeboxerCore
                 // Unlike the other getters, this one does not end the unit of work.
                 foreach (CustomTaskAttribute cta in taskDAO.GetAllCustomTaskAttributes())
                 {
-                    custTaskAtts.Add(cta.DTO);
+                    custTaskAtts.Add((CustomTaskAttributeDTO)cta.DTO);
                 }
 
                 return custTaskAtts;
@@ -1296,7 +1295,7 @@ namespace Unity.TimeboxerCore
                 // Creating an attribute sends no notification, as with the update and delete.
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return cta.DTO;
+                return (CustomTaskAttributeDTO)cta.DTO;
             }
 
             /// <summary>
@@ -1312,7 +1311,7 @@ namespace Unity.TimeboxerCore
                 CustomTaskAttribute cta = (CustomTaskAttribute)taskDAO.GetEntityById<CustomTaskAttribute>(ctaDto.Id);
 
                 foreach (CustomTaskAttributeValue ctav in cta.AttributeValues)
-                    ctavDtos.Add(ctav.DTO);
+                    ctavDtos.Add((CustomTaskAttributeValueDTO)ctav.DTO);
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
@@ -1332,7 +1331,7 @@ namespace Unity.TimeboxerCore
                 Task t = (Task)taskDAO.GetEntityById<Task>(tDto.Id);
 
                 foreach (CustomTaskAttributeValue ctav in t.CustomAttributeValues)
-                    ctavDtos.Add(ctav.DTO);
+                    ctavDtos.Add((CustomTaskAttributeValueDTO)ctav.DTO);
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
@@ -1360,7 +1359,7 @@ namespace Unity.TimeboxerCore
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
                 if (ctav != null)
-                    return ctav.DTO;
+                    return (CustomTaskAttributeValueDTO)ctav.DTO;
 
                 return null;
             }
@@ -1378,7 +1377,7 @@ namespace Unity.TimeboxerCore
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
                 if (ctav != null)
-                    return ctav.DTO;
+                    return (CustomTaskAttributeValueDTO)ctav.DTO;
 
                 return null;
             }
@@ -1514,7 +1513,7 @@ namespace Unity.TimeboxerCore
 
                 Resource r = (Resource)rDAO.GetEntityById<Resource>(resourceId);
 
-                ResourceDTO rDto = (r == null) ? null : r.DTO;
+                ResourceDTO rDto = (r == null) ? null : (ResourceDTO)r.DTO;
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
@@ -1531,7 +1530,7 @@ namespace Unity.TimeboxerCore
             {
                 IResourceDAO rDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
                 // The DAO lookup runs twice: once to test for null and once to read it.
-                ResourceDTO rDto = (rDAO.GetResource(shortName)==null) ? null : rDAO.GetResource(shortName).DTO;
+                ResourceDTO rDto = (rDAO.GetResource(shortName)==null) ? null : (ResourceDTO)rDAO.GetResource(shortName).DTO;
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
                 
                 return rDto;
@@ -1555,14 +1554,14 @@ namespace Unity.TimeboxerCore
                 {
                     foreach (Resource r in rDAO.GetAllResources())
                     {
-                        resources.Add(r.DTO);
+                        resources.Add((ResourceDTO)r.DTO);
                     }
                 }
                 else
                 {
                     foreach (Resource r in tb.CascadedGetResources())
                     {
-                        resources.Add(r.DTO);
+                        resources.Add((ResourceDTO)r.DTO);
                     }
                 }
 
@@ -1592,7 +1591,7 @@ namespace Unity.TimeboxerCore
                 _tbModel.NotifyChanged(ModelChangeType.REFACTOR);
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return resource.DTO;
+                return (ResourceDTO)resource.DTO;
             }
 
             /// <summary>
@@ -1639,14 +1638,14 @@ namespace Unity.TimeboxerCore
                 {
                     foreach (Resource r in rDAO.GetAllResources())
                     {
-                        resources.Add(r.DTO);
+                        resources.Add((ResourceDTO)r.DTO);
                     }
                 }
                 else
                 {
                     foreach (Resource r in tb.CascadedGetResources())
                     {
-                        resources.Add(r.DTO);
+                        resources.Add((ResourceDTO)r.DTO);
                     }
                 }
                 
@@ -1715,7 +1714,7 @@ namespace Unity.TimeboxerCore
                 _tbModel.NotifyChanged(ModelChangeType.REFACTOR);
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return rC.DTO;
+                return (ResourceCommitmentDTO)rC.DTO;
             }
 
             /// <summary>
@@ -1747,7 +1746,7 @@ namespace Unity.TimeboxerCore
 
                 if(rC != null)
                 {
-                    rcDto = rC.DTO;
+                    rcDto = (ResourceCommitmentDTO)rC.DTO;
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1774,7 +1773,7 @@ namespace Unity.TimeboxerCore
 
                 if (rC != null)
                 {
-                    rcDto = rC.DTO;
+                    rcDto = (ResourceCommitmentDTO)rC.DTO;
                 }
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
@@ -1794,7 +1793,7 @@ namespace Unity.TimeboxerCore
 
                 foreach (ResourceCommitment rc in ((Task)taskDAO.GetEntityById<Task>(taskId)).GetResourceCommitments())
                 {
-                    rcDtos.Add(rc.DTO);
+                    rcDtos.Add((ResourceCommitmentDTO)rc.DTO);
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1824,7 +1823,7 @@ namespace Unity.TimeboxerCore
                 if (tb != null)
                 {
                     foreach (ResourceCommitment rc in tb.CascadedGetResourceCommitments())
-                        rcDtos.Add(rc.DTO);
+                        rcDtos.Add((ResourceCommitmentDTO)rc.DTO);
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1850,7 +1849,7 @@ namespace Unity.TimeboxerCore
                     // Allocations on derived tasks are left out because they are not edited
                     // directly.
                     if (!rta.Task.IsDerived)
-                        rDtos.Add(rta.DTO);
+                        rDtos.Add((ResourceCommitmentTaskAllocationDTO)rta.DTO);
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1871,7 +1870,7 @@ namespace Unity.TimeboxerCore
                 foreach (ResourceCommitmentTaskAllocation rta in ((Task)taskDAO.GetEntityById<Task>(taskDto.Id)).ResourceCommitmentAllocations)
                 {
                     if (!rta.Task.IsDerived)
-                        rDtos.Add(rta.DTO);
+                        rDtos.Add((ResourceCommitmentTaskAllocationDTO)rta.DTO);
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1891,7 +1890,7 @@ namespace Unity.TimeboxerCore
 
                 foreach (ResourceCommitmentTaskAllocation rta in ((Task)taskDAO.GetEntityById<Task>(taskDto.Id)).ResourceCommitmentAllocations)
                 {
-                    rDtos.Add(rta.DTO);
+                    rDtos.Add((ResourceCommitmentTaskAllocationDTO)rta.DTO);
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1920,7 +1919,7 @@ namespace Unity.TimeboxerCore
 
                 if (rta != null)
                 {
-                    rtaDto = rta.DTO;
+                    rtaDto = (ResourceCommitmentTaskAllocationDTO)rta.DTO;
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();

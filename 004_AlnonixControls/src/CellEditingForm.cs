@@ -32,9 +32,9 @@ namespace Alnonix.Controls
         private ToolStripMenuItem dropDownButtonPartToolStripMenuItem;
         private ToolStripMenuItem buttonPartToolStripMenuItem;
         private ToolStripMenuItem progressBarPartToolStripMenuItem;
-        private HScrollBar cHorzSB;
+        private System.Windows.Forms.HScrollBar cHorzSB;
         private Panel cCellPanel;
-        private VScrollBar cVertSB;
+        private System.Windows.Forms.VScrollBar cVertSB;
         private Label cPreviewLabel;
         private CheckBox cHighlightPartCheckBox;
         private ListView cPartsList;
@@ -89,9 +89,9 @@ namespace Alnonix.Controls
             this.toolStripSeparator1 = new ToolStripSeparator();
             this.menuAddGapPart = new ToolStripMenuItem();
             this.cNewImage = new PictureBox();
-            this.cHorzSB = new HScrollBar();
+            this.cHorzSB = new System.Windows.Forms.HScrollBar();
             this.cCellPanel = new Panel();
-            this.cVertSB = new VScrollBar();
+            this.cVertSB = new System.Windows.Forms.VScrollBar();
             this.cPreviewLabel = new Label();
             this.cHighlightPartCheckBox = new CheckBox();
             this.cPartsList = new ListView();

@@ -540,7 +540,7 @@ namespace Alnonix.Controls {
                     HoverState.RegisterHoverObject(
                         this, 
                         null, 
-                        new DrawingFrameworkClass.HoverStateClass.ChangeHandler(
+                        new HoverObject_OnStateChangeCallback(
                             pr.Hover_OnStateChange));
                     return true;
                 }
@@ -787,7 +787,7 @@ namespace Alnonix.Controls {
                     HoverState.RegisterHoverObject(
                         this, 
                         null, 
-                        new DrawingFrameworkClass.HoverStateClass.ChangeHandler(
+                        new HoverObject_OnStateChangeCallback(
                             pr.Hover_OnStateChange));
                     return true;
                 }
@@ -991,7 +991,7 @@ namespace Alnonix.Controls {
                     HoverState.RegisterHoverObject(
                         this, 
                         null, 
-                        new DrawingFrameworkClass.HoverStateClass.ChangeHandler(
+                        new HoverObject_OnStateChangeCallback(
                             pr.Hover_OnStateChange));
                     return true;
                 }

@@ -10,7 +10,7 @@ namespace Alnonix.Controls
     /// activation. It is created in the constructor, so the handle exists from then until Dispose.
     /// </summary>
     [ToolboxItem(false)]
-    internal class PopupWindow : NativeWindow
+    internal partial class PopupWindow : NativeWindow
     {
         private bool m_fWantLayered;
         private bool m_fSetLayeredCalled;
@@ -68,7 +68,9 @@ namespace Alnonix.Controls
         #region Destructor
         public virtual void Dispose()
         {
-            DestroyHandle();
+            // Mono's X11 driver takes every window it destroys for a control's and throws
+            // InvalidCastException for this one; the window (never shown there) then stays.
+            try { DestroyHandle(); } catch (InvalidCastException) { }
         }
         #endregion Destructor
 
@@ -86,6 +88,8 @@ namespace Alnonix.Controls
                 disp.ExStyle = NativeMethods.WS_EX_TOOLWINDOW | NativeMethods.WS_EX_NOACTIVATE | NativeMethods.WS_EX_TOPMOST;
                 disp.Style = NativeMethods.WS_POPUP;
                 disp.ClassStyle |= NativeMethods.CS_VREDRAW | NativeMethods.CS_HREDRAW | NativeMethods.CS_GLOBALCLASS;
+                // No title; Mono's X11 driver needs a string here, not null.
+                disp.Caption = "";
                 
                 return disp;
             }

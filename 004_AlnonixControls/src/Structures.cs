@@ -47,7 +47,9 @@ namespace Alnonix.Controls
 		Exact,
 		BestFit,
 		LargestSize,
-		LargestSize2
+		LargestSize2,
+		Height = BestFit,
+		Best = BestFit
 	}
 
 	public enum CheckBoxStateEnum 
@@ -72,6 +74,7 @@ namespace Alnonix.Controls
 		/// All parts of the UserControl can run
 		/// </summary>
 		AllowedAll,
+		Unspecified = Undetermined
 	}
 
 	public enum GadgetAppearanceEnum 
@@ -115,14 +118,16 @@ namespace Alnonix.Controls
 		/// <summary>
 		/// Gadgets are used within row headers.
 		/// </summary>
-		rowHeaderUse
+		rowHeaderUse,
+		RowHeader = rowHeaderUse
 	}
 
 	public enum HAlignmentEnum 
 	{
 		Left,
 		Center,
-		Right
+		Right,
+		left = Left
 	}
 
 	public enum HAlignmentOptionalEnum
@@ -142,20 +147,24 @@ namespace Alnonix.Controls
 	public enum MergeStyleEnum
 	{
 		EmptyCells,
-		SameText
+		SameText,
+		EmptyAndDynamic = EmptyCells
 	}
 
 	public enum OrientationEnum
 	{
 		Horizontal = 1,
-		Vertical = 2
+		Vertical = 2,
+		horizontal = Horizontal,
+		LeftToRight = Horizontal
 	}
 
 	public enum OrientationOptionalEnum
 	{
 		Default = 0,
 		Horizontal = 1,
-		Vertical = 2
+		Vertical = 2,
+		Undefined = Default
 	}
 
 	public enum PartAlignmentEnum
@@ -197,7 +206,8 @@ namespace Alnonix.Controls
     public enum PositionEnum
     {
         AboveOrLeft,
-        BelowOrRight
+        BelowOrRight,
+        Left = AboveOrLeft
     }
 
 	public enum RadioButtonStateEnum
@@ -211,14 +221,19 @@ namespace Alnonix.Controls
 		Default = -1,
 		None = 0,
 		Above = 1,
-		Side = 2
+		Side = 2,
+		Left = Side,
+		After = Side,
+		Text = Side
 	}
 
 	public enum SortStatusEnum
 	{
 		NotSorted,
 		Ascending,
-		Descending
+		Descending,
+		Unspecified = NotSorted,
+		none = NotSorted
 	}
 
 	public enum StrategyReasonEnum
@@ -229,26 +244,41 @@ namespace Alnonix.Controls
 		MouseDown2,
 		MouseUp,
 		Hover,
-		Dimensions
+		Dimensions,
+		KeyStrokes,
+		MouseAction,
+		flybyLeave,
+		// Other names of the reasons above, as the tree's files spell them.
+		LeftButtonDown = MouseDown, mouseClick = MouseDown,
+		LeftButtonDoubleClick = MouseDown2, mouseDoubleClick = MouseDown2, MouseDoubleClick = MouseDown2, MouseDouble = MouseDown2,
+		LeftButtonUp = MouseUp,
+		paint = Paint, PaintingImages = Paint, RenderBackGround = Paint,
+		MouseMove = Hover, MouseHovering = Hover, MouseFlyBy = Hover, HitTest = Hover
 	}
 
 	public enum ToolTipAppearanceEnum
 	{
 		Rectangle,
-		Balloon
+		Balloon,
+		ShowOnlyIfClipped,
+		UseWindowsToolTipControl,
+		Default = ShowOnlyIfClipped
 	}
 
 	enum UsageEnum
 	{
 		ToolTip,
-		ScrollTip
+		ScrollTip,
+		tooltip = ToolTip,
+		scrolltip = ScrollTip
 	}
 
 	public enum VAlignmentEnum
 	{
 		Top,
 		Center,
-		Bottom
+		Bottom,
+		middle = Center
 	}
 
 	public enum VAlignmentOptionalEnum

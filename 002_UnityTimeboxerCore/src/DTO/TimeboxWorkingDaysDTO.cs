@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Iesi.Collections;
 
 namespace Unity.TimeboxerCore.DTO {
     /// <summary>
@@ -44,7 +43,7 @@ namespace Unity.TimeboxerCore.DTO {
         /// Copies the set into a fresh list so NonWorkingDays is always an IList&lt;DateTime&gt;.
         /// Every element must be a DateTime or the loop throws an InvalidCastException.
         /// </summary>
-        public TimeboxWorkingDaysDTO(int timeboxId, WorkingWeek workingWeek, ISet nonWorkingDays)
+        public TimeboxWorkingDaysDTO(int timeboxId, WorkingWeek workingWeek, ISet<DateTime> nonWorkingDays)
             : this(timeboxId, workingWeek, new List<DateTime>()) {
             // Remap the ISet to IList<DateTime>
             foreach (DateTime nonWorkingDay in nonWorkingDays) {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using NHibernate;
 using NHibernate.Cfg;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 
 using Unity.TimeboxerCore.Exceptions;
 using Unity.TimeboxerCore.DataAccess.SQLDataAccess;

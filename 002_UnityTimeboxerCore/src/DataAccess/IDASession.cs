@@ -1,6 +1,5 @@
 using System;
 using NHibernate;
-using Unity.TimeboxerCore.Utility;
 
 #region CodeModelerSectionStart[declarations]
 #endregion //CodeModelerSectionEnd

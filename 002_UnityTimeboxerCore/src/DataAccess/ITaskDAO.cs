@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Unity.TimeboxerCore.Utility;
 using Unity.TimeboxerCore.DomainEntities;
 
 #region CodeModelerSectionStart[declarations]

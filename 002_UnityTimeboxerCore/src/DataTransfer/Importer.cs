@@ -4,7 +4,6 @@ using System.Linq;
 using Unity.TimeboxerCore.DomainEntities;
 using Unity.TimeboxerCore.DataAccess;
 using Unity.TimeboxerCore.DTO;
-using Unity.TimeboxerCore.Event;
 using Unity.TimeboxerCore.Exceptions;
 
 namespace Unity.TimeboxerCore.DataTransfer

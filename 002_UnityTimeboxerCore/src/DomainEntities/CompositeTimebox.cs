@@ -15,25 +15,25 @@ namespace Unity.TimeboxerCore.DomainEntities
 
         public CompositeTimebox(TimeboxDTO tbDTO, Timebox parent) : base(tbDTO, parent)
 		{
-            _childTimeboxes = new ArrayList();
+            _childTimeboxes = new List<object>();
 		}
 
         public CompositeTimebox(Timebox parent)
             : base(parent)
         {
-            this._childTimeboxes = new ArrayList();
+            this._childTimeboxes = new List<object>();
             base.Status = TimeboxStatus.NONE;
         }
 
         public CompositeTimebox(TimeboxDTO tbDTO)
             : base(tbDTO)
 		{
-            this._childTimeboxes = new ArrayList();
+            this._childTimeboxes = new List<object>();
 		}
 
 		public CompositeTimebox() : base()
 		{
-            this._childTimeboxes = new ArrayList();
+            this._childTimeboxes = new List<object>();
 			// Composite timeboxes have no status of their own, unlike leaves, which start in
 			// setup.
 			base.Status = TimeboxStatus.NONE;

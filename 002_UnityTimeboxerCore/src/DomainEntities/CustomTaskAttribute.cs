@@ -21,7 +21,7 @@ namespace Unity.TimeboxerCore.DomainEntities
         {
             _name = "";
             _type = null;
-            _values = new ArrayList();
+            _values = new List<object>();
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Unity.TimeboxerCore.DomainEntities
         {
             _name = name;
             _type = type;
-            _values = new ArrayList();
+            _values = new List<object>();
         }
         #endregion
 

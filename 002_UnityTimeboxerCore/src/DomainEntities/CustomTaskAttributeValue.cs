@@ -1,6 +1,6 @@
 using System;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using Unity.TimeboxerCore.DataAccess;
 using Unity.TimeboxerCore.DTO;
 

@@ -13,19 +13,19 @@ namespace Unity.TimeboxerCore.DomainEntities
         public LeafTimebox(TimeboxDTO tbDTO, Timebox parent)
             : base(tbDTO, parent)
 		{
-			this._childTasks = new ArrayList();
+			this._childTasks = new System.Collections.Generic.List<object>();
 		}
 
         public LeafTimebox(TimeboxDTO tbDTO)
             : base(tbDTO)
 		{
-			this._childTasks = new ArrayList();
+			this._childTasks = new System.Collections.Generic.List<object>();
 		}
 
         public LeafTimebox(Timebox parent)
             : base(parent)
         {
-            this._childTasks = new ArrayList();
+            this._childTasks = new System.Collections.Generic.List<object>();
             // Timeboxes built without a DTO start in setup, while the DTO constructors keep the
             // status they are given.
             base.Status = TimeboxStatus.SETUP;
@@ -33,7 +33,7 @@ namespace Unity.TimeboxerCore.DomainEntities
 
 		public LeafTimebox() : base()
 		{
-			this._childTasks = new ArrayList();
+			this._childTasks = new System.Collections.Generic.List<object>();
 			base.Status = TimeboxStatus.SETUP;
 		}
 

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Collections.Generic;
 using System.Collections;
-using Unity.MVCFramework;
 using Unity.TimeboxerCore.DTO;
 using Unity.TimeboxerCore.DataAccess;
 using Unity.TimeboxerCore.Exceptions;

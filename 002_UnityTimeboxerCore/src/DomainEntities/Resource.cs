@@ -12,7 +12,7 @@ namespace Unity.TimeboxerCore.DomainEntities
             _active = true;
 			_fullName = "";
             _shortName = "";
-            this._commitments = new ArrayList();
+            this._commitments = new System.Collections.Generic.List<object>();
 		}
 
 		public Resource(string fullName) : this()

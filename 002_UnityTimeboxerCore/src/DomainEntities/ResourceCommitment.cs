@@ -28,7 +28,7 @@ namespace Unity.TimeboxerCore.DomainEntities
         #region Construction
         public ResourceCommitment()
         {
-            _taskAllocations = new ArrayList();
+            _taskAllocations = new List<object>();
             _taskAllocationsLastUpdated = TBCoreDate.GetInstance().Today;
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Unity.MVCFramework;
 using Unity.TimeboxerCore.DTO;
 using Unity.TimeboxerCore.DataAccess;
 using Unity.TimeboxerCore.Exceptions;
@@ -86,10 +85,10 @@ namespace Unity.TimeboxerCore.DomainEntities
       MoSCoW = MoSCoW.MUST;
       CreatedWhen = DateTime.Now;
       UpdatedWhen = DateTime.Now;
-      _resourceCommitmentAllocations = new ArrayList();
-      _customAttributeValues = new ArrayList();
-      _childTasks = new ArrayList();
-      _attachments = new ArrayList();
+      _resourceCommitmentAllocations = new List<object>();
+      _customAttributeValues = new List<object>();
+      _childTasks = new List<object>();
+      _attachments = new List<object>();
       _closed = false;
       DsdmStage = DsdmStage.NOT_DSDM;
     }
@@ -841,8 +840,9 @@ namespace Unity.TimeboxerCore.DomainEntities
       if (t.ParentTimebox != null)
         ((LeafTimebox)t.ParentTimebox).ChildTasks.Add(t);
 
-      // Without this, the copy would share the original's allocation list.
-      t.ResourceCommitmentAllocations = new ArrayList();
+      // Without these, the copy would share the original's lists.
+      t.ResourceCommitmentAllocations = new List<object>();
+      t.ChildTasks = new List<object>(); t.CustomAttributeValues = new List<object>(); t.Attachments = new List<object>();
 
       foreach (ResourceCommitmentTaskAllocation rcta in new ArrayList(ResourceCommitmentAllocations))
       {

@@ -1,5 +1,5 @@
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 
 namespace Unity.TimeboxerCore.DomainEntities
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using Iesi.Collections;
+using Iesi.Collections.Generic;
 using Unity.TimeboxerCore.DataAccess;
 using Unity.TimeboxerCore.DTO;
 using Unity.TimeboxerCore.Exceptions;
@@ -29,7 +29,7 @@ namespace Unity.TimeboxerCore.DomainEntities
         private Timebox _parentTimebox;
         private DateTime _startDate;
         private WorkingWeek _workingWeek;
-        private ISet _nonWorkingDays;
+        private ISet<DateTime> _nonWorkingDays;
         private IList _resourceCommitments;
         private string _notes;
         private IList _attachments;
@@ -105,10 +105,10 @@ namespace Unity.TimeboxerCore.DomainEntities
             Title = "";
             Objective = "";
             Notes = "";
-            _resourceCommitments = new ArrayList();
-            _childTasks = new ArrayList();
-            _attachments = new ArrayList();
-            _nonWorkingDays = new Iesi.Collections.ListSet();
+            _resourceCommitments = new List<object>();
+            _childTasks = new List<object>();
+            _attachments = new List<object>();
+            _nonWorkingDays = new LinkedHashSet<DateTime>();
             // Every day is a working day by default, which leaves the empty non-working set
             // consistent.
             _workingWeek = new WorkingWeek("1111111");
@@ -243,7 +243,7 @@ namespace Unity.TimeboxerCore.DomainEntities
             }
         }
 
-        public virtual ISet NonWorkingDays
+        public virtual ISet<DateTime> NonWorkingDays
         {
             get
             {
@@ -260,7 +260,7 @@ namespace Unity.TimeboxerCore.DomainEntities
                     // the caller's set is changed too.
                     if (dt < StartDate || dt > EndDate) toRemove.Add(dt);
                 }
-                foreach (object o in toRemove)
+                foreach (DateTime o in toRemove)
                 {
                     value.Remove(o);
                 }
@@ -794,7 +794,7 @@ namespace Unity.TimeboxerCore.DomainEntities
                         al.Add(dt);
                     }
                 }
-                foreach (object o in al)
+                foreach (DateTime o in al)
                 {
                     NonWorkingDays.Remove(o);
                 }

@@ -1,7 +1,6 @@
 using Unity.TimeboxerCore.DataAccess;
 using Unity.TimeboxerCore.DomainEntities;
 using Unity.TimeboxerCore.DTO;
-using Unity.MVCFramework;
 
 namespace Unity.TimeboxerCore.Mentor
 {

@@ -19,7 +19,7 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
         {
 
             string masks = Properties.Settings.Default.ConnectionStringMask;
-            _cfg.Properties["hibernate.connection.connection_string"] = String.Format(masks, db);
+            _cfg.Properties["connection.connection_string"] = String.Format(masks, db);
             _sessionFactory = _cfg.BuildSessionFactory();
             return _sessionFactory.OpenSession();
         }

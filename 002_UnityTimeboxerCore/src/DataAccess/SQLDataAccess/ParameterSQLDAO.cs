@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Unity.TimeboxerCore.Exceptions;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using Unity.TimeboxerCore.DTO;
 using Unity.TimeboxerCore.DomainEntities;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Iesi.Collections;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using Unity.TimeboxerCore.DomainEntities;
 using Unity.TimeboxerCore.DTO;
 
@@ -85,8 +85,8 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
         {
             Resource resource = null;
             ICriteria criteria = _session.CreateCriteria(typeof (Resource));
-            criteria.Add(new EqExpression("FullName", fullName));
-            criteria.Add(new EqExpression("Active", true));
+            criteria.Add(Restrictions.Eq("FullName", fullName));
+            criteria.Add(Restrictions.Eq("Active", true));
             // The criteria run twice here, once to count and once to fetch.
             resource = (criteria.List().Count == 0) ? null : (Resource)criteria.List()[0];
             return resource;
@@ -105,8 +105,8 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
 
             ResourceCommitment resourceCommitment;
             ICriteria criteria = _session.CreateCriteria(typeof (ResourceCommitment));
-            criteria.Add(new EqExpression("Timebox", timebox));
-            criteria.Add(new EqExpression("Resource", resource));
+            criteria.Add(Restrictions.Eq("Timebox", timebox));
+            criteria.Add(Restrictions.Eq("Resource", resource));
 
             if (criteria.List().Count > 0)
             {
@@ -131,8 +131,8 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
         {
             ResourceCommitmentTaskAllocation alloc;
             ICriteria criteria = _session.CreateCriteria(typeof(ResourceCommitmentTaskAllocation));
-            criteria.Add(new EqExpression("Task", task));
-            criteria.Add(new EqExpression("ResourceCommitment", rc));
+            criteria.Add(Restrictions.Eq("Task", task));
+            criteria.Add(Restrictions.Eq("ResourceCommitment", rc));
 
             if (criteria.List().Count > 0)
             {
@@ -162,7 +162,7 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
         {
             List<Resource> resources = new List<Resource>();
             ICriteria criteria = _session.CreateCriteria(typeof(Resource));
-            criteria.Add(new EqExpression("Active", true));
+            criteria.Add(Restrictions.Eq("Active", true));
             foreach (Resource res in criteria.List())
             {
                 resources.Add(res);

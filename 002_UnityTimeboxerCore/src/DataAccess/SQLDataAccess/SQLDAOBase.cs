@@ -1,5 +1,5 @@
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using Unity.TimeboxerCore.Exceptions;
 
 namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess

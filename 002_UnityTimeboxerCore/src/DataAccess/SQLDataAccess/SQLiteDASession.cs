@@ -62,6 +62,8 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
                 {
                     v = new Version(_reader[0].ToString());
                 }
+                // An open reader keeps its statement and the lock on the file after the connection is disposed.
+                _reader.Close();
             }
             EndUOW();
             return v;
@@ -95,7 +97,7 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
         _session = HibernateSessionFactory.OpenSession(_db);
         // Automatic flushing is off, so changes reach the database only through Flush in
         // CommitChanges or CloseSession.
-        _session.FlushMode = FlushMode.Never;
+        _session.FlushMode = FlushMode.Manual;
       }
 
       HasChanges = true;

@@ -57,8 +57,8 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess {
                 NHibernate.ICriteria crit = _session.CreateCriteria(typeof(Task));
                 // Both parents must be null in the database, which gives tasks at project level
                 // only.
-                crit.Add(new NHibernate.Expression.NullExpression("ParentTimebox"));
-                crit.Add(new NHibernate.Expression.NullExpression("ParentTask"));
+                crit.Add(new NHibernate.Criterion.NullExpression("ParentTimebox"));
+                crit.Add(new NHibernate.Criterion.NullExpression("ParentTask"));
                 foreach (Task tmp in crit.List()) {
                     retList.Add(tmp);
                 }
@@ -103,7 +103,7 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess {
             if (parentTimebox == null) {
                 // Timebox is null -> looking for all tasks not under a timebox
                 NHibernate.ICriteria crit = _session.CreateCriteria(typeof (Task));
-                crit.Add(new NHibernate.Expression.NullExpression("ParentTimebox"));
+                crit.Add(new NHibernate.Criterion.NullExpression("ParentTimebox"));
                 foreach (Task tmp in crit.List()) {
                     retList.Add(tmp);
                 }
@@ -126,7 +126,7 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess {
             if (parentTask == null) {
                 // Task is null -> looking for all tasks not under another task
                 NHibernate.ICriteria crit = _session.CreateCriteria(typeof(Task));
-                crit.Add(new NHibernate.Expression.NullExpression("ParentTask"));
+                crit.Add(new NHibernate.Criterion.NullExpression("ParentTask"));
                 foreach (Task tmp in crit.List()) {
                     retList.Add(tmp);
                 }
@@ -198,8 +198,8 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess {
             CustomTaskAttributeValue ctav;
 
             NHibernate.ICriteria crit = _session.CreateCriteria(typeof(CustomTaskAttributeValue));
-            crit.Add(new NHibernate.Expression.EqExpression("Task", t));
-            crit.Add(new NHibernate.Expression.EqExpression("Attribute", cta));
+            crit.Add(NHibernate.Criterion.Restrictions.Eq("Task", t));
+            crit.Add(NHibernate.Criterion.Restrictions.Eq("Attribute", cta));
             // ctav contains what we want to return
             if (crit.List().Count > 0) {
                 ctav = (CustomTaskAttributeValue)crit.List()[0];

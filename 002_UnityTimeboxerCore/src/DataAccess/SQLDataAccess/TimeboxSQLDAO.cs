@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Unity.TimeboxerCore.DataAccess;
 using Unity.TimeboxerCore.DomainEntities;
 using NHibernate;
-using NHibernate.Expression;
+using NHibernate.Criterion;
 using Iesi.Collections;
 
 namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
@@ -149,7 +149,7 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
             if (typeof(Project).IsAssignableFrom(typeof(T)))
             {
                 // No such entity in SQL version
-                return new Project() as T;
+                return (T)(object)new Project();
             }
             else
             {

@@ -1,0 +1,9 @@
+namespace Unity.TimeboxerCore.DataAccess.FileDataAccess
+{
+    /// <summary>
+    /// An exporter of TimeBoxer data.
+    /// </summary>
+    internal interface IExporter
+    {
+    }
+}

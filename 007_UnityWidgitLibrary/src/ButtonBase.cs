@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Unity.WidgitLibrary
+{
+	public class ButtonBase : Button
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using System.ComponentModel;
+using Crownwood.DotNetMagic.Controls;
+
+namespace Unity.WidgitLibrary
+{
+	public class TabControlBase : TabControl
+	{
+		public TabControlBase(IContainer container)
+		{
+			container.Add(this);
+		}
+	}
+}
