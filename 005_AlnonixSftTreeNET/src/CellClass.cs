@@ -129,7 +129,7 @@ namespace Alnonix.SftTreeNET
 					case UsageLocationEnum.footer:
 						return this.OwningControl.Footers.OrientationDefault;
 				}
-			return base.Orientation;
+			return (Alnonix.Controls.OrientationEnum)base.Orientation;
 		}
 
 		bool Alnonix.Controls.IPartOwner.GetEnabled()
@@ -295,7 +295,7 @@ namespace Alnonix.SftTreeNET
 		private void ExpandCollapse_OnCaptureMouseUp(object CaptureObject, object CaptureObjectID, MouseEventArgs me)
 		{
 			// This is read before ClearCaptureObject, which resets the capture state.
-			bool fKeyboard = this.OwningControl.CaptureState.CaptureReason == Alnonix.Controls.StrategyReasonEnum.KeyStrokes;
+			bool fKeyboard = this.OwningControl.CaptureState.CaptureReason == Alnonix.Controls.StrategyReasonEnum.MouseDown2;
 			bool fSameButton = this.OwningControl.CaptureState.CaptureButton == me.Button;
 			if (fSameButton)
 			{
@@ -311,8 +311,8 @@ namespace Alnonix.SftTreeNET
 					ItemClickEventArgs ce = new ItemClickEventArgs(this.OwningItem.UsageLocation,
 						ItemClickAreaEnum.ExpandCollapseButton, this.OwningItem, this, null, me);
 					this.OwningControl.CallItemClick(fKeyboard
-						? Alnonix.Controls.StrategyReasonEnum.KeyStrokes
-						: Alnonix.Controls.StrategyReasonEnum.MouseAction, ce);
+						? Alnonix.Controls.StrategyReasonEnum.MouseDown2
+						: Alnonix.Controls.StrategyReasonEnum.MouseDown, ce);
 				}
 			}
 		}
@@ -386,7 +386,7 @@ namespace Alnonix.SftTreeNET
 						// the release then go to the Reorder_ methods instead of the Cell_
 						// methods.
 						this.OwningControl.CaptureState.RegisterCaptureObject(
-							this.OwningControl, this, null, Alnonix.Controls.StrategyReasonEnum.MouseAction, MouseButtons.Left, Rectangle.Empty, e.Location, null,
+							this.OwningControl, this, null, Alnonix.Controls.StrategyReasonEnum.MouseDown, MouseButtons.Left, Rectangle.Empty, e.Location, null,
 							this.Reorder_OnCaptureMouseMove, this.Reorder_OnCaptureMouseUp, this.Reorder_OnCaptureKeyDown, null, null,
 							this.Reorder_OnCaptureStateChangeCallback);
 					}
@@ -398,7 +398,7 @@ namespace Alnonix.SftTreeNET
 						this.Selected = false;
 						this.Reorder_Start();
 						this.OwningControl.CaptureState.RegisterCaptureObject(
-							this.OwningControl, this, null, Alnonix.Controls.StrategyReasonEnum.MouseAction, MouseButtons.Left, Rectangle.Empty, e.Location, null,
+							this.OwningControl, this, null, Alnonix.Controls.StrategyReasonEnum.MouseDown, MouseButtons.Left, Rectangle.Empty, e.Location, null,
 							this.Reorder_OnCaptureMouseMove, this.Reorder_OnCaptureMouseUp, this.Reorder_OnCaptureKeyDown, null, null,
 							this.Reorder_OnCaptureStateChangeCallback);
 					}
@@ -554,7 +554,7 @@ namespace Alnonix.SftTreeNET
 			if (e.Button == this.OwningControl.CaptureState.CaptureButton)
 			{
 				bool fEndedInTarget = this.OwningControl.CaptureState.CaptureRectangle.Contains(e.Location);
-				bool fKeyboard = this.OwningControl.CaptureState.CaptureReason == Alnonix.Controls.StrategyReasonEnum.KeyStrokes;
+				bool fKeyboard = this.OwningControl.CaptureState.CaptureReason == Alnonix.Controls.StrategyReasonEnum.MouseDown2;
 
 				this.OwningControl.CaptureState.ClearCaptureObject();
 
@@ -580,8 +580,8 @@ namespace Alnonix.SftTreeNET
 
 						if (fEndedInTarget)
 						{
-							// A keyboard-driven press raises the double-click event, not the click
-							// event.
+							// A press that was the second click of a double-click raises the
+							// double-click event, not the click event.
 							if (fKeyboard)
 								this.OwningControl.CallHeaderDoubleClicked(new HeaderClickedEventArgs(this));
 							else
@@ -625,8 +625,8 @@ namespace Alnonix.SftTreeNET
 		{
 			// This returns true if the cell consumed the press and started a capture, or if an
 			// ItemClick handler handled it.
-			if (strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseAction ||
-					strat.reason == Alnonix.Controls.StrategyReasonEnum.KeyStrokes)
+			if (strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseDown ||
+					strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseDown2)
 			{
 				bool fSelectableOnly = false;
 				ItemClickEventArgs e;
@@ -1093,39 +1093,39 @@ namespace Alnonix.SftTreeNET
 			if (m_fReorderAllow && !ptReorderBar.IsEmpty)
 			{
 				ptReorderBar = this.OwningControl.PointToScreen(ptReorderBar);
-				if (this.m_ReorderImage != null)
+				if (m_ReorderImage != null)
 				{
 					// The drag image is centered on the drop line. The bar starts at the image's
 					// lower half and runs to the bottom of the control.
-					this.m_ReorderImage.Location = new Point(ptReorderBar.X - this.m_ReorderImage.Width / 2 - 1, ptReorderBar.Y - this.m_ReorderImage.Height / 2);
+					m_ReorderImage.Location = new Point(ptReorderBar.X - m_ReorderImage.Width / 2 - 1, ptReorderBar.Y - m_ReorderImage.Height / 2);
 					m_ReorderImage.Opacity = 0.75;
-					this.m_ReorderImage.Show();
+					m_ReorderImage.Show();
 				}
-				if (this.m_ReorderBar != null)
+				if (m_ReorderBar != null)
 				{
-					if (this.m_ReorderImage != null)
+					if (m_ReorderImage != null)
 					{
-						this.m_ReorderBar.Location = new Point(ptReorderBar.X - 1, ptReorderBar.Y + (this.m_ReorderImage.Height - (this.m_ReorderImage.Height / 2)));
-						this.m_ReorderBar.Height = this.OwningControl.ClientRectangle.Height - this.m_ReorderImage.Height / 2;
+						m_ReorderBar.Location = new Point(ptReorderBar.X - 1, ptReorderBar.Y + (m_ReorderImage.Height - (m_ReorderImage.Height / 2)));
+						m_ReorderBar.Height = this.OwningControl.ClientRectangle.Height - m_ReorderImage.Height / 2;
 					}
 					else
 					{
-						this.m_ReorderBar.Location = new Point(ptReorderBar.X - 1, ptReorderBar.Y);
-						this.m_ReorderBar.Height = this.OwningControl.ClientRectangle.Height;
+						m_ReorderBar.Location = new Point(ptReorderBar.X - 1, ptReorderBar.Y);
+						m_ReorderBar.Height = this.OwningControl.ClientRectangle.Height;
 					}
-					this.m_ReorderBar.Opacity = 0.75;
-					this.m_ReorderBar.Show();
+					m_ReorderBar.Opacity = 0.75;
+					m_ReorderBar.Show();
 				}
 			}
 			else
 			{
-				if (this.m_ReorderBar != null)
+				if (m_ReorderBar != null)
 				{
-					this.m_ReorderBar.Opacity = 0.25;
+					m_ReorderBar.Opacity = 0.25;
 				}
-				if (this.m_ReorderImage != null)
+				if (m_ReorderImage != null)
 				{
-					this.m_ReorderImage.Opacity = 0.25;
+					m_ReorderImage.Opacity = 0.25;
 				}
 			}
 
@@ -1475,7 +1475,7 @@ namespace Alnonix.SftTreeNET
 			if (this.OwningItem.ExpandCollapseButton == ExpandCollapseButtonStyleEnum.Hide)
 				return false;
 
-			if (this.OwningItem.ExpandCollapseButton == ExpandCollapseButtonStyleEnum.Defauilt &&
+			if (this.OwningItem.ExpandCollapseButton == ExpandCollapseButtonStyleEnum.Conditional &&
 					!this.OwningItem.HasChildren)
 				return false;
 
@@ -1540,8 +1540,8 @@ namespace Alnonix.SftTreeNET
 					strat.g.DrawImage(img, rButton, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, imgAttr);
 				}
 			}
-			else if (strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseAction ||
-						strat.reason == Alnonix.Controls.StrategyReasonEnum.KeyStrokes)
+			else if (strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseDown ||
+						strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseDown2)
 			{
 				if (rButton.Contains(strat.pt))
 				{
@@ -1693,6 +1693,245 @@ namespace Alnonix.SftTreeNET
 			}
 
 			return clr;
+		}
+
+		// ******************************************************
+		// Strategy Routine
+		//  Painting, hit-testing, mouse actions (press, hover) and measuring of the cell, chosen by
+		//  strat.reason. rCell is the cell's outer rectangle in the pane's column coordinates
+		//  (including the hierarchy area of a hierarchy cell); itemCount is the row's number among
+		//  the displayed rows (even/odd colors). For mouse actions it returns true when the action
+		//  was handled; false lets the caller try more generic handling.
+		internal bool StrategyRoutine(Alnonix.Controls.StrategyClass strat, Rectangle rCell, int itemCount, bool fClip)
+		{
+			if (strat.IsMouseEvent && (m_fFake || !rCell.Contains(strat.pt)))
+				return false;
+
+			SftTree tree = this.OwningControl;
+			UsageLocationEnum usage = this.OwningItem.UsageLocation;
+			bool fItems = usage == UsageLocationEnum.items;
+			bool fEven = itemCount % 2 == 0;
+			bool fFocus = tree.ContainsFocus;
+			bool fSelected = ((Alnonix.Controls.IPartOwner)this).GetSelected();
+			bool fHot = tree.DropTarget == this ||
+				tree.FlybyObject == (fItems && tree.IsItemSelection ? (object)this.OwningItem : this);
+			bool fShowHierarchy = fItems && !m_fFake && tree.Columns[m_ColIndex].ShowHierarchy;
+			Graphics g = strat.g;
+
+			// Grid lines take the last pixel column (vertical) and row (horizontal) of the cell.
+			GridLinesOptStyleEnum gridLines = GridLinesOptStyleEnum.None;
+			if (fItems)
+				gridLines = m_GridLines != GridLinesOptStyleEnum.Default ? m_GridLines : (GridLinesOptStyleEnum)tree.GridLines;
+			bool fVert = !m_fFake && (gridLines == GridLinesOptStyleEnum.Vertical || gridLines == GridLinesOptStyleEnum.Both);
+			bool fHorz = gridLines == GridLinesOptStyleEnum.Horizontal || gridLines == GridLinesOptStyleEnum.Both;
+			Rectangle rRemArea = rCell;
+			if (fVert)
+				rRemArea.Width -= 1;
+			if (fHorz)
+				rRemArea.Height -= 1;
+
+			// The hierarchy area (tree lines, expand/collapse button) and the item's icon parts come
+			// first in a hierarchy cell.
+			Rectangle rTree = Rectangle.Empty, rIcon = Rectangle.Empty;
+			int oneWidth = 0, vCenter = rRemArea.Height / 2;
+			if (fShowHierarchy)
+			{
+				oneWidth = tree.CalcHierarchyWidthOneLevel();
+				rTree = new Rectangle(rRemArea.X, rRemArea.Y, tree.CalcHierarchyWidth(this.OwningItem.Level), rRemArea.Height);
+				rRemArea.X += rTree.Width;
+				rRemArea.Width -= rTree.Width;
+			}
+			Rectangle rSel = rRemArea;
+			Size szIcon = CalcIconPartSize(g);
+			if (szIcon.Width > 0)
+			{
+				rIcon = new Rectangle(rRemArea.X, rRemArea.Y, tree.Dimensions.BeforeIconPart + szIcon.Width + tree.Dimensions.AfterIconPart, rRemArea.Height);
+				rRemArea.X += rIcon.Width;
+				rRemArea.Width -= rIcon.Width;
+			}
+
+			if (strat.IsDimensionCall)
+			{
+				if (strat.objectDimensions != (object)this)
+					return false;
+				Rectangle r = rRemArea;
+				r.Offset(strat.XTransform, 0);
+				strat.rDimensions = ContainingWindow.RectangleWW(tree, r);
+				return true;
+			}
+
+			// Which columns show an item's selection depends on SelectionHighlightStyle.
+			bool fHighlightColumn = true;
+			if (fItems && tree.IsItemSelection)
+			{
+				switch (tree.SelectionHighlightStyle)
+				{
+					case SelectionHighlightStyleEnum.HierarchyCell:
+					case SelectionHighlightStyleEnum.HierarchyPartsOnlyLoose:
+					case SelectionHighlightStyleEnum.HierarchyPartsOnlyTight:
+						fHighlightColumn = fShowHierarchy;
+						break;
+					case SelectionHighlightStyleEnum.FirstCell:
+						fHighlightColumn = !m_fFake && IsFirstDisplayedAndVisible;
+						break;
+					case SelectionHighlightStyleEnum.Cells:
+						int columnHierarchyIndex = tree.Columns.HierarchyColumn;
+						fHighlightColumn = !m_fFake && (columnHierarchyIndex < 0 || Position >= columnHierarchyIndex);
+						break;
+				}
+			}
+			bool fHighlight = fSelected && fHighlightColumn;
+			// With item selection (Complete or Cells) the outline runs across the row, open between
+			// its cells.
+			bool fSpanning = fItems && tree.IsItemSelection && (tree.SelectionHighlightStyle == SelectionHighlightStyleEnum.Complete ||
+				tree.SelectionHighlightStyle == SelectionHighlightStyleEnum.Cells);
+			bool fStartEdge = !fSpanning || (!m_fFake && IsFirstDisplayedAndVisible);
+			bool fEndEdge = !fSpanning || m_fFake || IsLastDisplayedAndVisible;
+			if (fItems && (tree.SelectionHighlightStyle == SelectionHighlightStyleEnum.HierarchyPartsOnlyLoose ||
+					tree.SelectionHighlightStyle == SelectionHighlightStyleEnum.HierarchyPartsOnlyTight) && Parts.Count > 0)
+				rSel = AdjustOutline(PartsRendering.CalcOutline(tree.Handle, rRemArea, rRemArea, Parts, EvaluatedOrientation), rSel,
+					tree.SelectionHighlightStyle == SelectionHighlightStyleEnum.HierarchyPartsOnlyTight);
+
+			Rectangle rContent = rRemArea;
+			Color fgColor = GetPartsFgColor(fSelected, fFocus, fEven);
+			if (strat.reason == Alnonix.Controls.StrategyReasonEnum.Paint)
+			{
+				if (fItems)
+				{
+					Color bg = this.BackColor;
+					if (bg.IsEmpty)
+						bg = this.OwningItem.BackColor;
+					if (bg.IsEmpty && !m_fFake)
+						bg = tree.Columns[m_ColIndex].BackColor;
+					if (bg.IsEmpty)
+						bg = fEven || tree.BackColorOdd.IsEmpty ? tree.BackColor : tree.BackColorOdd;
+					using (SolidBrush br = new SolidBrush(bg))
+						g.FillRectangle(br, rCell);
+					if (fShowHierarchy)
+					{
+						using (SolidBrush br = new SolidBrush(GetHierarchyBgColor(fSelected, fFocus, fEven)))
+							g.FillRectangle(br, rTree);
+						RenderTreeLines(g, rTree, this.OwningItem.Level, oneWidth, vCenter);
+					}
+					if (fHighlight && tree.SelectionOutlineStyle == SelectionOutlineStyleEnum.UsingColors)
+					{
+						Color sel = fSelected ? this.BackColorSelected : Color.Empty;
+						if (sel.IsEmpty)
+							sel = this.OwningItem.BackColorSelected;
+						if (sel.IsEmpty && !fFocus)
+							sel = tree.BackColorSelectedNoFocus;
+						if (sel.IsEmpty)
+							sel = tree.BackColorSelected;
+						using (SolidBrush br = new SolidBrush(sel))
+							g.FillRectangle(br, rSel);
+					}
+					else if (fHighlight)
+						RenderSelectionOutline(g, rSel, fHot, fStartEdge, fEndEdge);
+					else if (fHot && tree.FlybyHighlight && !m_fFake)
+						RenderHoverOutline(g, rSel, fStartEdge, fEndEdge);
+					if (fHorz)
+					{
+						if (tree.GridLinesPen == LinesPenStyleEnum.Dots)
+							Alnonix.Controls.HelperFunctions.RenderHorizontalDottedLine(g, new Point(rCell.X, rCell.Bottom - 1), rCell.Width, m_GridLinesHorzImgAttr);
+						else
+							g.DrawLine(m_GridLinesHorzPen, rCell.X, rCell.Bottom - 1, rCell.Right, rCell.Bottom - 1);
+					}
+					if (fVert)
+					{
+						if (tree.GridLinesPen == LinesPenStyleEnum.Dots)
+							Alnonix.Controls.HelperFunctions.RenderVerticalDottedLine(g, new Point(rCell.Right - 1, rCell.Y), rCell.Height, m_GridLinesVertImgAttr);
+						else
+							g.DrawLine(m_GridLinesVertPen, rCell.Right - 1, rCell.Y, rCell.Right - 1, rCell.Bottom);
+					}
+				}
+				else
+				{
+					// Header and footer cells are drawn as buttons; a selected cell is shown pressed.
+					Color bg = fSelected ? this.BackColorSelected : this.BackColor;
+					Color bgEnd = bg.IsEmpty ? Color.Empty : (fSelected ? this.BackColorSelectedEnd : this.BackColorEnd);
+					if (bg.IsEmpty)
+						bg = usage == UsageLocationEnum.header ? (fSelected ? tree.Headers.BackColorSelected : tree.Headers.BackColor)
+							: (fSelected ? tree.Footers.BackColorSelected : tree.Footers.BackColor);
+					tree.Gadgets.DrawBackground(EvaluatedAppearance, EvaluatedSortIndicatorPosition, g, rCell,
+						usage == UsageLocationEnum.header ? Alnonix.Controls.GadgetUsageEnum.headerUse : Alnonix.Controls.GadgetUsageEnum.footerUse,
+						!m_fFake && IsFirstDisplayedAndVisible, m_fFake || IsLastDisplayedAndVisible, bg, bgEnd, GetEnabled(), fSelected, fHot, SortStatus);
+				}
+			}
+			if (!fItems)
+				rContent = tree.Gadgets.GetBackgroundContent(EvaluatedAppearance, EvaluatedSortIndicatorPosition, g, rCell,
+					!m_fFake && IsFirstDisplayedAndVisible, m_fFake || IsLastDisplayedAndVisible, fSelected, fHot);
+
+			// Column resizing by the edges of header and footer cells.
+			if (strat.IsMouseEvent && !fItems && (usage == UsageLocationEnum.header ? tree.Headers.Resizable : tree.Footers.Resizable))
+			{
+				ColumnClass col = null;
+				Cursor cursor = m_ResizeCursor;
+				if (InColumnResizingArea_ThisColumn(rCell, strat.pt))
+					col = tree.Columns[m_ColIndex];
+				else if (InColumnResizingArea_PreviousColumn(rCell, strat.pt))
+				{
+					col = tree.Columns[m_ColIndex].PreviousDisplayed;
+					cursor = m_ResizeCursorLeft;
+				}
+				if (col != null && col.Resizable)
+				{
+					if (strat.reason == Alnonix.Controls.StrategyReasonEnum.Hover)
+					{
+						strat.HoverCursor = cursor ?? Cursors.VSplit;
+						tree.FlybyObject = null;
+						tree.HoverState.RegisterHoverObject(this, col, this.Cell_OnHoverStateChangeCallback);
+						return true;
+					}
+					if ((strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseDown || strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseDown2) &&
+							strat.evArgs.Button == MouseButtons.Left)
+					{
+						m_ResizeColumn = col;
+						m_ResizePixOffset = strat.pt.X;
+						m_ResizeColumnWidth = col.Width;
+						tree.ResizingInEffect = true;
+						tree.CaptureState.RegisterCaptureObject(tree, this, col, strat.reason, strat.evArgs.Button, Rectangle.Empty,
+							tree.PointToScreen(strat.evArgs.Location), null,
+							this.ResizeThis_OnCaptureMouseMove, this.ResizeThis_OnCaptureMouseUp, this.ResizeThis_OnCaptureKeyDown,
+							null, null, this.ResizeThis_OnCaptureStateChange);
+						return true;
+					}
+				}
+			}
+
+			if (fShowHierarchy && StrategyRoutine_ExpandCollapseButton(strat, rTree, oneWidth, vCenter))
+				return true;
+
+			if (!rIcon.IsEmpty)
+			{
+				ItemClass item = this.OwningItem;
+				new Alnonix.Controls.StrategyEvents(tree.m_IconPartRendering, item.ItemIcon_PartsEvent, this.Cell_OnHoverStateChangeCallback,
+					null, item.Item_OnCaptureMouseMove, item.Item_OnCaptureMouseUp, item.Item_OnCaptureKeyDown, null, null,
+					item.Item_OnCaptureStateChangeCallback);
+				if (tree.m_IconPartRendering.StrategyRoutine(strat, rIcon, rIcon, item.IconParts, Alnonix.Controls.OrientationEnum.Horizontal, fgColor, fHighlight))
+					return true;
+			}
+
+			new Alnonix.Controls.StrategyEvents(PartsRendering, this.Cell_PartsEvent, this.Cell_OnHoverStateChangeCallback,
+				null, this.Cell_OnCaptureMouseMove, this.Cell_OnCaptureMouseUp, this.Cell_OnCaptureKeyDown, null, null,
+				this.Cell_OnCaptureStateChangeCallback);
+			if (PartsRendering.StrategyRoutine(strat, rRemArea, rContent, Parts, EvaluatedOrientation, fgColor, fHighlight))
+				return true;
+
+			if (strat.reason == Alnonix.Controls.StrategyReasonEnum.Paint)
+			{
+				if (fItems && !m_fFake && fFocus && tree.ShowFocusRectangle && fHighlightColumn &&
+						(tree.FocusObject == (object)this || tree.FocusObject == (object)this.OwningItem))
+					ControlPaint.DrawFocusRectangle(g, rSel);
+			}
+			else if (strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseDown || strat.reason == Alnonix.Controls.StrategyReasonEnum.MouseDown2)
+				return MouseEvent(null, rRemArea, rSel, strat);
+			else if (strat.reason == Alnonix.Controls.StrategyReasonEnum.Hover)
+			{
+				tree.FlybyObject = fItems && tree.IsItemSelection ? (object)this.OwningItem : this;
+				tree.HoverState.RegisterHoverObject(this, null, this.Cell_OnHoverStateChangeCallback);
+				return true;
+			}
+			return false;
 		}
 
 		[Description("Paints the cell.")]
@@ -2102,6 +2341,16 @@ namespace Alnonix.SftTreeNET
 			s.Width += szParts.Width;
 
 			s.Height = Math.Max(s.Height, szParts.Height);
+
+			if (this.OwningItem.UsageLocation != UsageLocationEnum.items)
+			{
+				// Header and footer parts are laid out inside the button border (see StrategyRoutine),
+				// so the border is part of the best size.
+				Rectangle rb = new Rectangle(0, 0, 1000, 1000);
+				Rectangle rc = this.OwningControl.Gadgets.GetBackgroundContent(EvaluatedAppearance, EvaluatedSortIndicatorPosition, g, rb, true, true, false, false);
+				s.Width += rb.Width - rc.Width;
+				s.Height += rb.Height - rc.Height;
+			}
 
 			if (this.OwningItem.UsageLocation == UsageLocationEnum.items)
 			{

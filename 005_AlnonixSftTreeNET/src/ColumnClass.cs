@@ -13,7 +13,7 @@ namespace Alnonix.SftTreeNET
 	[Serializable()]
 	[Description("An instance of the ColumnClass class represents one individual column in a SftTree/NET control.")]
 	[TypeConverter(typeof(ColumnConverter))]
-	public class ColumnClass : IOwningControl
+	public class ColumnClass : IOwningControl, IOwningControlBase
 	{
 		/// <summary>
 		/// Null until the column is added to a control or given an owner through UpdateOwner; every

@@ -13,7 +13,7 @@ namespace Alnonix.SftTreeNET
 	[Description("An instance of the ContentsClass class is used to serialize the contents of the tree control.")]
 	[TypeConverter(typeof(ContentsConverter))]
 	[Serializable()]
-    public class ContentsClass : System.ComponentModel.INotifyPropertyChanged, System.Runtime.Serialization.ISerializable, IOwningControl
+    public class ContentsClass : System.ComponentModel.INotifyPropertyChanged, System.Runtime.Serialization.ISerializable, IOwningControl, IOwningControlBase
     {
         internal SftTree m_OwningControl;
 

@@ -11,7 +11,8 @@ namespace Alnonix.SftTreeNET
         Cells = 1,
         FirstCell = 2,
         HierarchyCell = 3,
-        MimicSelectionHighlight = 4
+        MimicSelectionHighlight = 4,
+        Item = Anywhere
     }
 
     /// <summary>
@@ -30,7 +31,8 @@ namespace Alnonix.SftTreeNET
     public enum SelectionOutlineStyleEnum
     {
         UsingColors,
-        UsingOutline
+        UsingOutline,
+        Full = UsingColors
     }
 
 
@@ -77,7 +79,8 @@ namespace Alnonix.SftTreeNET
     public enum ShowExpandCollapseButtonsEnum
     {
         None = 0,
-        AllLevels = 1
+        AllLevels = 1,
+        Never = None
     }
     /// <summary>
     ///  An enumeration type containing choices that select the sides of columns on which gridlines
@@ -96,7 +99,8 @@ namespace Alnonix.SftTreeNET
         /// <summary>
         /// Both is Vertical | Horizontal (1 | 2), so the values can be tested as bits.
         /// </summary>
-        Both = 3
+        Both = 3,
+        Inherit = Default
     }
 
     /// <summary>
@@ -199,7 +203,10 @@ namespace Alnonix.SftTreeNET
     {
         items = 0,
         header = 1,
-        footer = 2
+        footer = 2,
+        normal = items,
+        main = items,
+        data = items
     }
 
     /// <summary>

@@ -425,7 +425,7 @@ namespace Alnonix.SftTreeNET {
                         return true;
                     }
                 }
-            } else if (strat.reason == StrategyReasonEnum.flybyLeave) {
+            } else if (strat.reason == StrategyReasonEnum.Hover) {
                 OwningControl.FlybyObject = null;
                 OwningControl.HoverState.RegisterHoverObject(this, null);
                 return true;
@@ -436,6 +436,11 @@ namespace Alnonix.SftTreeNET {
         protected void PaintControl(Graphics g, Rectangle clipRect) {
             StrategyClass strat = StrategyClass.StrategyPaint(g, OwningControl, this, clipRect);
             StrategyRoutine(strat);
+        }
+
+        // Maps a rectangle from this pane's client coordinates into target's.
+        internal Rectangle RectangleWW(Control target, Rectangle r) {
+            return HelperFunctions.RectangleWW(this, target, r);
         }
 
         public ItemClass ItemFromPoint(Point searchPoint) {

@@ -68,7 +68,7 @@ namespace Alnonix.SftTreeNET
                 return OwningControl.OrientationDefault;
             }
 
-            return Orientation;
+            return (OrientationEnum)Orientation;
         }
 
         bool IPartOwner.GetEnabled() {
@@ -583,7 +583,7 @@ namespace Alnonix.SftTreeNET
                     return true;
                 }
             }
-            else if (strat.reason == StrategyReasonEnum.MouseMove) {
+            else if (strat.reason == StrategyReasonEnum.MouseUp) {
             }
             else if (strat.reason == StrategyReasonEnum.MouseFlyBy) { // hover action
                 // Hovering registers this header so that it repaints when the hover state changes.

@@ -583,12 +583,12 @@ namespace Alnonix.SftTreeNET {
 			SelectionStyleEnum selStyle = SelectionStyle;
 			// Objects outside the normal area always use plain single selection. Ctrl and Shift
 			// are ignored there, whatever SelectionStyle is set.
-			if (cell != null && cell.OwningItem.UsageLocation != CommonLocationEnum.NormalArea) {
+			if (cell != null && cell.OwningItem.UsageLocation != UsageLocationEnum.items) {
 				selStyle = SelectionStyleEnum.SingleCell;
 				fCtrlKey = false;
 				fShiftKey = false;
 			}
-			else if (item != null && item.UsageLocation != CommonLocationEnum.NormalArea) {
+			else if (item != null && item.UsageLocation != UsageLocationEnum.items) {
 				selStyle = SelectionStyleEnum.SingleItem;
 				fCtrlKey = false;
 				fShiftKey = false;

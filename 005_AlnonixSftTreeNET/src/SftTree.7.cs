@@ -26,86 +26,86 @@ namespace Alnonix.SftTreeNET
 		[Category("Behavior"),
 		Description("Occurs when a tooltip is about to be displayed.")]
 		public event ShowToolTipEventHandler ShowToolTip
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { n += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { n -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_ShowToolTip += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_ShowToolTip -= value; }  }
 
 		[Category("Behavior"),
 		Description("Occurs when a scrolltip is about to be displayed.")]
 		public event ShowScrollTipEventHandler ShowScrollTip
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { p += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { p -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_ShowScrollTip += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_ShowScrollTip -= value; }  }
 
 		[Category("Layout"),
 		Description("Occurs when a column is resized.")]
 		public event ColumnResizedEventHandler ColumnResized
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { q += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { q -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_ColumnResized += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_ColumnResized -= value; }  }
 
 		[Category("Layout"),
 		Description("Occurs when the header area height changes.")]
 		public event HeaderHeightChangedEventHandler HeaderHeightChanged
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { r += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { r -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_HeaderHeightChanged += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_HeaderHeightChanged -= value; }  }
 
 		[Category("Layout"),
 		Description("Occurs when the footer area height changes.")]
 		public event FooterHeightChangedEventHandler FooterHeightChanged
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { t += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { t -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_FooterHeightChanged += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_FooterHeightChanged -= value; }  }
 
 		[Category("Action"),
 		Description("Occurs when a checkbox part (CheckBoxPartClass) is clicked.")]
 		public event CheckBoxEventHandler CheckBoxClicked
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { u += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { u -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_CheckBox += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_CheckBox -= value; }  }
 
 		[Category("Action"),
 		Description("Occurs when a radiobutton part (RadioButtonPartClass) is clicked.")]
 		public event RadioButtonEventHandler RadioButtonClicked
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { v += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { v -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_RadioButton += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_RadioButton -= value; }  }
 
 		[Category("Action"),
 		Description("Occurs when a column header is clicked.")]
 		public event HeaderClickedEventHandler HeaderClicked
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { w += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { w -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_HeaderClicked += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_HeaderClicked -= value; }  }
 
 		[Category("Action"),
 		Description("Occurs when a column footer is clicked.")]
 		public event FooterClickedEventHandler FooterClicked
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { z += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { z -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_FooterClicked += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_FooterClicked -= value; }  }
 
 		[Category("Action"),
 		Description("Occurs when a column header is double-clicked.")]
 		public event HeaderDoubleClickedEventHandler HeaderDoubleClicked
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { aa += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { aa -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_HeaderDoubleClicked += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_HeaderDoubleClicked -= value; }  }
 
 		[Category("Action"),
 		Description("Occurs when a column footer is double-clicked.")]
 		public event FooterDoubleClickedEventHandler FooterDoubleClicked
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ab += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ab -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_FooterDoubleClicked += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_FooterDoubleClicked -= value; }  }
 
 		[Category("Layout"),
 		Description("Occurs when the splitter bar offset (Splitter.Offset) changes.")]
 		public event SplitterOffsetChangedEventHandler SplitterOffsetChanged
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ac += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ac -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_SplitterOffsetChanged += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_SplitterOffsetChanged -= value; }  }
 
 		[Category("Layout"),
 		Description("Occurs after a column has been reordered.")]
 		public event ColumnReorderedEventHandler ColumnReordered
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ad += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ad -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_ColumnReordered += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_ColumnReordered -= value; }  }
 
 		[Category("Behavior"),
 		Description("Occurs when an item is removed.")]
 		public event ItemRemovedEventHandler ItemRemoved
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ae += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ae -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_ItemRemoved += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_ItemRemoved -= value; }  }
 		#endregion
 
 
@@ -116,27 +116,27 @@ namespace Alnonix.SftTreeNET
 		/// </summary>
 		[Description("Occurs when the mouse pointer is moved over the control. ")]
 		public new event MouseEventHandler MouseMove
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { af += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { af -= value; }  }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseMove += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseMove -= value; }  }
 
 		/// <summary>
 		/// This exposes the stored delegate so the owner can invoke the handlers itself. It is null
 		/// when no handler is attached.
 		/// </summary>
-		MouseEventHandler IOwnerControl.GetMouseMoveEv() { return af; }
+		MouseEventHandler IOwnerControl.GetMouseMoveEv() { return m_MouseMove; }
 
 		[Description("Occurs when the mouse pointer is over the control and a mouse button is pressed.")]
 		public new event MouseEventHandler MouseDown
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ag += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ag -= value; } }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseDown += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseDown -= value; } }
 
-		MouseEventHandler IOwnerControl.GetMouseDownEv() { return ag; }
+		MouseEventHandler IOwnerControl.GetMouseDownEv() { return m_MouseDown; }
 
 		[Description("Occurs when the mouse pointer is over the control and a mouse button is released. ")]
 		public new event MouseEventHandler MouseUp
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ah += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ah -= value; }  }
-		MouseEventHandler IOwnerControl.GetMouseUpEv() { return ah; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseUp += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseUp -= value; }  }
+		MouseEventHandler IOwnerControl.GetMouseUpEv() { return m_MouseUp; }
 
 
 		/// <summary>
@@ -146,9 +146,9 @@ namespace Alnonix.SftTreeNET
 		[Category("Mouse"),
 		Description("Occurs when the timer expires after a mouse move event.")]
 		public new event EventHandler MouseMoveTimer		 //Custom to this class
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ai += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ai -= value; }  }
-		EventHandler IOwnerControl.GetMouseMoveTimerEv() { return ai; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseMoveTimer += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseMoveTimer -= value; }  }
+		EventHandler IOwnerControl.GetMouseMoveTimerEv() { return m_MouseMoveTimer; }
 
 		/// <summary>
 		/// Raised through GetMouseMoveHoverTimerEv once the pointer has rested. It is kept separate
@@ -157,45 +157,45 @@ namespace Alnonix.SftTreeNET
 		[Category("Mouse"),
 		Description("Occurs when mouse pointer rests on the control.")]
 		public new event EventHandler MouseMoveHoverTimer	 //Custom to this class
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { aj += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { aj -= value; }  }
-		EventHandler IOwnerControl.GetMouseMoveHoverTimerEv() { return aj; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseMoveHoverTimer += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseMoveHoverTimer -= value; }  }
+		EventHandler IOwnerControl.GetMouseMoveHoverTimerEv() { return m_MouseMoveHoverTimer; }
 
 		[Description("Occurs when the mouse wheel moves while the control has focus.  ")]
 		public new event MouseEventHandler MouseWheel
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ak += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ak -= value; }  }
-		MouseEventHandler IOwnerControl.GetMouseWheelEv() { return ak; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseWheel += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseWheel -= value; }  }
+		MouseEventHandler IOwnerControl.GetMouseWheelEv() { return m_MouseWheel; }
 
 		[Description("Occurs when when the mouse pointer enters the control. ")]
 		public new event EventHandler MouseEnter
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { al += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { al -= value; }  }
-		EventHandler IOwnerControl.GetMouseEnterEv() { return al; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseEnter += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseEnter -= value; }  }
+		EventHandler IOwnerControl.GetMouseEnterEv() { return m_MouseEnter; }
 
 		[Description("Occurs when the mouse pointer leaves the control.  ")]
 		public new event EventHandler MouseLeave
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { am += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { am -= value; }  }
-		EventHandler IOwnerControl.GetMouseLeaveEv() { return am; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseLeave += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseLeave -= value; }  }
+		EventHandler IOwnerControl.GetMouseLeaveEv() { return m_MouseLeave; }
 
 		[Description("Occurs when the mouse pointer rests on the control. ")]
 		public new event EventHandler MouseHover
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { an += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { an -= value; }  }
-		EventHandler IOwnerControl.GetMouseHoverEv() { return an; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseHover += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseHover -= value; }  }
+		EventHandler IOwnerControl.GetMouseHoverEv() { return m_MouseHover; }
 
 		[Description("This event supports the .NET Framework infrastructure and is not intended to be used directly from your code.")]
 		public new event MouseEventHandler MouseClick
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ao += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ao -= value; }  }
-		MouseEventHandler IOwnerControl.GetMouseClickEv() { return ao; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseClick += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseClick -= value; }  }
+		MouseEventHandler IOwnerControl.GetMouseClickEv() { return m_MouseClick; }
 
 		[Description("This event supports the .NET Framework infrastructure and is not intended to be used directly from your code.")]
 		public new event MouseEventHandler MouseDoubleClick
-		{ [MethodImpl(MethodImplOptions.Synchronized)] add { ap += value; }
-		  [MethodImpl(MethodImplOptions.Synchronized)] remove { ap -= value; }  }
-		MouseEventHandler IOwnerControl.GetMouseDoubleClickEv() { return ap; }
+		{ [MethodImpl(MethodImplOptions.Synchronized)] add { m_MouseDoubleClick += value; }
+		  [MethodImpl(MethodImplOptions.Synchronized)] remove { m_MouseDoubleClick -= value; }  }
+		MouseEventHandler IOwnerControl.GetMouseDoubleClickEv() { return m_MouseDoubleClick; }
 		#endregion
 
 
@@ -289,7 +289,7 @@ namespace Alnonix.SftTreeNET
 				if (e.Part is CheckBoxPartClass)
 				{
 					e.Handled = true;
-					if (e.Area == ItemClickAreaEnum.RowHeader)
+					if (e.Area != ItemClickAreaEnum.RowHeader)
 					{
 						CellClass cell = e.Cell;
 						CallCheckBoxClicked(new PartEventArgs(e.Item, cell, null, part));
@@ -383,17 +383,17 @@ namespace Alnonix.SftTreeNET
 			// detected afterwards.
 			HandleCancel hc = new HandleCancel(this);
 
-			// A click produced by a mouse move goes to a separate event field from other click
-			// reasons. Handlers of one never see the other.
-			if (reason == StrategyReasonEnum.MouseMove)
+			// The second press of a double-click raises ItemDoubleClick, every other click
+			// ItemClick. Handlers of one never see the other.
+			if (reason == StrategyReasonEnum.MouseDown2)
 			{
-				if (a != null)
-					a(this, e);
+				if (ItemDoubleClick != null)
+					ItemDoubleClick(this, e);
 			}
 			else
 			{
-				if (b != null)
-					b(this, e);
+				if (ItemClick != null)
+					ItemClick(this, e);
 			}
 
 			// A cancel only marks the click as handled. The expand, collapse and part changes
@@ -416,8 +416,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ItemExpanded event.")]
 		protected virtual void OnItemExpanded (ItemExpandedEventArgs e)
 		{
-			if (d != null)
-				d(this, e);
+			if (ItemExpanded != null)
+				ItemExpanded(this, e);
 		}
 
 		internal void CallItemExpanded (ItemExpandedEventArgs e)
@@ -434,8 +434,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ItemCollapsed event.")]
 		protected virtual void OnItemCollapsed (ItemCollapsedEventArgs e)
 		{
-			if (f != null)
-				f(this, e);
+			if (ItemCollapsed != null)
+				ItemCollapsed(this, e);
 		}
 
 		internal void CallItemCollapsed (ItemCollapsedEventArgs e)
@@ -452,8 +452,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the TopItemChanged event.")]
 		protected virtual void OnTopItemChanged (EventArgs e)
 		{
-			if (h != null)
-				h(this, e);
+			if (TopItemChanged != null)
+				TopItemChanged(this, e);
 		}
 
 		/// <summary>
@@ -485,8 +485,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the HorizontalOffsetChanged event.")]
 		protected virtual void OnHorizontalOffsetChanged (HorizontalOffsetChangedEventArgs e)
 		{
-			if (i != null)
-				i(this, e);
+			if (HorizontalOffsetChanged != null)
+				HorizontalOffsetChanged(this, e);
 		}
 
 		/// <summary>
@@ -512,8 +512,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ColumnResized event.")]
 		protected virtual void OnColumnResized (ColumnResizedEventArgs e)
 		{
-			if (q != null)
-				q(this, e);
+			if (m_ColumnResized != null)
+				m_ColumnResized(this, e);
 		}
 
 		internal void CallColumnResized (ColumnResizedEventArgs e)
@@ -530,8 +530,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ColumnReordered event.")]
 		protected virtual void OnColumnReordered (ColumnReorderedEventArgs e)
 		{
-			if (ad != null)
-				ad(this, e);
+			if (m_ColumnReordered != null)
+				m_ColumnReordered(this, e);
 		}
 
 		internal void CallColumnReordered (ColumnReorderedEventArgs e)
@@ -548,8 +548,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the CheckBoxClicked event.")]
 		protected virtual void OnCheckBoxClicked (PartEventArgs e)
 		{
-			if (u != null)
-				u(this, e);
+			if (m_CheckBox != null)
+				m_CheckBox(this, e);
 		}
 
 		internal void CallCheckBoxClicked (PartEventArgs e)
@@ -566,8 +566,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the RadioButtonClicked event.")]
 		protected virtual void OnRadioButtonClicked (PartEventArgs e)
 		{
-			if (v != null)
-				v(this, e);
+			if (m_RadioButton != null)
+				m_RadioButton(this, e);
 		}
 
 		internal void CallRadioButtonClicked (PartEventArgs e)
@@ -584,8 +584,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the HeaderClicked event.")]
 		protected virtual void OnHeaderClicked (HeaderClickedEventArgs e)
 		{
-			if (w != null)
-				w(this, e);
+			if (m_HeaderClicked != null)
+				m_HeaderClicked(this, e);
 		}
 
 		internal void CallHeaderClicked (HeaderClickedEventArgs e)
@@ -602,8 +602,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the FooterClicked event.")]
 		protected virtual void OnFooterClicked (FooterClickedEventArgs e)
 		{
-			if (z != null)
-				z(this, e);
+			if (m_FooterClicked != null)
+				m_FooterClicked(this, e);
 		}
 
 		internal void CallFooterClicked (FooterClickedEventArgs e)
@@ -620,8 +620,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the HeaderDoubleClicked event.")]
 		protected virtual void OnHeaderDoubleClicked (HeaderClickedEventArgs e)
 		{
-			if (aa != null)
-				aa(this, e);
+			if (m_HeaderDoubleClicked != null)
+				m_HeaderDoubleClicked(this, e);
 		}
 
 		internal void CallHeaderDoubleClicked (HeaderClickedEventArgs e)
@@ -638,8 +638,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the FooterDoubleClicked event.")]
 		protected virtual void OnFooterDoubleClicked (FooterClickedEventArgs e)
 		{
-			if (ab != null)
-				ab(this, e);
+			if (m_FooterDoubleClicked != null)
+				m_FooterDoubleClicked(this, e);
 		}
 
 		internal void CallFooterDoubleClicked (FooterClickedEventArgs e)
@@ -656,8 +656,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the SplitterOffsetChanged event.")]
 		protected virtual void OnSplitterOffsetChanged (EventArgs e)
 		{
-			if (ac != null)
-				ac(this, e);
+			if (m_SplitterOffsetChanged != null)
+				m_SplitterOffsetChanged(this, e);
 		}
 
 		internal void CallSplitterOffsetChanged (EventArgs e)
@@ -674,8 +674,8 @@ namespace Alnonix.SftTreeNET
 		[Description("Raises the ItemRemoved event.")]
 		protected virtual void OnItemRemoved (ItemRemovedEventArgs e)
 		{
-			if (ae != null)
-				ae(this, e);
+			if (m_ItemRemoved != null)
+				m_ItemRemoved(this, e);
 		}
 
 		internal void CallItemRemoved (ItemRemovedEventArgs e)

@@ -771,7 +771,7 @@ namespace Alnonix.SftTreeNET
         [Description("Raises the HeaderHeightChanged event.")]
         protected virtual void OnHeaderHeightChanged(EventArgs e)
         {
-            if (HeaderHeightChanged != null) HeaderHeightChanged(this, e);
+            if (m_HeaderHeightChanged != null) m_HeaderHeightChanged(this, e);
         }
 
         internal void CallHeaderHeightChanged(EventArgs e)
@@ -783,7 +783,7 @@ namespace Alnonix.SftTreeNET
         [Description("Raises the FooterHeightChanged event.")]
         protected virtual void OnFooterHeightChanged(EventArgs e)
         {
-            if (FooterHeightChanged != null) FooterHeightChanged(this, e);
+            if (m_FooterHeightChanged != null) m_FooterHeightChanged(this, e);
         }
 
         internal void CallFooterHeightChanged(EventArgs e)
@@ -904,8 +904,8 @@ namespace Alnonix.SftTreeNET
 
             {
                 var e = new ToolTipEventArgs(cellBase as CellClass, cellBase as RowHeaderClass, item.UsageLocation, ToolTip.Style, m_ToolTip.ToolTipTitle, m_ToolTip.ToolTipIcon, cellBase.Text);
-                if (ToolTipEvent != null) ToolTipEvent(this, e);
-                // A ToolTipEvent handler suppresses the tooltip by setting an empty text.
+                if (m_ShowToolTip != null) m_ShowToolTip(this, e);
+                // A ShowToolTip handler suppresses the tooltip by setting an empty text.
                 if (e.ToolTipText == "")
                 {
                     HideToolTip(false);
@@ -1127,7 +1127,7 @@ namespace Alnonix.SftTreeNET
 
             string text = TopItem.FirstDisplayedCell.Text;
             var e = new ToolTipEventArgs(TopItem.FirstDisplayedCell, null, TopItem.UsageLocation, ScrollTip.Style, ScrollTip.ToolTipTitle, ScrollTip.ToolTipIcon, text);
-            if (ScrollTipEvent != null) ScrollTipEvent(this, e);
+            if (m_ShowScrollTip != null) m_ShowScrollTip(this, e);
             if (e.ToolTipText == "")
             {
                 HideScrollTip();

@@ -167,7 +167,6 @@ namespace Alnonix.SftTreeNET
 		Color m_GridHorizontalColor = SystemColors.Control;
 		Color m_GridVerticalColor = SystemColors.Control;
 		GridLinesStyleEnum m_GridLines = GridLinesStyleEnum.Both;
-		bool m_GridLinesRaw;
 		LinesPenStyleEnum m_GridLinesPen;
 		Color m_TreeLineColor = SystemColors.ControlDark;
 		TreeLineStyleEnum m_TreeLineStyle = TreeLineStyleEnum.AllLevels;
@@ -604,15 +603,8 @@ namespace Alnonix.SftTreeNET
 	//	Public event handlers
 	// ---------------------------------------------------------------------------
 
-		ItemClickEventHandler m_ItemClick;
-		ItemDoubleClickEventHandler m_ItemDoubleClick;
-		ItemExpandedEventHandler m_ItemExpanded;
-		ItemCollapsedEventHandler m_ItemCollapsed;
-		TopItemChangedEventHandler m_TopItemChanged;
-		HorizontalOffsetChangedEventHandler m_HorizontalOffsetChanged;
-		DragDetectedEventHandler m_DragDetected;
-		SelectionChangedEventHandler m_SelectionChanged;
-		FocusObjectChangedEventHandler m_FocusObjectChanged;
+		// ItemClick ... FocusObjectChanged are field-like events (SftTree.6.cs); the events of
+		// SftTree.7.cs are stored in the fields below.
 		ShowToolTipEventHandler m_ShowToolTip;
 		ShowScrollTipEventHandler m_ShowScrollTip;
 		ColumnResizedEventHandler m_ColumnResized;
@@ -640,6 +632,8 @@ namespace Alnonix.SftTreeNET
 		System.EventHandler m_Click;
 		System.EventHandler m_DoubleClick;
 		System.EventHandler m_MouseHover;
+		System.EventHandler m_MouseMoveTimer;
+		System.EventHandler m_MouseMoveHoverTimer;
 
 		System.Windows.Forms.MouseEventHandler m_MouseClick;
 		System.Windows.Forms.MouseEventHandler m_MouseDoubleClick;
@@ -656,11 +650,6 @@ namespace Alnonix.SftTreeNET
 		}
 
 
-		EditAllowedEventHandler m_EditAllowed;
-		EditSetupEventHandler m_EditSetup;
-		EditEndedEventHandler m_EditEnded;
-		EditValidateEventHandler m_EditValidate;
-		EditClickOutsideEventHandler m_EditClickOutside;
 
 
 		[Description("Cleans up any resources being used.")]

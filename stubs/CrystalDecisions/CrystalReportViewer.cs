@@ -69,9 +69,9 @@ namespace CrystalDecisions.Windows.Forms
         {
             DataRow[] list = rows.ToArray();
             if (list.Length == 0) return y;
-            // A child's key columns only repeat its parent row, so they are left out.
+            // A child's key columns only repeat its parent row, so they are left out, as are hidden ones.
             DataColumn[] columns = table.Columns.Cast<DataColumn>()
-                .Where(c => !table.ParentRelations.Cast<DataRelation>().Any(r => r.ChildColumns.Contains(c))).ToArray();
+                .Where(c => c.ColumnMapping != MappingType.Hidden && !table.ParentRelations.Cast<DataRelation>().Any(r => r.ChildColumns.Contains(c))).ToArray();
             int[] widths = columns.Select(c => table.Rows.Cast<DataRow>().Select(r => TextRenderer.MeasureText(Format(r[c]), Font).Width)
                 .Concat(new[] { TextRenderer.MeasureText(c.Caption, bold).Width }).Max() + 16).ToArray();
             y = PaintLine(g, bold, columns.Select(c => c.Caption), widths, x, y, ref right);
