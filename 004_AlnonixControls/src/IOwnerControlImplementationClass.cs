@@ -81,6 +81,14 @@ namespace Alnonix.Controls
 		}
 		//* destructor for IOwnerControlImplementationClass
 
+		// Called when the owning control is disposed, so a pending idle timer cannot pop on a
+		// control whose window is gone.
+		internal void StopTimers()
+		{
+			m_MouseMoveTimer.Stop();
+			m_MouseMoveHoverTimer.Stop();
+		}
+
 
 		// ==================================================
 		/// <summary>

@@ -655,6 +655,7 @@ namespace Alnonix.SftTreeNET
 		[Description("Cleans up any resources being used.")]
 		protected override void Dispose(bool disposing)
 		{
+			m_IOwnerCtrl.StopTimers();
 			if (disposing)
 			{
 				// Settings are saved only on the disposing path, not when the call comes from a

@@ -1,8 +1,5 @@
 using System;
 using Unity.TimeboxerCore.Exceptions;
-using Unity.TimeboxerCore.Util;
-using Unity.TimeboxerCore.Model.Entity;
-using Unity.UniError;
 
 namespace Unity.TimeboxerApp.Exceptions {
     //-------------AppException Subclasses-------------

@@ -139,7 +139,7 @@ namespace Unity.TimeboxerApp.GUI
 			this.workflow.Name = "workflow";
 			this.workflow.Size = new System.Drawing.Size(97, 100);
 			this.workflow.TabIndex = 3;
-			this.workflow.TimeboxStatus = Unity.TimeboxerCore.DTO.TimeboxStatus.InProgress;
+			this.workflow.TimeboxStatus = Unity.TimeboxerCore.DTO.TimeboxStatus.LIVE;
 			this.workflow.StatusChanged += new System.EventHandler(this.workflow_StatusChanged);
 			// 
 			// LeafTimeboxView
@@ -258,7 +258,7 @@ namespace Unity.TimeboxerApp.GUI
 				if (tabPage.Control.GetType().IsAssignableFrom(typeof(TimeboxResourceStatusView)))
 				{
 					// Resource tabs stay disabled while the timebox is UnPlanned.
-					tabPage.Control.Enabled = tabPage.Enabled = !(timebox.Status == TimeboxStatus.UnPlanned);
+					tabPage.Control.Enabled = tabPage.Enabled = !(timebox.Status == TimeboxStatus.SETUP);
 					ResourceCommitmentDTO rCommit = 
 						((TimeboxerModel) GetModel()).GetResourceFacade().GetResourceCommitment(
 						((TimeboxResourceStatusView) tabPage.Control).ResourceCommitmentId);

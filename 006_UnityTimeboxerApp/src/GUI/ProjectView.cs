@@ -2,9 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Unity.UniError;
-using Unity.Timebox;
-using Unity.Timebox.TimeboxEnums;
 using Unity.TimeboxerApp.GUI;
 using Unity.TimeboxerApp.GUI.Menu;
 using Unity.TimeboxerApp.GUI.CustomComponents;

@@ -1,6 +1,5 @@
 using Unity.MVC;
 using Unity.TimeboxerCore;
-using Unity.TimeboxerCore.Domain;
 using Unity.TimeboxerCore.DTO;
 using System.Windows.Forms;
 using Unity.TimeboxerApp.GUI.Dialog;

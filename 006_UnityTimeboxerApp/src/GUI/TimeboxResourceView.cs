@@ -207,7 +207,7 @@ namespace Unity.TimeboxerApp.GUI {
         row.Cells[2].Text = resourceCommitment.Availability.ToString();
         // Both branches set colour, font and tooltip, so a cell that stops alarming loses all
         // three alert marks.
-        if (resourceCommitment.AvailabilityStatus == AlertStatus.Alarm) {
+        if (resourceCommitment.AvailabilityStatus == AlertStatus.WARNING) {
           row.Cells[2].ForeColor = ResourceAlertColor;
           row.Cells[2].Font =
             new Font(lvResources.Font, FontStyle.Bold);
@@ -220,7 +220,7 @@ namespace Unity.TimeboxerApp.GUI {
           row.Cells[2].ToolTipText = "";
         }
         row.Cells[3].Text = resourceCommitment.DurationUnallocated.ToString();
-        if (resourceCommitment.AllocationStatus == AlertStatus.Alarm) {
+        if (resourceCommitment.AllocationStatus == AlertStatus.WARNING) {
           row.Cells[3].ForeColor = ResourceAlertColor;
           row.Cells[3].Font =
             new Font(lvResources.Font, FontStyle.Bold);
@@ -246,7 +246,7 @@ namespace Unity.TimeboxerApp.GUI {
           row.Cells[4].ToolTipText = "";
         }
         row.Cells[5].Text = resourceCommitment.DurationRemaining.ToString();
-        if (resourceCommitment.DurationRemainingStatus == AlertStatus.Alarm) {
+        if (resourceCommitment.DurationRemainingStatus == AlertStatus.WARNING) {
           row.Cells[5].ForeColor = ResourceAlertColor;
           row.Cells[5].Font =
             new Font(lvResources.Font, FontStyle.Bold);
@@ -308,7 +308,7 @@ namespace Unity.TimeboxerApp.GUI {
         var availability = resourceCommitment.Availability;
         cell = new Cell(availability.ToString());
         cell.Editable = true;
-        if (resourceCommitment.AvailabilityStatus == AlertStatus.Alarm) {
+        if (resourceCommitment.AvailabilityStatus == AlertStatus.WARNING) {
           cell.ForeColor = ResourceAlertColor;
           cell.Font = new Font(lvResources.Font, FontStyle.Bold);
           cell.ToolTipText = MessageLoader.GetExceptionTooltipText(this, "Availability");
@@ -323,7 +323,7 @@ namespace Unity.TimeboxerApp.GUI {
 
         var durationUnallocated = resourceCommitment.DurationUnallocated;
         cell = new Cell(durationUnallocated.ToString());
-        if (resourceCommitment.AllocationStatus == AlertStatus.Alarm) {
+        if (resourceCommitment.AllocationStatus == AlertStatus.WARNING) {
           cell.ForeColor = ResourceAlertColor;
           cell.Font = new Font(lvResources.Font, FontStyle.Bold);
           cell.ToolTipText = MessageLoader.GetExceptionTooltipText(this, "PeriodUnallocated");
@@ -340,7 +340,7 @@ namespace Unity.TimeboxerApp.GUI {
         newRow.Cells.Add(cell);
 
         cell = new Cell(resourceCommitment.DurationRemaining.ToString());
-        if (resourceCommitment.DurationRemainingStatus == AlertStatus.Alarm) {
+        if (resourceCommitment.DurationRemainingStatus == AlertStatus.WARNING) {
           cell.ForeColor = ResourceAlertColor;
           cell.Font = new Font(lvResources.Font, FontStyle.Bold);
           cell.ToolTipText =

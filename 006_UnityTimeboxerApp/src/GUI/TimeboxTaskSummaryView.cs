@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using Unity.TimeboxerApp.Controller;
-using Unity.TimeboxerApp.Utils;
 using Unity.TimeboxerCore.DTO;
 using Unity.MVC;
 using Unity.WidgitLibrary;
@@ -26,7 +24,7 @@ namespace Unity.TimeboxerApp.GUI
 
             // Starting value before any timebox has been read. The first UpdateView passes
             // CreateNew, so columns are built whatever status the timebox has.
-            _currentStatus = TimeboxStatus.Closed;
+            _currentStatus = TimeboxStatus.CLOSED;
 
             InitializeComponent();
 
@@ -91,7 +89,7 @@ namespace Unity.TimeboxerApp.GUI
             switch (status)
             {
                 // Create is the only status with editable cells.
-                case TimeboxStatus.Create:
+                case TimeboxStatus.SETUP:
                     lvwTasks.Headers[0, lvwTasks.Columns.Count - 1].Text = MessageLoader.GetColumnText(lvwTasks, "Name");
                     lvwTasks.Headers[0, lvwTasks.Columns.Count - 1].TagString = "Name";
 
@@ -110,7 +108,7 @@ namespace Unity.TimeboxerApp.GUI
                     lvwTasks.CellsEditable = true;
                     break;
                 // Prepare and Run show the same read-only column set.
-                case TimeboxStatus.Prepare:
+                case TimeboxStatus.ABORTED: // no "Prepare" status in the core
 
                     lvwTasks.Headers[0, lvwTasks.Columns.Count - 1].Text = MessageLoader.GetColumnText(lvwTasks, "Name");
                     lvwTasks.Headers[0, lvwTasks.Columns.Count - 1].TagString = "Name";
@@ -150,7 +148,7 @@ namespace Unity.TimeboxerApp.GUI
                     lvwTasks.CellsEditable = false;
 
                     break;
-                case TimeboxStatus.Run:
+                case TimeboxStatus.LIVE:
                     lvwTasks.Headers[0, lvwTasks.Columns.Count - 1].Text = MessageLoader.GetColumnText(lvwTasks, "Name");
                     lvwTasks.Headers[0, lvwTasks.Columns.Count - 1].TagString = "Name";
 

@@ -276,7 +276,7 @@ namespace Unity.TimeboxerApp.GUI
 		
 		protected virtual void LoadTimebox(int timeboxId)
 		{
-			Unity.UniError.UniMessage msg;
+			UniError.UniMessage msg;
 			Unity.TimeboxerCore.Profiles.ITimeboxPermissions permissions = null;
 
 			try
@@ -295,10 +295,10 @@ namespace Unity.TimeboxerApp.GUI
                 }
 
             }
-			catch (Unity.UniError.UniException ex)
+			catch (UniError.UniException ex)
 			{
-				msg = Unity.UniError.UniErrorHandler.GetInstance().Messages.GetMessage(ex.MsgID);
-				Unity.UniError.UniErrorHandler.GetInstance().DisplayError(msg.MsgID,                                   
+				msg = UniError.UniErrorHandler.GetInstance().Messages.GetMessage(ex.MsgID);
+				UniError.UniErrorHandler.GetInstance().DisplayError(msg.MsgID,                                   
                     string.Format(msg.Cause,ex.Args),
 					string.Format(msg.Tip,ex.Args),           
 					string.Format(msg.ResultOfError,ex.Args),
@@ -327,7 +327,7 @@ namespace Unity.TimeboxerApp.GUI
 			// Each lock applies only to a live timebox without the matching permission. The else
 			// branch re-enables the field on a reload after the status or permissions change.
 			if (!permissions.CanChangeEndDateWhenLive
-				&& _timeboxDto.Status == TimeboxStatus.Live)
+				&& _timeboxDto.Status == TimeboxStatus.LIVE)
 			{
 				endDatetime.Enabled = false;
 			}
@@ -337,7 +337,7 @@ namespace Unity.TimeboxerApp.GUI
 			}
 
 			if (!permissions.CanChangeStartDateWhenLive
-				&& _timeboxDto.Status == TimeboxStatus.Live)
+				&& _timeboxDto.Status == TimeboxStatus.LIVE)
 			{
 				startDatetime.Enabled = false;
 			}
@@ -346,7 +346,7 @@ namespace Unity.TimeboxerApp.GUI
 				startDatetime.Enabled = true;
 			}
 			if (!permissions.CanChangeObjectiveWhenLive
-				&& _timeboxDto.Status == TimeboxStatus.Live)
+				&& _timeboxDto.Status == TimeboxStatus.LIVE)
 			{
 				txtObjective.Enabled = false;
 				txtObjective.BackColor = DisabledBackColor;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Unity.TimeboxerCore.DTO;
-using Unity.UniError;
 using Unity.WidgitLibrary;
 
 namespace Unity.TimeboxerApp.GUI
@@ -42,16 +41,16 @@ namespace Unity.TimeboxerApp.GUI
                 }
 
                 // Set the images
-                pbSetup.Image = status == TimeboxStatus.Setup ? ilBoxs.Images["LogoAmber3d.bmp"] : ilBoxs.Images["LogoAmber2d.bmp"];
-                pbLive.Image = status == TimeboxStatus.Live ? ilBoxs.Images["LogoGreen3d.bmp"] : ilBoxs.Images["LogoGreen2d.bmp"];
-                pbClosed.Image = status == TimeboxStatus.Closed ? ilBoxs.Images["LogoGrey3d.bmp"] : ilBoxs.Images["LogoGrey2d.bmp"];
+                pbSetup.Image = status == TimeboxStatus.SETUP ? ilBoxs.Images["LogoAmber3d.bmp"] : ilBoxs.Images["LogoAmber2d.bmp"];
+                pbLive.Image = status == TimeboxStatus.LIVE ? ilBoxs.Images["LogoGreen3d.bmp"] : ilBoxs.Images["LogoGreen2d.bmp"];
+                pbClosed.Image = status == TimeboxStatus.CLOSED ? ilBoxs.Images["LogoGrey3d.bmp"] : ilBoxs.Images["LogoGrey2d.bmp"];
 
                 // Set the radio buttons
                 switch (status)
                 {
                     // Only neighbouring stages are enabled: Setup can move to Live, Closed back to
                     // Live, and Live to either.
-                    case TimeboxStatus.Setup:
+                    case TimeboxStatus.SETUP:
                         rbSetup.Checked = true;
                         rbSetup.Enabled = true;
                         rbLive.Checked = false;
@@ -59,7 +58,7 @@ namespace Unity.TimeboxerApp.GUI
                         rbClosed.Checked = false;
                         rbClosed.Enabled = false;
                         break;
-                    case TimeboxStatus.Live:
+                    case TimeboxStatus.LIVE:
                         rbSetup.Checked = false;
                         rbSetup.Enabled = true;
                         rbLive.Checked = true;
@@ -67,7 +66,7 @@ namespace Unity.TimeboxerApp.GUI
                         rbClosed.Checked = false;
                         rbClosed.Enabled = true;
                         break;
-                    case TimeboxStatus.Closed:
+                    case TimeboxStatus.CLOSED:
                         rbSetup.Checked = false;
                         rbSetup.Enabled = false;
                         rbLive.Checked = false;
@@ -94,15 +93,15 @@ namespace Unity.TimeboxerApp.GUI
             {
                 if (rbSetup.Checked == true)
                 {
-                    return TimeboxStatus.Setup;
+                    return TimeboxStatus.SETUP;
                 }
                 if (rbLive.Checked == true)
                 {
-                    return TimeboxStatus.Live;
+                    return TimeboxStatus.LIVE;
                 }
                 // Reached whenever neither Setup nor Live is checked, including the state left by
                 // the default case.
-                return TimeboxStatus.Closed;
+                return TimeboxStatus.CLOSED;
             }
         }
         #endregion

@@ -77,10 +77,10 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
             if (!_listLoaded)
             {
                 Items.Clear();
-                _comboPositions[Items.Add("<none>")] = DsdmStage.STAGE_UNDEFINED;
-                _comboPositions[Items.Add("Investigate")] = DsdmStage.STAGE_INVESTIGATE;
-                _comboPositions[Items.Add("Refine")] = DsdmStage.STAGE_REFINE;
-                _comboPositions[Items.Add("Consolidate")] = DsdmStage.STAGE_CONSOLIDATE;
+                _comboPositions[Items.Add("<none>")] = DsdmStage.NOT_DSDM;
+                _comboPositions[Items.Add("Investigate")] = DsdmStage.INVESTIGATE;
+                _comboPositions[Items.Add("Refine")] = DsdmStage.REFINE;
+                _comboPositions[Items.Add("Consolidate")] = DsdmStage.CONSOLIDATE;
                 _listLoaded = true;
             }
         }

@@ -132,9 +132,11 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
             ListViewItem item = GetItemAt(point.X, point.Y);
             if (item != null)
             {
-                // Pressing on a resource records its commitment to this timebox in the display
-                // state, or 0 when it has none.
-                ResourceCommitmentDTO newCommitment = _model.GetResourceFacade().GetResourceCommitment(_timeboxId, ((ResourceDTO)item.Tag).Id);
+                // Pressing on a resource records its commitment in this timebox or below it in the
+                // display state, or 0 when it has none (the two-id lookup would create one here).
+                ResourceCommitmentDTO newCommitment = null;
+                foreach (ResourceCommitmentDTO rc in _model.GetResourceFacade().GetResourceCommitments(_model.GetTimeboxFacade().GetTimebox(_timeboxId)))
+                    if (newCommitment == null && rc.ResourceId == ((ResourceDTO)item.Tag).Id) newCommitment = rc;
                 ((TimeboxerDisplayState)_displayState).SelectedResourceCommitmentId = newCommitment == null ? 0 : newCommitment.Id;
             }
         }

@@ -85,16 +85,16 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
                     // variant. An unlisted status gets the plain icon, which has no alert variant.
                     switch (t.Status)
                     {
-                        case TimeboxStatus.Setup:
-                            if (t.AlertStatus == AlertStatus.NoAlert) key = ImageManager.ImageKeys.SetupTimebox3d.ToString();
+                        case TimeboxStatus.SETUP:
+                            if (t.AlertStatus == AlertStatus.NORMAL) key = ImageManager.ImageKeys.SetupTimebox3d.ToString();
                             else key = ImageManager.ImageKeys.SetupTimeboxAlert3d.ToString();
                             break;
-                        case TimeboxStatus.Live:
-                            if (t.AlertStatus == AlertStatus.NoAlert) key = ImageManager.ImageKeys.LiveTimebox3d.ToString();
+                        case TimeboxStatus.LIVE:
+                            if (t.AlertStatus == AlertStatus.NORMAL) key = ImageManager.ImageKeys.LiveTimebox3d.ToString();
                             else key = ImageManager.ImageKeys.LiveTimeboxAlert3d.ToString();
                             break;
-                        case TimeboxStatus.Closed:
-                            if (t.AlertStatus == AlertStatus.NoAlert) key = ImageManager.ImageKeys.ClosedTimebox3d.ToString();
+                        case TimeboxStatus.CLOSED:
+                            if (t.AlertStatus == AlertStatus.NORMAL) key = ImageManager.ImageKeys.ClosedTimebox3d.ToString();
                             else key = ImageManager.ImageKeys.ClosedTimeboxAlert3d.ToString();
                             break;
                         default:
@@ -104,7 +104,7 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
                 }
                 else
                 {
-                    if (t.AlertStatus == AlertStatus.NoAlert) key = ImageManager.ImageKeys.CompositeTimebox3d.ToString();
+                    if (t.AlertStatus == AlertStatus.NORMAL) key = ImageManager.ImageKeys.CompositeTimebox3d.ToString();
                     else key = ImageManager.ImageKeys.CompositeTimeboxAlert3d.ToString();
                 }
                 

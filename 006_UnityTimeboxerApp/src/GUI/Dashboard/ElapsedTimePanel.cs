@@ -38,18 +38,18 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
             int timeboxDays = (metrics == null) ? 0 : metrics.WorkingDayCount;
             // Without metrics the dial falls to the default case: a 0 to 0 dial titled Project in
             // the closed colour.
-            TimeboxStatus status = (metrics == null) ? TimeboxStatus.Composite : metrics.Status;
+            TimeboxStatus status = (metrics == null) ? TimeboxStatus.NONE : metrics.Status;
 
             // Set the text and the value for the dial
             pieElapsed.MinValue = 0;
             pieElapsed.MaxValue = timeboxDays;
             switch (status)
             {
-                case TimeboxStatus.Setup:
+                case TimeboxStatus.SETUP:
                     pieElapsed.Text = String.Format("{0} day timebox", timeboxDays);
                     pieElapsed.CurrentValue = 0;
                     break;
-                case TimeboxStatus.Live:
+                case TimeboxStatus.LIVE:
                     // Set the text
                     if (currentDay < 0)
                     {
@@ -67,7 +67,7 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
                     // Set the value
                     pieElapsed.CurrentValue = currentDay; 
                     break;
-                case TimeboxStatus.Closed:
+                case TimeboxStatus.CLOSED:
                     pieElapsed.Text = String.Format("{0} day timebox", timeboxDays); ;
                     // A closed timebox shows the dial full.
                     pieElapsed.CurrentValue = timeboxDays;
@@ -89,10 +89,10 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
         {
             switch (status)
             {
-                case TimeboxStatus.Setup:
+                case TimeboxStatus.SETUP:
                     ctrl.Color = DashboardView.TimeboxLoadingColor;
                     break;
-                case TimeboxStatus.Live:
+                case TimeboxStatus.LIVE:
                     ctrl.Color = DashboardView.TimeboxElapsedTimeColor;
                     break;
                 // Closed, Composite and any other status share the closed colour.
@@ -118,7 +118,7 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
             if (timebox != null)
             {
                 // Any AlertStatus other than NotSet counts as an alert; no timebox means no alert.
-                pbStatus.Alert = (timebox.AlertStatus == AlertStatus.NotSet) ? false : true;
+                pbStatus.Alert = (timebox.AlertStatus == AlertStatus.NORMAL) ? false : true;
             }
             else
             {
@@ -146,7 +146,7 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
             
             else if (typeof(CompositeTimeboxDTO).IsAssignableFrom(timebox.GetType()))
             {
-                if (timebox.AlertStatus == AlertStatus.NotSet)
+                if (timebox.AlertStatus == AlertStatus.NORMAL)
                 {
                     pbStatus.Image = ImageManager.GetInstance().LargeImages.Images[ImageManager.ImageKeys.CompositeTimebox3d.ToString()];
                 }
@@ -160,9 +160,9 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
 
             }
 
-            else if (timebox.Status == TimeboxStatus.Setup)
+            else if (timebox.Status == TimeboxStatus.SETUP)
             {
-                if (timebox.AlertStatus == AlertStatus.NotSet)
+                if (timebox.AlertStatus == AlertStatus.NORMAL)
                 {
                     pbStatus.Image = ImageManager.GetInstance().LargeImages.Images[ImageManager.ImageKeys.SetupTimebox3d.ToString()];
                 }
@@ -174,9 +174,9 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
                 lblStatus.Text = "Setup";
             }
 
-            else if (timebox.Status == TimeboxStatus.Live)
+            else if (timebox.Status == TimeboxStatus.LIVE)
             {
-                if (timebox.AlertStatus == AlertStatus.NotSet)
+                if (timebox.AlertStatus == AlertStatus.NORMAL)
                 {
                     pbStatus.Image = ImageManager.GetInstance().LargeImages.Images[ImageManager.ImageKeys.LiveTimebox3d.ToString()];
                 }
@@ -188,9 +188,9 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
                 lblStatus.Text = "Live";
             }
             
-            else if (timebox.Status == TimeboxStatus.Closed)
+            else if (timebox.Status == TimeboxStatus.CLOSED)
             {
-                if (timebox.AlertStatus == AlertStatus.NotSet)
+                if (timebox.AlertStatus == AlertStatus.NORMAL)
                 {
                     pbStatus.Image = ImageManager.GetInstance().LargeImages.Images[ImageManager.ImageKeys.ClosedTimebox3d.ToString()];
                 }

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Unity.WidgitLibrary;
-using Unity.UniError;
 using Unity.TimeboxerCore;
 using Unity.TimeboxerApp.Properties;
 using XTable = XPTable.Models;

@@ -68,7 +68,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
             LoadCustomTaskAttributesListView();
             LoadTextWidgits();
             CheckEditPermissions();
-            this.Icon = (_type == TaskType.Task ? Properties.Resources.task : Properties.Resources.requirement);
+            this.Icon = (_type == TaskType.TASK ? Properties.Resources.task : Properties.Resources.requirement);
         }
 
         // Constructor for new tasks
@@ -93,7 +93,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
             LoadCustomTaskAttributesListView();
             LoadTextWidgits();
             CheckEditPermissions();
-            this.Icon = (_type == TaskType.Task ? Properties.Resources.task : Properties.Resources.requirement);
+            this.Icon = (_type == TaskType.TASK ? Properties.Resources.task : Properties.Resources.requirement);
         }
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
             c.Width = 100;
             lvwCustomTaskAttributes.ColumnModel.Columns.Add(c);
 
-            this.Icon = (_type == TaskType.Task ? Properties.Resources.task : Properties.Resources.requirement);
+            this.Icon = (_type == TaskType.TASK ? Properties.Resources.task : Properties.Resources.requirement);
         }
 
         /// <summary>
@@ -182,13 +182,13 @@ namespace Unity.TimeboxerApp.GUI.Dialog
 
             switch (task.DSDMStage)
             {
-                case DsdmStage.Investigate:
+                case DsdmStage.INVESTIGATE:
                     lblActualStage.Text = "Investigate";
                     break;
-                case DsdmStage.Refine:
+                case DsdmStage.REFINE:
                     lblActualStage.Text = "Refine";
                     break;
-                case DsdmStage.Consolidate:
+                case DsdmStage.CONSOLIDATE:
                     lblActualStage.Text = "Consolidate";
                     break;
                 default:
@@ -200,9 +200,9 @@ namespace Unity.TimeboxerApp.GUI.Dialog
             if (timeboxMetrics != null)
                 _tbStatus = timeboxMetrics.Status;
             else
-                _tbStatus = TimeboxStatus.Pending;
+                _tbStatus = TimeboxStatus.SETUP;
             // The estimate stays editable only while the timebox is Pending or the task is new.
-            txtCurrentEstimate.IsEditable = (_tbStatus == TimeboxStatus.Pending || _taskIsNew);
+            txtCurrentEstimate.IsEditable = (_tbStatus == TimeboxStatus.SETUP || _taskIsNew);
         }
 
         /// <summary>
@@ -395,7 +395,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
 
             // The estimate text must parse as a double here. It is written to InitialEstimate only
             // while the timebox is Pending, and is ignored otherwise.
-            if (_tbStatus == TimeboxStatus.Pending)
+            if (_tbStatus == TimeboxStatus.SETUP)
                 task.InitialEstimate = double.Parse(txtCurrentEstimate.Text);
 
             task.MoSCoW = (MoSCoW)Enum.Parse(typeof(MoSCoW), MessageLoader.GetControlLabel(this, "MoSCoWEnum" + cmbMoSCoW.SelectedItem.ToString()));

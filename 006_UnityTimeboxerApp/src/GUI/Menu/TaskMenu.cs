@@ -196,7 +196,7 @@ namespace Unity.TimeboxerApp.GUI.Menu
             {
                 // Only tasks in the DevelopmentPrototyping stage are split. Other selected tasks
                 // are skipped.
-                if (task.DSDMStage == DsdmStage.DevelopmentPrototyping)
+                if (task.DSDMStage == DsdmStage.NOT_DSDM)
                 {
                     TimeboxController controller = new TimeboxController(_mdiMain, _timebox.Id);
                     controller.SplitTaskIntoIRC(task);
@@ -252,7 +252,7 @@ namespace Unity.TimeboxerApp.GUI.Menu
         /// <param name="e"></param>
         private void addTaskToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AddTask(TaskType.Task);
+            AddTask(TaskType.TASK);
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace Unity.TimeboxerApp.GUI.Menu
         /// <param name="e"></param>
         private void addRequirementToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AddTask(TaskType.Requirement);
+            AddTask(TaskType.REQUIREMENT);
         }
 
         /// <summary>
@@ -360,8 +360,8 @@ namespace Unity.TimeboxerApp.GUI.Menu
                 // Id 0 is the unallocated list, where there is no timebox to remove tasks from.
                 removeTaskToolStripMenuItem.Enabled = false;
             }
-            else if (_timebox.Status == (TimeboxStatus.Iterating) ||
-                    _timebox.Status == (TimeboxStatus.Finished) ||
+            else if (_timebox.Status == (TimeboxStatus.LIVE) ||
+                    _timebox.Status == (TimeboxStatus.CLOSED) ||
                 !Clipboard.ContainsData(DataFormats.Text))
             {
                 // This check is reached only when the timebox is non-null with a non-zero Id.
@@ -403,7 +403,7 @@ namespace Unity.TimeboxerApp.GUI.Menu
                     item.Tag = unallocatedTask;
 
                     // Every type other than Task is listed under Add Requirement.
-                    if (unallocatedTask.TaskType == TaskType.Task)
+                    if (unallocatedTask.TaskType == TaskType.TASK)
                     {
                         addTaskToolStripMenuItem.DropDown.Items.Add(item);
                     }

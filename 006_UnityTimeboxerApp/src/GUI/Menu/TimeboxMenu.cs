@@ -176,7 +176,7 @@ namespace Unity.TimeboxerApp.GUI.Menu
 			if ((_timebox != null)) {
 				parentId = _timebox.Id;
 			}
-			_thc.CreateNewTimebox(TimeboxType.Composite, parentId);
+			_thc.CreateNewTimebox(TimeboxType.COMPOSITE, parentId);
 		}
 
 		private void leafTimeboxToolStripMenuItem_Click(object sender, EventArgs e)
@@ -185,7 +185,7 @@ namespace Unity.TimeboxerApp.GUI.Menu
 			if ((_timebox != null)) {
 				parentId = _timebox.Id;
 			}
-			_thc.CreateNewTimebox(TimeboxType.Leaf, parentId);
+			_thc.CreateNewTimebox(TimeboxType.LEAF, parentId);
 		}
 
 		private void setWorkingDaysToolStripMenuItem_Click(object sender, EventArgs e)
@@ -229,7 +229,7 @@ namespace Unity.TimeboxerApp.GUI.Menu
 			}
 			// Post-period report is enabled only when the timebox is closed or none is set. With
 			// none set, the Reporting parent is disabled anyway.
-			if (((_timebox != null) && (_timebox.Status != TimeboxStatus.Closed))) {
+			if (((_timebox != null) && (_timebox.Status != TimeboxStatus.CLOSED))) {
 				postTbReportToolStripMenuItem.Enabled = false;
 			} else {
 				postTbReportToolStripMenuItem.Enabled = true;

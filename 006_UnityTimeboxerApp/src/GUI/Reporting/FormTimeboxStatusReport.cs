@@ -30,10 +30,10 @@ namespace Unity.TimeboxerApp.GUI.Reporting
 
         protected override void LoadWidgits()
         {
-            TaskFacade taskFacade = _model.GetTaskFacade();
+            TimeboxerModel.TaskFacade taskFacade = _model.GetTaskFacade();
             taskFacade.CascadedGetTasks(_timeboxId);
 
-            ResourceFacade resourceFacade = _model.GetResourceFacade();
+            TimeboxerModel.ResourceFacade resourceFacade = _model.GetResourceFacade();
             TimeboxDTO currentTimebox = _model.GetTimeboxFacade().GetTimebox(_timeboxId);
 
             //Build 'Task Summary' Report Field

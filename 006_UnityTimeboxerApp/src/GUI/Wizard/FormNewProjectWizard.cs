@@ -257,7 +257,7 @@ namespace Unity.TimeboxerApp.GUI.Wizard
             {
                 // A new timebox is created only when there is no existing DTO. Both paths then get
                 // the same rename and update.
-                timebox = _model.GetTimeboxFacade().CreateNewTimebox(TimeboxType.BUILD, 0);
+                timebox = _model.GetTimeboxFacade().CreateNewTimebox(TimeboxType.LEAF, 0);
             }
             timebox.Title = name;
             _model.GetTimeboxFacade().UpdateTimebox(timebox);
@@ -286,7 +286,7 @@ namespace Unity.TimeboxerApp.GUI.Wizard
                 // A new task is created only when there is no existing DTO. Both paths then share
                 // the rename and update below.
                 task = _model.GetTaskFacade().CreateNewTask(0,
-                    0, TaskType.DOCUMENT);
+                    0, TaskType.TASK);
             }
             task.Name = name;
             _model.GetTaskFacade().UpdateTask(task, null);
