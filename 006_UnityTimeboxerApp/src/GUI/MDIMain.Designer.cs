@@ -6,6 +6,7 @@ namespace Unity.TimeboxerApp.GUI
 
         protected override void Dispose(bool disposing)
         {
+            DetachFromModel();
             if (disposing && (components != null))
             {
                 components.Dispose();

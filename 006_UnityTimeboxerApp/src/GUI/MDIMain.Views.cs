@@ -8,6 +8,7 @@ namespace Unity.TimeboxerApp.GUI
         partial void ShowViews()
         {
             new TimeboxHierarchyController(this).ShowView();
+            new TimeboxResourceController(this).ShowView();
             _layoutManager.AddView("Dashboard", new DashboardView(_model, _displayState));
         }
 

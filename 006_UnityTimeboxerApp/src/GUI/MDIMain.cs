@@ -256,14 +256,13 @@ namespace Unity.TimeboxerApp.GUI
             e.Cancel = !SaveChangesIfNeeded();
         }
 
-        protected override void OnFormClosed(FormClosedEventArgs e)
+        // The data layer outlives the window and would still forward its events here.
+        private void DetachFromModel()
         {
-            // The data layer outlives the window and still forwards its events here.
             _model.GetProjectFacade().FileUpgradeNeeded -= Model_FileUpgradeNeeded;
             _model.GetMentorFacade().MentorActionAlert -= Model_MentorActionAlert;
             _model.GetMentorFacade().MentorActionQuestion -= Model_MentorActionQuestion;
             _model.GetResourceFacade().AddingResource -= Model_AddingResource;
-            base.OnFormClosed(e);
         }
 
         private void ProjectOpened()

@@ -24,9 +24,9 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
             ColumnModel.Columns.Add(NewColumn("Remaining", 90, true));
         }
 
-        private static TextColumn NewColumn(string text, int width, bool editable)
+        private TextColumn NewColumn(string key, int width, bool editable)
         {
-            TextColumn column = new TextColumn(text, width);
+            TextColumn column = new TextColumn(MessageLoader.GetColumnText(this, key), width);
             column.Editable = editable;
             return column;
         }
@@ -37,7 +37,7 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
         public void Initialise(TimeboxController controller, TimeboxerModel model, TimeboxerDisplayState displayState)
         {
             _model = model;
-            NoItemsText = "No tasks are allocated to this resource.";
+            NoItemsText = MessageLoader.GetControlLabel(this, "NoItemsText");
         }
 
         /// <summary>

@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using UniError;
+using Unity.MVC;
+using Unity.TimeboxerApp.GUI;
+using Unity.TimeboxerApp.GUI.CustomComponents;
+using Unity.TimeboxerApp.GUI.Dashboard;
+using Unity.TimeboxerApp.GUI.Menu;
+using Unity.TimeboxerApp.Properties;
+using Unity.TimeboxerCore;
+using Unity.TimeboxerCore.DTO;
+using Unity.TimeboxerCore.Exceptions;
+using Xunit;
+
+namespace Timeboxer.Tests
+{
+    /// <summary>
+    /// The timebox screens as the main window joins them: the "Timeboxes" tree and its menu, the
+    /// timebox windows, their workflow, and the dashboard.
+    /// </summary>
+    public class TimeboxScreenTests : IDisposable
+    {
+        private readonly MDIMain _main;
+        private readonly List<string> _shown = new List<string>();
+        private Func<Form, DialogResult> _answer = f => DialogResult.OK;
+        private readonly Timer _timer = new Timer();
+        private readonly HashSet<Form> _answered = new HashSet<Form>();
+
+        public TimeboxScreenTests()
+        {
+            Settings.Default.ShowNewProjectWizard = false;
+            Settings.Default.CheckForUpdatesOnStartup = false;
+            UniErrorHandler.GetInstance().LoadMessages(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UniErrorMessages.xml"));
+            _main = new MDIMain();
+            _main.Show();
+            _main.NewProject(this, EventArgs.Empty);
+            _timer.Interval = 50;
+            _timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!f.Visible || !f.Modal) { _answered.Remove(f); continue; }
+                    if (!_answered.Add(f)) continue;
+                    _shown.Add(f.Text);
+                    DialogResult r = _answer(f);
+                    Button b = All(f).OfType<Button>().FirstOrDefault(c => c.DialogResult == r);
+                    if (b != null) b.PerformClick(); else f.Close();
+                }
+            };
+            _timer.Start();
+        }
+
+        public void Dispose()
+        {
+            _answer = f => DialogResult.No;
+            _main.Close();
+            _timer.Dispose();
+            _main.Dispose();
+        }
+
+        private static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control g in All(child)) yield return g;
+            }
+        }
+
+        private static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            Type t = target.GetType();
+            while (t.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
+            return t.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Invoke(target, args);
+        }
+
+        private TimeboxerModel.TimeboxFacade Timeboxes => _main.Model.GetTimeboxFacade();
+        private TreeView Tree => Find<TreeView>(_main, "tvwTimeboxes");
+
+        private TreeNode Node(int timeboxId, TreeNodeCollection nodes = null)
+        {
+            foreach (TreeNode n in nodes ?? Tree.Nodes)
+            {
+                if (n.Tag is TimeboxDTO && ((TimeboxDTO)n.Tag).Id == timeboxId) return n;
+                TreeNode found = Node(timeboxId, n.Nodes);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        /// <summary>Right-clicks the timebox's node and clicks the named item of the timebox menu.</summary>
+        private void Menu(int timeboxId, string item)
+        {
+            TreeNode node = Node(timeboxId);
+            Tree.SelectedNode = node;
+            ContextMenuStrip menu = Tree.ContextMenuStrip;
+            menu.Show(Tree, node.Bounds.Location);
+            ((ToolStripItem)menu.GetType().GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu)).PerformClick();
+            menu.Close();
+        }
+
+        private FormTimebox Window(int timeboxId) => _main.MdiChildren.OfType<FormTimebox>().SingleOrDefault(f => f.TimeboxId == timeboxId);
+
+        private int AddFromMenu(int parentId, string item)
+        {
+            int before = Timeboxes.CascadedGetTimeboxes(0).Select(t => t.Id).DefaultIfEmpty(0).Max();
+            Menu(parentId, item);
+            return Timeboxes.CascadedGetTimeboxes(0).Max(t => t.Id) > before ? Timeboxes.CascadedGetTimeboxes(0).Max(t => t.Id) : 0;
+        }
+
+        private int NewLeaf() => AddFromMenu(0, "leafTimeboxToolStripMenuItem");
+
+        [Fact]
+        public void CompositeAndLeafTimeboxesAreAddedFromTheTreeAndOpenInTheirWindows()
+        {
+            int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
+            Assert.IsType<CompositeTimeboxView>(Window(composite).Controls[0]);
+            int leaf = AddFromMenu(composite, "leafTimeboxToolStripMenuItem");
+
+            Assert.IsType<LeafTimeboxView>(Window(leaf).Controls[0]);
+            Assert.Equal(composite, Timeboxes.GetTimebox(leaf).ParentId);
+            Assert.Same(Node(composite), Node(leaf).Parent);
+            Assert.Equal(leaf, _main.DisplayState.DisplayedTimeboxId);
+            // The mentor's ticker on the dashboard reports the move.
+            Assert.Contains("moved", Find<TextBox>(_main, "txtTicker").Text);
+        }
+
+        [Fact]
+        public void TitleObjectiveAndDatesAreEditedAndAStartAfterTheEndIsRefused()
+        {
+            int leaf = NewLeaf();
+            Window(leaf).Close();
+            Call(Tree.Parent, "Tree_NodeMouseDoubleClick", Tree,
+                new TreeNodeMouseClickEventArgs(Node(leaf), MouseButtons.Left, 2, 0, 0));
+            TimeboxView view = (TimeboxView)Window(leaf).Controls[0];
+            Find<TextBox>(view, "txtTitle").Text = "Sprint A";
+            Find<TextBox>(view, "txtObjective").Text = "Login";
+            DateTimePicker end = Find<DateTimePicker>(view, "endDatetime");
+            end.Value = end.Value.AddDays(7);
+            Call(view, "AttributeValueChanged", view, EventArgs.Empty);
+
+            TimeboxDTO tb = Timeboxes.GetTimebox(leaf);
+            Assert.Equal(new[] { "Sprint A", "Login" }, new[] { tb.Title, tb.Objective });
+            Assert.Equal("Sprint A", Window(leaf).Text);
+            Assert.Equal("Sprint A", Node(leaf).Text);
+
+            Find<DateTimePicker>(view, "startDatetime").Value = tb.EndDate.AddDays(3);
+            Call(view, "AttributeValueChanged", view, EventArgs.Empty);
+            Assert.Equal(new[] { "Timebox Update Failed" }, _shown);
+            Assert.True(Timeboxes.GetTimebox(leaf).StartDate <= Timeboxes.GetTimebox(leaf).EndDate);
+
+            new TimeboxHierarchyController(_main).OpenTimebox(0);
+            ProjectView project = (ProjectView)Window(0).Controls[0];
+            Find<TextBox>(project, "txtTitle").Text = "Apollo";
+            Call(project, "AttributeValueChanged", project, EventArgs.Empty);
+            Assert.Equal("Apollo", Timeboxes.GetTimebox(0).Title);
+        }
+
+        [Fact]
+        public void ATimeboxDroppedOnACompositeInItsListIsReparentedAndOneIsDeletedFromTheTree()
+        {
+            int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
+            int inner = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
+            int leaf = NewLeaf();
+            TimeboxDTO moved = Timeboxes.GetTimebox(inner);
+            moved.ParentId = composite;
+            Timeboxes.UpdateTimebox(moved);
+            new TimeboxHierarchyController(_main).OpenTimebox(composite);
+            ListView list = Find<TimeboxListView>(Window(composite), "lvwTimeboxes");
+            Assert.Single(list.Items);
+
+            // The project's Timeboxes tab: the leaf is dropped on the composite's row.
+            new TimeboxHierarchyController(_main).OpenTimebox(0);
+            TimeboxListView projectList = Find<TimeboxListView>(Window(0), "lvwTimeboxes");
+            ListViewItem target = projectList.Items.Cast<ListViewItem>().First(i => ((TimeboxDTO)i.Tag).Id == composite);
+            Point p = projectList.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
+            Call(projectList, "TimeboxListView_DragDrop", projectList,
+                new DragEventArgs(new DataObject(Timeboxes.GetTimebox(leaf)), 0, p.X, p.Y, DragDropEffects.All, DragDropEffects.Move));
+
+            Assert.Equal(composite, Timeboxes.GetTimebox(leaf).ParentId);
+            new TimeboxHierarchyController(_main).OpenTimebox(composite);
+            Assert.Equal(2, Find<TimeboxListView>(Window(composite), "lvwTimeboxes").Items.Count);
+            Assert.Same(Node(composite), Node(leaf).Parent);
+
+            Menu(leaf, "removeTimeboxToolStripMenuItem");
+            Assert.Null(Timeboxes.GetTimebox(leaf));
+            _main.DisplayState.DisplayedTimeboxId = leaf;   // its window, brought up, finds it gone and closes
+            Assert.Null(Window(leaf));
+            Assert.Null(Node(leaf));
+        }
+
+        [Fact]
+        public void WorkingDaysAndNonWorkingDatesAreSetForALeaf()
+        {
+            int leaf = NewLeaf();
+            DateTime holiday = Timeboxes.GetTimebox(leaf).StartDate.Date.AddDays(1);
+            _answer = f =>
+            {
+                Find<CheckBox>(f, "chkFriday").Checked = false;
+                Find<DateTimePicker>(f, "dtpDate").Value = holiday;
+                Find<Button>(f, "cmdAdd").PerformClick();
+                return DialogResult.OK;
+            };
+            Menu(leaf, "setWorkingDaysToolStripMenuItem");
+
+            TimeboxWorkingDaysDTO days = Timeboxes.GetTimeboxWorkingDays(leaf);
+            Assert.Equal(new[] { "Set Timebox Working Days" }, _shown);
+            Assert.Equal("1111000", days.WorkingWeek.ToString());
+            Assert.Contains(holiday, days.NonWorkingDays);
+        }
+
+        [Fact]
+        public void ALeafGoesLiveClosesAndReopensWithItsCommentsInTheNotesButNotWhileATaskIsOpen()
+        {
+            int leaf = NewLeaf();
+            Control view = Window(leaf).Controls[0];
+            _answer = f => { Find<TextBox>(f, "txtComments").Text = f.Text.StartsWith("Close") ? "done" : "again"; return DialogResult.OK; };
+
+            Find<RadioButton>(view, "rbLive").PerformClick();
+            Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
+            Find<RadioButton>(view, "rbClosed").PerformClick();
+            Assert.Equal(TimeboxStatus.CLOSED, Timeboxes.GetTimebox(leaf).Status);
+            Find<RadioButton>(view, "rbLive").PerformClick();
+            Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
+            Assert.Equal(new[] { "Close Timebox", "Reopen Timebox" }, _shown);
+            Assert.Equal(Environment.NewLine + "Closed: done" + Environment.NewLine + "Reopened: again", Timeboxes.GetTimebox(leaf).Notes);
+
+            _main.Model.GetTaskFacade().CreateNewTask(leaf, 0, TaskType.TASK);
+            Assert.Throws<TasksNotAllClosedException>(() => Find<RadioButton>(view, "rbClosed").PerformClick());
+            Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
+            Assert.True(Find<RadioButton>(view, "rbLive").Checked);
+        }
+
+        [Fact]
+        public void TheDashboardShowsTheSelectedTimeboxDialsColouredByTheCutoffs()
+        {
+            int leaf = NewLeaf();
+            TimeboxerConfiguration.TimeboxAlertCutoffs = new TimeboxAlertCutoffs(80, 100, 60, 80);
+            var resources = _main.Model.GetResourceFacade();
+            var rc = resources.CreateNewResourceCommitment(resources.CreateNewResource(new ResourceDTO("Ann")).Id, leaf);   // 10 days
+            TaskDTO task = _main.Model.GetTaskFacade().CreateNewTask(leaf, 0, TaskType.TASK);
+            task.InitialEstimate = 9;
+            _main.Model.GetTaskFacade().UpdateTask(task, null);
+            _main.Model.GetTaskFacade().AssignResourceCommitment(task.Id, rc.Id);
+            _main.DisplayState.SelectedTimeboxId = leaf;
+
+            PieChartComponent load = Find<PieChartComponent>(_main, "pieLoad"), musts = Find<PieChartComponent>(_main, "pieMusts");
+            Func<PieChartComponent, Color> colour = d => (Color)typeof(PieChartComponent).GetField("_color", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d);
+            Assert.Equal(new[] { "Load 90%", "Musts 100%" }, new[] { load.Text, musts.Text });
+            Assert.Equal(new[] { Color.Orange, Color.Red }, new[] { colour(load), colour(musts) });
+        }
+
+        [Fact]
+        public void TheReportItemsOpenTheirForms()
+        {
+            int leaf = NewLeaf();
+            Menu(leaf, "tbStatusToolStripMenuItem");
+            Assert.Single(_shown);
+        }
+
+        [Fact]
+        public void OnlyNeighbouringWorkflowStatesCanBeChosen()
+        {
+            TimeboxWorkflowView workflow = new TimeboxWorkflowView();
+            Func<string, bool> on = n => Find<RadioButton>(workflow, n).Enabled;
+            workflow.TimeboxStatus = TimeboxStatus.SETUP;
+            Assert.Equal(new[] { true, true, false }, new[] { on("rbSetup"), on("rbLive"), on("rbClosed") });
+            workflow.TimeboxStatus = TimeboxStatus.CLOSED;
+            Assert.Equal(new[] { false, true, true }, new[] { on("rbSetup"), on("rbLive"), on("rbClosed") });
+            Assert.Equal(TimeboxStatus.CLOSED, workflow.TimeboxStatus);
+        }
+
+        [Fact]
+        public void AViewWhoseTimeboxIsNotDisplayedIsUpdatedOnlyOnceItIs()
+        {
+            int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
+            int other = NewLeaf();   // now displayed
+            ListView list = Find<TimeboxListView>(Window(composite), "lvwTimeboxes");
+
+            Timeboxes.CreateNewTimebox(TimeboxType.LEAF, composite);
+            Assert.Empty(list.Items);
+
+            _main.DisplayState.DisplayedTimeboxId = composite;
+            Assert.Single(list.Items);
+        }
+    }
+}
