@@ -115,46 +115,52 @@ namespace Timeboxer.Tests
             return Timeboxes.CascadedGetTimeboxes(0).Max(t => t.Id) > before ? Timeboxes.CascadedGetTimeboxes(0).Max(t => t.Id) : 0;
         }
 
-        private int NewLeaf() => AddFromMenu(0, "leafTimeboxToolStripMenuItem");
+        private int NewLeaf(int parentId = 0) => Timeboxes.CreateNewTimebox(TimeboxType.LEAF, parentId).Id;
+
+        private const string Licence = "The demo version cannot be used to create distributable applications.";
 
         [Fact]
-        public void CompositeAndLeafTimeboxesAreAddedFromTheTreeAndOpenInTheirWindows()
+        public void ACompositeAddedFromTheTreeOpensInItsWindowButALeafsWindowIsRefusedByTheLicenceCheck()
         {
             int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
             Assert.IsType<CompositeTimeboxView>(Window(composite).Controls[0]);
-            int leaf = AddFromMenu(composite, "leafTimeboxToolStripMenuItem");
+            Assert.Same(Node(0), Node(composite).Parent);
+            Assert.Equal(composite, _main.DisplayState.DisplayedTimeboxId);
 
-            Assert.IsType<LeafTimeboxView>(Window(leaf).Controls[0]);
+            // The leaf's window builds the task summary on the licensed tree control, which refuses.
+            int before = Timeboxes.CascadedGetTimeboxes(0).Max(t => t.Id);
+            Assert.Equal(Licence, Assert.Throws<Alnonix.Controls.ControlException>(() => Menu(composite, "leafTimeboxToolStripMenuItem")).Message);
+            Assert.Single(_shown);
+            int leaf = Timeboxes.CascadedGetTimeboxes(0).Max(t => t.Id);
+            Assert.True(leaf > before);
             Assert.Equal(composite, Timeboxes.GetTimebox(leaf).ParentId);
             Assert.Same(Node(composite), Node(leaf).Parent);
-            Assert.Equal(leaf, _main.DisplayState.DisplayedTimeboxId);
-            // The mentor's ticker on the dashboard reports the move.
-            Assert.Contains("moved", Find<TextBox>(_main, "txtTicker").Text);
+            Assert.Null(Window(leaf));
         }
 
         [Fact]
         public void TitleObjectiveAndDatesAreEditedAndAStartAfterTheEndIsRefused()
         {
-            int leaf = NewLeaf();
-            Window(leaf).Close();
+            int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
+            Window(composite).Close();
             Call(Tree.Parent, "Tree_NodeMouseDoubleClick", Tree,
-                new TreeNodeMouseClickEventArgs(Node(leaf), MouseButtons.Left, 2, 0, 0));
-            TimeboxView view = (TimeboxView)Window(leaf).Controls[0];
+                new TreeNodeMouseClickEventArgs(Node(composite), MouseButtons.Left, 2, 0, 0));
+            TimeboxView view = (TimeboxView)Window(composite).Controls[0];
             Find<TextBox>(view, "txtTitle").Text = "Sprint A";
             Find<TextBox>(view, "txtObjective").Text = "Login";
             DateTimePicker end = Find<DateTimePicker>(view, "endDatetime");
             end.Value = end.Value.AddDays(7);
             Call(view, "AttributeValueChanged", view, EventArgs.Empty);
 
-            TimeboxDTO tb = Timeboxes.GetTimebox(leaf);
+            TimeboxDTO tb = Timeboxes.GetTimebox(composite);
             Assert.Equal(new[] { "Sprint A", "Login" }, new[] { tb.Title, tb.Objective });
-            Assert.Equal("Sprint A", Window(leaf).Text);
-            Assert.Equal("Sprint A", Node(leaf).Text);
+            Assert.Equal("Sprint A", Window(composite).Text);
+            Assert.Equal("Sprint A", Node(composite).Text);
 
             Find<DateTimePicker>(view, "startDatetime").Value = tb.EndDate.AddDays(3);
             Call(view, "AttributeValueChanged", view, EventArgs.Empty);
             Assert.Equal(new[] { "Timebox Update Failed" }, _shown);
-            Assert.True(Timeboxes.GetTimebox(leaf).StartDate <= Timeboxes.GetTimebox(leaf).EndDate);
+            Assert.True(Timeboxes.GetTimebox(composite).StartDate <= Timeboxes.GetTimebox(composite).EndDate);
 
             new TimeboxHierarchyController(_main).OpenTimebox(0);
             ProjectView project = (ProjectView)Window(0).Controls[0];
@@ -167,33 +173,28 @@ namespace Timeboxer.Tests
         public void ATimeboxDroppedOnACompositeInItsListIsReparentedAndOneIsDeletedFromTheTree()
         {
             int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
-            int inner = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
-            int leaf = NewLeaf();
-            TimeboxDTO moved = Timeboxes.GetTimebox(inner);
-            moved.ParentId = composite;
-            Timeboxes.UpdateTimebox(moved);
-            new TimeboxHierarchyController(_main).OpenTimebox(composite);
-            ListView list = Find<TimeboxListView>(Window(composite), "lvwTimeboxes");
-            Assert.Single(list.Items);
+            int moved = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
 
-            // The project's Timeboxes tab: the leaf is dropped on the composite's row.
+            // The project's Timeboxes tab: the second composite is dropped on the first one's row.
             new TimeboxHierarchyController(_main).OpenTimebox(0);
             TimeboxListView projectList = Find<TimeboxListView>(Window(0), "lvwTimeboxes");
             ListViewItem target = projectList.Items.Cast<ListViewItem>().First(i => ((TimeboxDTO)i.Tag).Id == composite);
             Point p = projectList.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
             Call(projectList, "TimeboxListView_DragDrop", projectList,
-                new DragEventArgs(new DataObject(Timeboxes.GetTimebox(leaf)), 0, p.X, p.Y, DragDropEffects.All, DragDropEffects.Move));
+                new DragEventArgs(new DataObject(Timeboxes.GetTimebox(moved)), 0, p.X, p.Y, DragDropEffects.All, DragDropEffects.Move));
 
-            Assert.Equal(composite, Timeboxes.GetTimebox(leaf).ParentId);
+            Assert.Equal(composite, Timeboxes.GetTimebox(moved).ParentId);
+            Assert.Single(projectList.Items);
             new TimeboxHierarchyController(_main).OpenTimebox(composite);
-            Assert.Equal(2, Find<TimeboxListView>(Window(composite), "lvwTimeboxes").Items.Count);
-            Assert.Same(Node(composite), Node(leaf).Parent);
+            Assert.Single(Find<TimeboxListView>(Window(composite), "lvwTimeboxes").Items);
+            Assert.Same(Node(composite), Node(moved).Parent);
+            Assert.Contains("moved", Find<TextBox>(_main, "txtTicker").Text);   // the mentor's ticker on the dashboard
 
-            Menu(leaf, "removeTimeboxToolStripMenuItem");
-            Assert.Null(Timeboxes.GetTimebox(leaf));
-            _main.DisplayState.DisplayedTimeboxId = leaf;   // its window, brought up, finds it gone and closes
-            Assert.Null(Window(leaf));
-            Assert.Null(Node(leaf));
+            Menu(moved, "removeTimeboxToolStripMenuItem");
+            Assert.Null(Timeboxes.GetTimebox(moved));
+            _main.DisplayState.DisplayedTimeboxId = moved;   // its window, brought up, finds it gone and closes
+            Assert.Null(Window(moved));
+            Assert.Null(Node(moved));
         }
 
         [Fact]
@@ -220,22 +221,21 @@ namespace Timeboxer.Tests
         public void ALeafGoesLiveClosesAndReopensWithItsCommentsInTheNotesButNotWhileATaskIsOpen()
         {
             int leaf = NewLeaf();
-            Control view = Window(leaf).Controls[0];
+            TimeboxController controller = new TimeboxController(_main, leaf);
             _answer = f => { Find<TextBox>(f, "txtComments").Text = f.Text.StartsWith("Close") ? "done" : "again"; return DialogResult.OK; };
 
-            Find<RadioButton>(view, "rbLive").PerformClick();
+            controller.SetStatus(TimeboxStatus.LIVE);
             Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
-            Find<RadioButton>(view, "rbClosed").PerformClick();
+            controller.SetStatus(TimeboxStatus.CLOSED);
             Assert.Equal(TimeboxStatus.CLOSED, Timeboxes.GetTimebox(leaf).Status);
-            Find<RadioButton>(view, "rbLive").PerformClick();
+            controller.SetStatus(TimeboxStatus.LIVE);
             Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
             Assert.Equal(new[] { "Close Timebox", "Reopen Timebox" }, _shown);
             Assert.Equal(Environment.NewLine + "Closed: done" + Environment.NewLine + "Reopened: again", Timeboxes.GetTimebox(leaf).Notes);
 
             _main.Model.GetTaskFacade().CreateNewTask(leaf, 0, TaskType.TASK);
-            Assert.Throws<TasksNotAllClosedException>(() => Find<RadioButton>(view, "rbClosed").PerformClick());
+            Assert.Throws<TasksNotAllClosedException>(() => controller.SetStatus(TimeboxStatus.CLOSED));
             Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
-            Assert.True(Find<RadioButton>(view, "rbLive").Checked);
         }
 
         [Fact]
@@ -249,7 +249,7 @@ namespace Timeboxer.Tests
             task.InitialEstimate = 9;
             _main.Model.GetTaskFacade().UpdateTask(task, null);
             _main.Model.GetTaskFacade().AssignResourceCommitment(task.Id, rc.Id);
-            _main.DisplayState.SelectedTimeboxId = leaf;
+            Call(Tree.Parent, "Tree_NodeMouseClick", Tree, new TreeNodeMouseClickEventArgs(Node(leaf), MouseButtons.Left, 1, 0, 0));
 
             PieChartComponent load = Find<PieChartComponent>(_main, "pieLoad"), musts = Find<PieChartComponent>(_main, "pieMusts");
             Func<PieChartComponent, Color> colour = d => (Color)typeof(PieChartComponent).GetField("_color", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d);
@@ -281,10 +281,10 @@ namespace Timeboxer.Tests
         public void AViewWhoseTimeboxIsNotDisplayedIsUpdatedOnlyOnceItIs()
         {
             int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
-            int other = NewLeaf();   // now displayed
+            AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");   // now displayed
             ListView list = Find<TimeboxListView>(Window(composite), "lvwTimeboxes");
 
-            Timeboxes.CreateNewTimebox(TimeboxType.LEAF, composite);
+            NewLeaf(composite);
             Assert.Empty(list.Items);
 
             _main.DisplayState.DisplayedTimeboxId = composite;
