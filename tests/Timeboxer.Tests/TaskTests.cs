@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using UniError;
 using Unity.TimeboxerApp.GUI;
 using Unity.TimeboxerApp.GUI.CustomComponents;
 using Unity.TimeboxerApp.GUI.Dialog;
@@ -11,49 +15,53 @@ using Unity.TimeboxerApp.GUI.Menu;
 using Unity.TimeboxerApp.Properties;
 using Unity.TimeboxerCore;
 using Unity.TimeboxerCore.DTO;
+using XPTable.Models;
 using Xunit;
 
 namespace Timeboxer.Tests
 {
     /// <summary>
-    /// The task jobs through the task menu, the task dialog, the custom attribute dialog and the
-    /// timebox controller, on the main window. Modal dialogs are worked by <see cref="_answer"/>.
+    /// The task jobs on a composite's Tasks tab (its task list and task menu), the task dialog and
+    /// the custom attribute dialog, on the main window as Main creates it after its beta check.
+    /// A leaf's window cannot open without the task tree's licence, so the jobs only it offers
+    /// (copy, the tree's columns) are not reached. Each modal box is answered by the next queued action.
     /// </summary>
     public class TaskTests : IDisposable
     {
         private readonly MDIMain _main;
-        private readonly List<string> _shown = new List<string>();
-        private Func<Form, DialogResult> _answer = f => DialogResult.OK;
         private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
-        private readonly HashSet<Form> _answered = new HashSet<Form>();
-        private readonly TimeboxDTO _leaf;
+        private readonly Queue<Action<Form>> _dialogs = new Queue<Action<Form>>();
+        private readonly List<string> _shown = new List<string>();
+        private Form _current;
+        private readonly TimeboxDTO _composite, _leaf;
 
         public TaskTests()
         {
             Settings.Default.ShowNewProjectWizard = false;
             Settings.Default.CheckForUpdatesOnStartup = false;
+            UniErrorHandler.GetInstance().LoadMessages(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UniErrorMessages.xml"));
+            UniErrorHandler.GetInstance().DisplayErrors = true;
             _main = new MDIMain();
             _main.Show();
-            _leaf = Timeboxes.CreateNewTimebox(TimeboxType.LEAF, 0);
             _timer.Interval = 50;
             _timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (!f.Visible || !f.Modal) { _answered.Remove(f); continue; }
-                    if (!_answered.Add(f)) continue;
-                    _shown.Add(f.Text);
-                    DialogResult r = _answer(f);
-                    Button b = All(f).OfType<Button>().FirstOrDefault(c => c.DialogResult == r);
-                    if (b != null) b.PerformClick(); else if (r != DialogResult.None) f.Close();
-                }
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                if (top != null && top != _current && top.Text == "Timebox Mentor") { _current = top; _shown.Add(top.Text); top.BeginInvoke((Action<Form>)(f => Press(f, DialogResult.OK)), top); return; }
+                if (top == null || top == _current || _dialogs.Count == 0) return;
+                _current = top;
+                _shown.Add(top.Text);
+                top.BeginInvoke(_dialogs.Dequeue(), top);   // after this tick, so a box it opens is answered too
             };
             _timer.Start();
+            _composite = Timeboxes.CreateNewTimebox(TimeboxType.COMPOSITE, 0);
+            _leaf = Timeboxes.CreateNewTimebox(TimeboxType.LEAF, _composite.Id);
         }
 
         public void Dispose()
         {
-            _answer = f => DialogResult.No;
+            _dialogs.Clear();
+            _dialogs.Enqueue(f => Press(f, DialogResult.No));   // not saved
             _main.Close();
             _timer.Dispose();
             _main.Dispose();
@@ -67,14 +75,40 @@ namespace Timeboxer.Tests
 
         private static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
 
-        /// <summary>Opens the shared task menu on the leaf with the given selection.</summary>
-        private TaskMenu OpenMenu(params TaskDTO[] selected)
+        /// <summary>Clicks the button for the answer: by text first, as Mono's message boxes need.</summary>
+        private static void Press(Form f, DialogResult r)
         {
-            TaskMenu menu = _main.TaskMenu;
-            menu.Timebox = Timeboxes.GetTimebox(_leaf.Id);
-            menu.Tasks.Clear();
-            foreach (TaskDTO t in selected) menu.Tasks.Add(t);
-            menu.Show(_main, 10, 10);
+            Button[] buttons = All(f).OfType<Button>().ToArray();
+            (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == r.ToString()) ?? buttons.First(b => b.DialogResult == r)).PerformClick();
+        }
+
+        private static void PumpUntil(Func<bool> done)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!done() && sw.ElapsedMilliseconds < 10000) { Application.DoEvents(); Thread.Sleep(20); }
+        }
+
+        /// <summary>Opens the timebox's window as the tree does and gives its Tasks tab's list.</summary>
+        private TaskSummaryView TasksTab(TimeboxDTO timebox)
+        {
+            new TimeboxController(_main, timebox.Id).ShowView();
+            Application.DoEvents();
+            FormTimebox form = _main.MdiChildren.OfType<FormTimebox>().Last();
+            _main.DisplayState.DisplayedTimeboxId = timebox.Id;
+            return All(form).OfType<TaskSummaryView>().Single();
+        }
+
+        private static string[] Names(ListView list) => list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n).ToArray();
+
+        /// <summary>Right-clicks the list over the named task (none: empty space) with the named tasks selected.</summary>
+        private static TaskMenu OpenMenu(TaskSummaryView list, string clicked, params string[] selected)
+        {
+            foreach (ListViewItem i in list.Items) i.Selected = selected.Contains(i.Text);
+            ListViewItem at = list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.Text == clicked);
+            Point p = at == null ? new Point(5, list.ClientSize.Height - 5) : new Point(at.Bounds.X + 5, at.Bounds.Y + at.Bounds.Height / 2);
+            Cursor.Position = list.PointToScreen(p);
+            TaskMenu menu = (TaskMenu)list.ContextMenuStrip;
+            menu.Show(list, p);
             Application.DoEvents();
             return menu;
         }
@@ -87,134 +121,157 @@ namespace Timeboxer.Tests
             TaskDTO t = Tasks.CreateNewTask(timeboxId, 0, TaskType.TASK);
             t.Name = name;
             Tasks.UpdateTask(t, null);
-            return t;
+            return Tasks.GetTask(t.Id);
         }
 
+        /// <summary>Answers the task dialog: names the task and presses OK.</summary>
+        private static Action<Form> Named(string name) => f => { Find<TextBox>(f, "txtName").Text = name; Press(f, DialogResult.OK); };
+
         [Fact]
-        public void TaskMenuAddsAllocatesRemovesAndDeletesTasks()
+        public void TasksTabAddsTasksRequirementsSubTasksAndUnallocatedOnes()
         {
-            TaskDTO spare = NewTask(0, "Spare");
-            TaskMenu menu = OpenMenu();
-            Item(Item(menu, "Add Task").DropDown, "<new>").PerformClick();
-            Item(OpenMenu(), "Add Task").DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == "Spare").PerformClick();
-            Assert.Equal(2, Tasks.GetTasks(_leaf.Id).Count);
+            NewTask(0, "Spare");
+            TaskSummaryView list = TasksTab(_composite);
+            _dialogs.Enqueue(Named("Design"));
+            Item(Item(OpenMenu(list, null), "Add Task").DropDown, "<new>").PerformClick();
+            _dialogs.Enqueue(Named("Goal"));
+            Item(Item(OpenMenu(list, null), "Add Requirement").DropDown, "<new>").PerformClick();
+            _dialogs.Enqueue(Named("Detail"));
+            Item(Item(OpenMenu(list, "Design", "Design"), "Add Task").DropDown, "<new>").PerformClick();
+            Item(Item(OpenMenu(list, null), "Add Task").DropDown, "Spare").PerformClick();
 
-            TaskDTO added = Tasks.GetTasks(_leaf.Id).First(t => t.Name != "Spare");
-            Assert.False(Item(OpenMenu(), "Remove").Enabled);
-            Item(OpenMenu(Tasks.GetTask(spare.Id)), "Remove").PerformClick();
-            Assert.Equal(0, Tasks.GetTask(spare.Id).ParentTimeboxId);
-            Item(OpenMenu(added), "Delete").PerformClick();
-            Assert.Empty(Tasks.GetTasks(_leaf.Id));
-            menu.Close();
+            Assert.Equal(new[] { "Design", "Detail", "Goal", "Spare" }, Names(list));
+            IList<TaskDTO> tasks = Tasks.CascadedGetTasks(_composite.Id);
+            Assert.All(tasks, t => Assert.Equal(_composite.Id, t.ParentTimeboxId));
+            Assert.Equal(TaskType.REQUIREMENT, tasks.Single(t => t.Name == "Goal").TaskType);
+            Assert.Equal(tasks.Single(t => t.Name == "Design").Id, tasks.Single(t => t.Name == "Detail").ParentTaskId);
         }
 
         [Fact]
-        public void AmendDialogSavesValuesAndCancelAsksFirst()
+        public void TasksTabRemovesFromTimeboxAndDeletes()
+        {
+            TaskDTO spare = NewTask(_leaf.Id, "Spare"), old = NewTask(_leaf.Id, "Old");
+            TaskSummaryView list = TasksTab(_composite);
+            Assert.False(Item(OpenMenu(list, null), "Remove").Enabled);
+            Item(OpenMenu(list, "Spare", "Spare"), "Remove").PerformClick();
+            Assert.Equal(0, Tasks.GetTask(spare.Id).ParentTimeboxId);
+            Item(OpenMenu(list, "Old", "Old"), "Delete").PerformClick();
+            Assert.Null(Tasks.GetTasks(0).Concat(Tasks.GetTasks(_leaf.Id)).FirstOrDefault(t => t.Id == old.Id));
+            Assert.Empty(list.Items);
+        }
+
+        [Fact]
+        public void AmendDialogSavesValuesAndAllocationAndCancelAsksFirst()
         {
             CustomTaskAttributeDTO points = Tasks.CreateNewCustomTaskAttribute("Points", typeof(int));
+            ResourceDTO ann = _main.Model.GetResourceFacade().CreateNewResource(new ResourceDTO("Ann"));
+            _main.Model.GetResourceFacade().CreateNewResourceCommitment(ann.Id, _leaf.Id);
             TaskDTO task = NewTask(_leaf.Id, "Report");
-            _answer = f =>
+            TaskSummaryView list = TasksTab(_composite);
+            _dialogs.Enqueue(f =>
             {
-                if (!(f is SetTaskValuesDialog)) return DialogResult.OK;
                 Find<TextBox>(f, "txtName").Text = "Final report";
                 Find<TextBox>(f, "txtCurrentEstimate").Text = "4";
-                Find<ComboBox>(f, "cmbMoSCoW").SelectedItem = "Must";
-                XPTable.Models.Table ctas = Find<XPTable.Models.Table>(f, "lvwCustomTaskAttributes");
-                ctas.TableModel.Rows[0].Cells[2].Text = "8";
-                return DialogResult.OK;
-            };
-            new TimeboxController(_main, _leaf.Id).UpdateTaskUsingDialog(task.Id);
+                ComboBox moscow = Find<ComboBox>(f, "cmbMoSCoW");
+                moscow.SelectedItem = moscow.Items.Cast<object>().First(i => i.ToString().StartsWith("M"));
+                Table resources = Find<Table>(f, "lvwResourceActuals");
+                resources.ContextMenuStrip.Show(resources, new Point(5, 5));
+                ((ToolStripMenuItem)resources.ContextMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().FirstOrDefault(i => i.Text.Contains("Ann"))?.PerformClick();
+                resources.ContextMenuStrip.Close();
+                Find<Table>(f, "lvwCustomTaskAttributes").TableModel.Rows[0].Cells[2].Text = "8";
+                Press(f, DialogResult.OK);
+            });
+            Item(OpenMenu(list, "Report", "Report"), "Amend").PerformClick();
 
             TaskDTO saved = Tasks.GetTask(task.Id);
-            Assert.Equal("Final report", saved.Name);
-            Assert.Equal(4, saved.InitialEstimate);
-            Assert.Equal(MoSCoW.MUST, saved.MoSCoW);
+            Assert.Equal(new object[] { "Final report", 4.0, MoSCoW.MUST }, new object[] { saved.Name, saved.InitialEstimate, saved.MoSCoW });
             Assert.Equal(8, Tasks.GetCTAValue(task.Id, points.Id).Value);
+            Assert.Equal(4.0, _main.Model.GetResourceFacade().GetResourceCommitmentTaskAllocations(saved).Single().ActualDurationRemaining);
+            Assert.Equal(new[] { "Final report" }, Names(list));
 
             // Cancel after a change asks whether to save; No keeps the task as it was.
             _shown.Clear();
-            _answer = f =>
+            _dialogs.Enqueue(f =>
             {
-                if (f is SetTaskValuesDialog) { Find<TextBox>(f, "txtName").Text = "Other"; return DialogResult.Cancel; }
-                return DialogResult.No;
-            };
-            TimeboxController controller = new TimeboxController(_main, _leaf.Id);
-            controller.CreateNewTaskUsingDialog(0, TaskType.TASK);
-            Assert.Contains("Edit Task", _shown);
-            Assert.Single(Tasks.GetTasks(_leaf.Id));
+                TextBox estimate = Find<TextBox>(f, "txtCurrentEstimate");
+                estimate.Text = "5";
+                typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(estimate, new object[] { EventArgs.Empty });
+                Press(f, DialogResult.Cancel);
+            });
+            _dialogs.Enqueue(f => Press(f, DialogResult.No));
+            Item(OpenMenu(list, "Final report", "Final report"), "Amend").PerformClick();
+            Assert.Equal(2, _shown.Count);
+            Assert.Equal(4.0, Tasks.GetTask(task.Id).InitialEstimate);
         }
 
         [Fact]
-        public void CustomAttributesAreMaintainedAndShownAsColumns()
+        public void CustomAttributesAreMaintainedAndOfferedInTheTaskDialog()
         {
-            _answer = f =>
+            TaskSummaryView list = TasksTab(_composite);
+            int rows = -1;
+            _dialogs.Enqueue(f =>
             {
-                if (!(f is MaintainCustomTaskAttributesDialog)) return DialogResult.OK;
                 TextBox name = All(f).OfType<TextBox>().Single();
                 ComboBox type = All(f).OfType<ComboBox>().Single();
-                ListView list = All(f).OfType<ListView>().Single();
+                ListView attributes = All(f).OfType<ListView>().Single();
                 Func<string, Button> button = t => All(f).OfType<Button>().Single(b => b.Text == t);
                 name.Text = "Cost"; type.SelectedItem = "Integer"; button("Add").PerformClick();
                 name.Text = "Temp"; button("Add").PerformClick();
-                list.Items[0].Selected = true;
+                attributes.Items[0].Selected = true;
                 name.Text = "Budget"; type.SelectedItem = "Decimal"; button("Update").PerformClick();
-                list.Items[1].Selected = true; button("Delete").PerformClick();
-                Assert.Single(list.Items);
-                return DialogResult.OK;
-            };
-            Item(OpenMenu(), "Custom Attributes...").PerformClick();
+                attributes.Items[1].Selected = true; button("Delete").PerformClick();
+                rows = attributes.Items.Count;
+                f.Close();
+            });
+            Item(OpenMenu(list, null), "Custom Attributes...").PerformClick();
 
+            Assert.Equal(1, rows);
             CustomTaskAttributeDTO cta = Tasks.GetCustomTaskAttributes().Single();
-            Assert.Equal("Budget", cta.Name);
-            Assert.Equal(typeof(double), cta.Type);
-
-            TaskListViewEx tree = new TaskListViewEx();
-            tree.Headers.Rows = 1;
-            tree.Initialise(new TimeboxController(_main, _leaf.Id), _main.Model, _main.DisplayState);
-            tree.SetupCustomColumns();
-            Assert.Equal(2, tree.Columns.Count);
-            Assert.Equal("Budget", tree.Headers[0, 1].Text);
+            Assert.Equal(new object[] { "Budget", typeof(double) }, new object[] { cta.Name, cta.Type });
+            string offered = null;
+            _dialogs.Enqueue(f => { offered = Find<Table>(f, "lvwCustomTaskAttributes").TableModel.Rows[0].Cells[1].Text; Press(f, DialogResult.OK); });
+            Item(Item(OpenMenu(list, null), "Add Task").DropDown, "<new>").PerformClick();
+            Assert.Equal("Budget", offered);
         }
 
         [Fact]
-        public void CopiedTasksPasteBackAndBadRowsAreRefused()
+        public void PastedRowsBecomeTasksAskingForUnknownResourcesAndBadRowsAreRefused()
         {
-            TaskDTO task = NewTask(_leaf.Id, "Build");
-            task.InitialEstimate = 2;
-            task.MoSCoW = MoSCoW.SHOULD;
-            Tasks.UpdateTask(task, null);
-            TimeboxController controller = new TimeboxController(_main, _leaf.Id);
-            TaskListViewEx tree = new TaskListViewEx();
-            tree.Headers.Rows = 1;
-            tree.Initialise(controller, _main.Model, _main.DisplayState);
-            tree.Headers[0, 0].TagString = "Name";
-            tree.ReloadView();
-            tree.FirstItem.Selected = true;
-            Assert.Equal("Build", tree.FirstItem.Cells[0].Text);
+            TaskSummaryView list = TasksTab(_composite);
+            Clipboard.SetText("Build\t2\tS\tZed\r\nTest\t1\tC\t\r\n");
+            _dialogs.Enqueue(f => Press(f, DialogResult.Yes));   // add Zed
+            ToolStripMenuItem paste = Item(OpenMenu(list, null), "&Paste (Ctrl+V)");
+            Assert.True(paste.Enabled);
+            paste.PerformClick();
+            Assert.Equal(new[] { "Build", "Test" }, Names(list));
+            TaskDTO build = Tasks.CascadedGetTasks(_composite.Id).Single(t => t.Name == "Build");
+            Assert.Equal(new object[] { 2.0, MoSCoW.SHOULD }, new object[] { build.InitialEstimate, build.MoSCoW });
+            Assert.Contains(_main.Model.GetResourceFacade().GetResourceCommitments(build.Id), rc => _main.Model.GetResourceFacade().GetResource(rc.ResourceId).FullName == "Zed");
 
-            tree.TaskListView_Copying(this, EventArgs.Empty);
-            Assert.Equal("Build\t2\tS\t\r\n", Clipboard.GetText());
-            Item(OpenMenu(), "&Paste (Ctrl+V)").PerformClick();
-            TaskDTO pasted = Tasks.GetTasks(_leaf.Id).Single(t => t.Id != task.Id);
-            Assert.Equal(new object[] { "Build", 2.0, MoSCoW.SHOULD }, new object[] { pasted.Name, pasted.InitialEstimate, pasted.MoSCoW });
-
-            UniError.UniErrorHandler.GetInstance().LoadMessages(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UniErrorMessages.xml"));
-            UniError.UniErrorHandler.GetInstance().DisplayErrors = false;
-            controller.ImportTasks("Test\tlots\tM\r\n");
-            Assert.Equal(2, Tasks.GetTasks(_leaf.Id).Count);
+            Clipboard.SetText("More\t1\tM\r\nWrong\tlots\tM\r\n");
+            string cause = null;
+            _dialogs.Enqueue(f => { cause = Find<Label>(f, "lblCause").Text; Press(f, DialogResult.OK); });
+            Item(OpenMenu(list, null), "&Paste (Ctrl+V)").PerformClick();
+            Assert.Equal("The pasted tasks could not be imported: Initial estimate (column 2) not numeric.", cause);
+            Assert.Equal(2, Tasks.CascadedGetTasks(_composite.Id).Count);
         }
 
         [Fact]
-        public void TasksMoveToAnotherTimeboxAndSplitIntoIRC()
+        public void TaskDroppedOnAnotherTasksTabMovesAndSplitsIntoIRC()
         {
-            TaskDTO task = NewTask(_leaf.Id, "Model");
-            TimeboxDTO other = Timeboxes.CreateNewTimebox(TimeboxType.LEAF, 0);
-            new TimeboxController(_main, other.Id).UpdateTasks(new List<TaskDTO> { task });
+            TaskDTO task = NewTask(_leaf.Id, "Model"), plan = NewTask(_leaf.Id, "Plan");
+            TimeboxDTO other = Timeboxes.CreateNewTimebox(TimeboxType.COMPOSITE, 0);
+            TaskDTO dragged = (TaskDTO)TasksTab(_composite).Items.Cast<ListViewItem>().Single(i => i.Text == "Model").Tag;
+            TaskSummaryView target = TasksTab(other);
+            DragEventArgs drop = new DragEventArgs(new DataObject(dragged), 0, 0, 0, DragDropEffects.All, DragDropEffects.Move);
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { drop });
             Assert.Equal(other.Id, Tasks.GetTask(task.Id).ParentTimeboxId);
+            Assert.Equal(new[] { "Model" }, Names(target));
 
-            new TimeboxController(_main, other.Id).SplitTaskIntoIRC(Tasks.GetTask(task.Id));
+            // The menu's Split To IRC item is hidden by its designer code: split through the controller.
+            new TimeboxController(_main, _composite.Id).SplitTaskIntoIRC(Tasks.GetTask(plan.Id));
             Assert.Equal(new[] { DsdmStage.INVESTIGATE, DsdmStage.REFINE, DsdmStage.CONSOLIDATE },
-                Tasks.GetTasks(other.Id, task.Id).Select(t => t.DSDMStage).OrderBy(s => s).ToArray());
+                Tasks.GetTasks(_leaf.Id, plan.Id).Select(t => t.DSDMStage).OrderBy(s => s).ToArray());
         }
     }
 }
