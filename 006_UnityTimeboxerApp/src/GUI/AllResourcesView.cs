@@ -10,50 +10,22 @@ namespace Unity.TimeboxerApp.GUI
     /// a resource's commitment, a double-click edits the resource, and a resource dropped here is
     /// committed to the composite.
     /// </summary>
-    public class AllResourcesView : CtrlViewBase, ILazilyUpdatingView
+    public class AllResourcesView : CompositeTabView
     {
         private ResourcesSummaryView lvwResources;
-        private LazyUpdateStrategy _updateStrategy;
-        private int _timeboxId;
 
         public AllResourcesView(TimeboxerModel model, TimeboxResourceController controller,
             TimeboxerDisplayState displayState, int timeboxId, MDIMain mdiMain)
         {
-            _timeboxId = timeboxId;
             lvwResources = new ResourcesSummaryView();
             lvwResources.Name = "lvwResources";
-            lvwResources.Dock = DockStyle.Fill;
             lvwResources.Initialise(model, controller, displayState, mdiMain, timeboxId);
-            Controls.Add(lvwResources);
-            Dock = DockStyle.Fill;
-
-            SetModel(model);
-            SetController(controller);
-            model.RegisterListener(this);
-            _updateStrategy = new LazyUpdateStrategy(this, displayState);
-            UpdateView(ModelChangeType.FullRefresh);
+            Host(lvwResources, model, controller, displayState, timeboxId);
         }
 
-        public int TimeboxId
+        public override void UpdateView(ModelChangeType changeType)
         {
-            get { return _timeboxId; }
-        }
-
-        public override void ModelChanged(ModelChangeType changeType)
-        {
-            _updateStrategy.NotifiedOfChange(changeType);
-        }
-
-        public void UpdateView(ModelChangeType changeType)
-        {
-            lvwResources.LoadResources(GetTimeboxerModel().GetResourceFacade().CascadedGetResources(_timeboxId));
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-                _updateStrategy.Dispose();
-            base.Dispose(disposing);
+            lvwResources.LoadResources(GetTimeboxerModel().GetResourceFacade().CascadedGetResources(TimeboxId));
         }
     }
 }
