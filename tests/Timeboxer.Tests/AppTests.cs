@@ -15,6 +15,7 @@ using Unity.TimeboxerApp.Properties;
 using Unity.TimeboxerCore;
 using Unity.TimeboxerCore.DTO;
 using Xunit;
+using static Timeboxer.Tests.FormTestHelpers;
 
 namespace Timeboxer.Tests
 {
@@ -66,20 +67,6 @@ namespace Timeboxer.Tests
             _timer.Dispose();
             _main.Dispose();
             Directory.Delete(_folder, true);
-        }
-
-        private static IEnumerable<Control> AllControls(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child)) yield return grandChild;
-            }
-        }
-
-        private static T Find<T>(Control c, string name) where T : Control
-        {
-            return (T)c.Controls.Find(name, true)[0];
         }
 
         private static void PumpUntil(Func<bool> done)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -17,6 +16,7 @@ using Unity.TimeboxerCore.DTO;
 using XPTable.Events;
 using XPTable.Models;
 using Xunit;
+using static Timeboxer.Tests.FormTestHelpers;
 
 namespace Timeboxer.Tests
 {
@@ -83,21 +83,10 @@ namespace Timeboxer.Tests
         private TimeboxerModel.TimeboxFacade Timeboxes => _main.Model.GetTimeboxFacade();
         private TimeboxerModel.ResourceFacade Resources => _main.Model.GetResourceFacade();
 
-        private static IEnumerable<Control> AllControls(Control c) =>
-            c.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(AllControls(child)));
-
-        private static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
-
         /// <summary>Runs a protected On... event method of a control, as its window would.</summary>
         private static void Raise(Control c, string method, EventArgs e)
         {
             c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
-        }
-
-        private static void PumpUntil(Func<bool> done)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < 10000) { Application.DoEvents(); Thread.Sleep(20); }
         }
 
         /// <summary>The docked "Resources" view, as its controller shows it, and its table.</summary>
@@ -129,12 +118,6 @@ namespace Timeboxer.Tests
                 .Concat(((ToolStripMenuItem)menu.Items[0]).DropDownItems.Cast<ToolStripItem>()).ToArray();
             items.First(i => i.Text == item).PerformClick();
             menu.Close();
-        }
-
-        private static void Press(Form f, DialogResult result)
-        {
-            Button button = AllControls(f).OfType<Button>().FirstOrDefault(b => b.DialogResult == result);
-            if (button != null) button.PerformClick(); else f.Close();
         }
 
         private static Action<Form> Name(string name) => f =>

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using UniError;
 using Unity.TimeboxerApp.GUI;
@@ -17,6 +15,7 @@ using Unity.TimeboxerCore;
 using Unity.TimeboxerCore.DTO;
 using XPTable.Models;
 using Xunit;
+using static Timeboxer.Tests.FormTestHelpers;
 
 namespace Timeboxer.Tests
 {
@@ -70,24 +69,6 @@ namespace Timeboxer.Tests
         private TimeboxerModel.TimeboxFacade Timeboxes => _main.Model.GetTimeboxFacade();
         private TimeboxerModel.TaskFacade Tasks => _main.Model.GetTaskFacade();
 
-        private static IEnumerable<Control> All(Control c) =>
-            c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-
-        private static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
-
-        /// <summary>Clicks the button for the answer: by text first, as Mono's message boxes need.</summary>
-        private static void Press(Form f, DialogResult r)
-        {
-            Button[] buttons = All(f).OfType<Button>().ToArray();
-            (buttons.FirstOrDefault(b => b.Text.Replace("&", "") == r.ToString()) ?? buttons.First(b => b.DialogResult == r)).PerformClick();
-        }
-
-        private static void PumpUntil(Func<bool> done)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.ElapsedMilliseconds < 10000) { Application.DoEvents(); Thread.Sleep(20); }
-        }
-
         /// <summary>Opens the timebox's window as the tree does and gives its Tasks tab's list.</summary>
         private TaskSummaryView TasksTab(TimeboxDTO timebox)
         {
@@ -95,7 +76,7 @@ namespace Timeboxer.Tests
             Application.DoEvents();
             FormTimebox form = _main.MdiChildren.OfType<FormTimebox>().Last();
             _main.DisplayState.DisplayedTimeboxId = timebox.Id;
-            return All(form).OfType<TaskSummaryView>().Single();
+            return AllControls(form).OfType<TaskSummaryView>().Single();
         }
 
         private static string[] Names(ListView list) => list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n).ToArray();
@@ -211,10 +192,10 @@ namespace Timeboxer.Tests
             int rows = -1;
             _dialogs.Enqueue(f =>
             {
-                TextBox name = All(f).OfType<TextBox>().Single();
-                ComboBox type = All(f).OfType<ComboBox>().Single();
-                ListView attributes = All(f).OfType<ListView>().Single();
-                Func<string, Button> button = t => All(f).OfType<Button>().Single(b => b.Text == t);
+                TextBox name = AllControls(f).OfType<TextBox>().Single();
+                ComboBox type = AllControls(f).OfType<ComboBox>().Single();
+                ListView attributes = AllControls(f).OfType<ListView>().Single();
+                Func<string, Button> button = t => AllControls(f).OfType<Button>().Single(b => b.Text == t);
                 name.Text = "Cost"; type.SelectedItem = "Integer"; button("Add").PerformClick();
                 name.Text = "Temp"; button("Add").PerformClick();
                 attributes.Items[0].Selected = true;

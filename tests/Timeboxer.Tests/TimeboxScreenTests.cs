@@ -16,6 +16,7 @@ using Unity.TimeboxerCore;
 using Unity.TimeboxerCore.DTO;
 using Unity.TimeboxerCore.Exceptions;
 using Xunit;
+using static Timeboxer.Tests.FormTestHelpers;
 
 namespace Timeboxer.Tests
 {
@@ -48,7 +49,7 @@ namespace Timeboxer.Tests
                     if (!_answered.Add(f)) continue;
                     _shown.Add(f.Text);
                     DialogResult r = _answer(f);
-                    Button b = All(f).OfType<Button>().FirstOrDefault(c => c.DialogResult == r);
+                    Button b = AllControls(f).OfType<Button>().FirstOrDefault(c => c.DialogResult == r);
                     if (b != null) b.PerformClick(); else f.Close();
                 }
             };
@@ -62,17 +63,6 @@ namespace Timeboxer.Tests
             _timer.Dispose();
             _main.Dispose();
         }
-
-        private static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control g in All(child)) yield return g;
-            }
-        }
-
-        private static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
 
         private static object Call(object target, string method, params object[] args)
         {

@@ -7,6 +7,7 @@ using Unity.TimeboxerApp.Properties;
 using Unity.TimeboxerCore;
 using Unity.TimeboxerCore.DTO;
 using Xunit;
+using static Timeboxer.Tests.FormTestHelpers;
 
 namespace Timeboxer.Tests
 {
@@ -37,7 +38,6 @@ namespace Timeboxer.Tests
 
         private TimeboxerModel Model => _main.Model;
 
-        private static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
 
         /// <summary>Runs <paramref name="open"/>, working the wizard it shows with <paramref name="script"/>; fails if none shows.</summary>
         private static void Drive(Action open, Action<FormNewProjectWizard> script)
