@@ -15,7 +15,7 @@ namespace Unity.TimeboxerApp.GUI.Reporting
     {  
         private System.ComponentModel.IContainer components;
         private TimeboxTDS timeboxTDS;
-        private CrptTimeboxStatus crptTimeboxStatus;
+        protected CrptTimeboxStatus crptTimeboxStatus;
 
         /// <summary>
         /// Form to display Timebox Status
