@@ -199,27 +199,29 @@ namespace Timeboxer.Tests
         }
 
         [Fact]
-        public void CommitAllWritesTheTabsActualsRoundedAndStampsTheCommitment()
+        public void CommitAllOnTheLeafWindowsResourceTabWritesItsActualsRoundedStampsTheCommitmentAndGoesBackToTheSummary()
         {
             ResourceCommitmentDTO rc = Resources.GetResourceCommitment(_leaf.Id, _ann.Id);
-            TimeboxResourceStatusView tab = new TimeboxResourceStatusView(_main.Model, new TimeboxController(_main, _leaf.Id),
-                _main.DisplayState, _leaf.Id, rc.Id);
-            bool committed = false;
-            tab.ChangesCommited += (s, e) => committed = true;
-            using (Form form = new Form { Controls = { tab } })
+            Timeboxes.ChangeTimeboxState(_leaf.Id, TimeboxStatus.LIVE);
+            using (new BehindTheTreeLicenceCheck())
             {
-                form.Show();
-                Table grid = Find<Table>(tab, "tgvTasks");
+                new TimeboxHierarchyController(_main).OpenTimebox(_leaf.Id);
+                FormTimebox window = _main.MdiChildren.OfType<FormTimebox>().Single(f => f.TimeboxId == _leaf.Id);
+                Crownwood.DotNetMagic.Controls.TabControl tabs = Find<Crownwood.DotNetMagic.Controls.TabControl>(window, "tabCtrl");
+                Crownwood.DotNetMagic.Controls.TabPage annTab = tabs.TabPages.Cast<Crownwood.DotNetMagic.Controls.TabPage>().Single(p => p.Title == "Ann");
+                Assert.True(annTab.Enabled);
+                tabs.SelectedTab = annTab;
+                Table grid = Find<Table>(annTab, "tgvTasks");
                 Assert.Equal(new[] { "Design 0 2", "Build 0 2" }, grid.TableModel.Rows.Cast<Row>().Select(r => string.Join(" ", r.Cells.Cast<Cell>().Select(c => c.Text))));
                 grid.TableModel.Rows[0].Cells[1].Text = "1.234";
                 grid.TableModel.Rows[0].Cells[2].Text = "-1";                // negative: none left
                 grid.TableModel.Rows[1].Cells[1].Text = "lots";              // not a number: kept
                 grid.TableModel.Rows[1].Cells[2].Text = "3";
-                Find<Button>(tab, "cmdCommit").PerformClick();
+                Find<Button>(annTab, "cmdCommit").PerformClick();
 
-                Assert.True(committed);
+                Assert.Equal(0, tabs.SelectedIndex);                          // back to the Summary tab
                 Assert.Equal(new[] { "Design 1.23 0", "Build 0 3" }, grid.TableModel.Rows.Cast<Row>().Select(r => string.Join(" ", r.Cells.Cast<Cell>().Select(c => c.Text))));
-                Assert.Equal("Last Updated 0 Days Ago On " + TBCoreDate.GetInstance().Today.ToShortDateString(), Find<Label>(tab, "lblLastUpdated").Text);
+                Assert.Equal("Last Updated 0 Days Ago On " + TBCoreDate.GetInstance().Today.ToShortDateString(), Find<Label>(annTab, "lblLastUpdated").Text);
                 Assert.Equal(TBCoreDate.GetInstance().Today, Resources.GetResourceCommitment(rc.Id).TaskAllocsLastUpdated);
             }
         }

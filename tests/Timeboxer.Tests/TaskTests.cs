@@ -22,8 +22,8 @@ namespace Timeboxer.Tests
     /// <summary>
     /// The task jobs on a composite's Tasks tab (its task list and task menu), the task dialog and
     /// the custom attribute dialog, on the main window as Main creates it after its beta check.
-    /// A leaf's window cannot open without the task tree's licence, so the jobs only it offers
-    /// (copy, the tree's columns) are not reached. Each modal box is answered by the next queued action.
+    /// The jobs only a leaf's window offers (its Summary tree, Copy) begin behind the tree's licence
+    /// check. Each modal box is answered by the next queued action.
     /// </summary>
     public class TaskTests : IDisposable
     {
@@ -77,6 +77,14 @@ namespace Timeboxer.Tests
             FormTimebox form = _main.MdiChildren.OfType<FormTimebox>().Last();
             _main.DisplayState.DisplayedTimeboxId = timebox.Id;
             return AllControls(form).OfType<TaskSummaryView>().Single();
+        }
+
+        /// <summary>Opens the leaf's window as a double-click in the Timeboxes tree does and gives its Summary tab's tree.</summary>
+        private TaskListViewEx SummaryTree(TimeboxDTO leaf)
+        {
+            new TimeboxHierarchyController(_main).OpenTimebox(leaf.Id);
+            Application.DoEvents();
+            return AllControls(_main.MdiChildren.OfType<FormTimebox>().Single(f => f.TimeboxId == leaf.Id)).OfType<TaskListViewEx>().Single();
         }
 
         private static string[] Names(ListView list) => list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n).ToArray();
@@ -253,6 +261,33 @@ namespace Timeboxer.Tests
             new TimeboxController(_main, _composite.Id).SplitTaskIntoIRC(Tasks.GetTask(plan.Id));
             Assert.Equal(new[] { DsdmStage.INVESTIGATE, DsdmStage.REFINE, DsdmStage.CONSOLIDATE },
                 Tasks.GetTasks(_leaf.Id, plan.Id).Select(t => t.DSDMStage).OrderBy(s => s).ToArray());
+        }
+
+        [Fact]
+        public void TheLeafsSummaryTreeListsTasksUnderTheirParentsAndCopiesTheSelectedOnes()
+        {
+            TaskDTO design = NewTask(_leaf.Id, "Design"), sketch = Tasks.CreateNewTask(_leaf.Id, design.Id, TaskType.TASK);
+            sketch.Name = "Sketch";
+            sketch.InitialEstimate = 1.5;
+            Tasks.UpdateTask(sketch, null);
+            NewTask(_leaf.Id, "Build");
+            using (new BehindTheTreeLicenceCheck())
+            {
+                TaskListViewEx tree = SummaryTree(_leaf);
+                List<string> rows = new List<string>();
+                for (Alnonix.SftTreeNET.ItemClass item = tree.FirstItem; item != null; item = item.Next)
+                    rows.Add(new string('-', item.Level) + item.Cells[0].Text);
+                Assert.Equal(new[] { "Design", "-Sketch", "Build" }, rows);
+
+                tree.FirstItem.Next.Selected = true;
+                Point at = tree.PointToScreen(new Point(5, 5));                // a right-click's WM_CONTEXTMENU opens the menu
+                Message m = Message.Create(tree.Handle, 0x7B, tree.Handle, (IntPtr)((at.Y << 16) | at.X));
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { m });
+                TaskMenu menu = (TaskMenu)tree.ContextMenuStrip;
+                Item(menu, "&Copy (Ctrl+C)").PerformClick();
+                menu.Close();
+                Assert.Equal("Sketch\t1.5\tM\t\r\n", Clipboard.GetText());
+            }
         }
     }
 }

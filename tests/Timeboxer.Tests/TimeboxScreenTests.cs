@@ -129,28 +129,31 @@ namespace Timeboxer.Tests
         }
 
         [Fact]
-        public void TitleObjectiveAndDatesAreEditedAndAStartAfterTheEndIsRefused()
+        public void ALeafsTitleObjectiveAndDatesAreEditedInItsWindowAndAStartAfterTheEndIsRefused()
         {
-            int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
-            Window(composite).Close();
-            Call(Tree.Parent, "Tree_NodeMouseDoubleClick", Tree,
-                new TreeNodeMouseClickEventArgs(Node(composite), MouseButtons.Left, 2, 0, 0));
-            TimeboxView view = (TimeboxView)Window(composite).Controls[0];
-            Find<TextBox>(view, "txtTitle").Text = "Sprint A";
-            Find<TextBox>(view, "txtObjective").Text = "Login";
-            DateTimePicker end = Find<DateTimePicker>(view, "endDatetime");
-            end.Value = end.Value.AddDays(7);
-            Call(view, "AttributeValueChanged", view, EventArgs.Empty);
+            using (new BehindTheTreeLicenceCheck())
+            {
+                int leaf = AddFromMenu(0, "leafTimeboxToolStripMenuItem");
+                Window(leaf).Close();
+                Call(Tree.Parent, "Tree_NodeMouseDoubleClick", Tree,
+                    new TreeNodeMouseClickEventArgs(Node(leaf), MouseButtons.Left, 2, 0, 0));
+                TimeboxView view = Assert.IsType<LeafTimeboxView>(Window(leaf).Controls[0]);
+                Find<TextBox>(view, "txtTitle").Text = "Sprint A";
+                Find<TextBox>(view, "txtObjective").Text = "Login";
+                DateTimePicker end = Find<DateTimePicker>(view, "endDatetime");
+                end.Value = end.Value.AddDays(7);
+                Call(view, "AttributeValueChanged", view, EventArgs.Empty);
 
-            TimeboxDTO tb = Timeboxes.GetTimebox(composite);
-            Assert.Equal(new[] { "Sprint A", "Login" }, new[] { tb.Title, tb.Objective });
-            Assert.Equal("Sprint A", Window(composite).Text);
-            Assert.Equal("Sprint A", Node(composite).Text);
+                TimeboxDTO tb = Timeboxes.GetTimebox(leaf);
+                Assert.Equal(new[] { "Sprint A", "Login" }, new[] { tb.Title, tb.Objective });
+                Assert.Equal("Sprint A", Window(leaf).Text);
+                Assert.Equal("Sprint A", Node(leaf).Text);
 
-            Find<DateTimePicker>(view, "startDatetime").Value = tb.EndDate.AddDays(3);
-            Call(view, "AttributeValueChanged", view, EventArgs.Empty);
-            Assert.Equal(new[] { "Timebox Update Failed" }, _shown);
-            Assert.True(Timeboxes.GetTimebox(composite).StartDate <= Timeboxes.GetTimebox(composite).EndDate);
+                Find<DateTimePicker>(view, "startDatetime").Value = tb.EndDate.AddDays(3);
+                Call(view, "AttributeValueChanged", view, EventArgs.Empty);
+                Assert.Equal(new[] { "Timebox Update Failed" }, _shown);
+                Assert.True(Timeboxes.GetTimebox(leaf).StartDate <= Timeboxes.GetTimebox(leaf).EndDate);
+            }
 
             new TimeboxHierarchyController(_main).OpenTimebox(0);
             ProjectView project = (ProjectView)Window(0).Controls[0];
@@ -208,24 +211,31 @@ namespace Timeboxer.Tests
         }
 
         [Fact]
-        public void ALeafGoesLiveClosesAndReopensWithItsCommentsInTheNotesButNotWhileATaskIsOpen()
+        public void ALeafsWorkflowButtonsGoLiveCloseAndReopenWithCommentsInTheNotesButDoNotCloseWhileATaskIsOpen()
         {
-            int leaf = NewLeaf();
-            TimeboxController controller = new TimeboxController(_main, leaf);
-            _answer = f => { Find<TextBox>(f, "txtComments").Text = f.Text.StartsWith("Close") ? "done" : "again"; return DialogResult.OK; };
+            using (new BehindTheTreeLicenceCheck())
+            {
+                int leaf = AddFromMenu(0, "leafTimeboxToolStripMenuItem");
+                TimeboxWorkflowView workflow = Find<TimeboxWorkflowView>(Window(leaf), "workflow");
+                Func<string, RadioButton> button = n => Find<RadioButton>(workflow, n);
+                _answer = f => { Find<TextBox>(f, "txtComments").Text = f.Text.StartsWith("Close") ? "done" : "again"; return DialogResult.OK; };
 
-            controller.SetStatus(TimeboxStatus.LIVE);
-            Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
-            controller.SetStatus(TimeboxStatus.CLOSED);
-            Assert.Equal(TimeboxStatus.CLOSED, Timeboxes.GetTimebox(leaf).Status);
-            controller.SetStatus(TimeboxStatus.LIVE);
-            Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
-            Assert.Equal(new[] { "Close Timebox", "Reopen Timebox" }, _shown);
-            Assert.Equal(Environment.NewLine + "Closed: done" + Environment.NewLine + "Reopened: again", Timeboxes.GetTimebox(leaf).Notes);
+                Assert.False(button("rbClosed").Enabled);
+                button("rbLive").PerformClick();
+                Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
+                button("rbClosed").PerformClick();
+                Assert.Equal(TimeboxStatus.CLOSED, Timeboxes.GetTimebox(leaf).Status);
+                Assert.False(button("rbSetup").Enabled);
+                button("rbLive").PerformClick();
+                Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
+                Assert.Equal(new[] { "Close Timebox", "Reopen Timebox" }, _shown);
+                Assert.Equal(Environment.NewLine + "Closed: done" + Environment.NewLine + "Reopened: again", Timeboxes.GetTimebox(leaf).Notes);
 
-            _main.Model.GetTaskFacade().CreateNewTask(leaf, 0, TaskType.TASK);
-            Assert.Throws<TasksNotAllClosedException>(() => controller.SetStatus(TimeboxStatus.CLOSED));
-            Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
+                _main.Model.GetTaskFacade().CreateNewTask(leaf, 0, TaskType.TASK);
+                Assert.Throws<TasksNotAllClosedException>(() => button("rbClosed").PerformClick());
+                Assert.Equal(TimeboxStatus.LIVE, Timeboxes.GetTimebox(leaf).Status);
+                Assert.True(button("rbLive").Checked);
+            }
         }
 
         [Fact]
@@ -253,18 +263,6 @@ namespace Timeboxer.Tests
             int leaf = NewLeaf();
             Menu(leaf, "tbStatusToolStripMenuItem");
             Assert.Single(_shown);
-        }
-
-        [Fact]
-        public void OnlyNeighbouringWorkflowStatesCanBeChosen()
-        {
-            TimeboxWorkflowView workflow = new TimeboxWorkflowView();
-            Func<string, bool> on = n => Find<RadioButton>(workflow, n).Enabled;
-            workflow.TimeboxStatus = TimeboxStatus.SETUP;
-            Assert.Equal(new[] { true, true, false }, new[] { on("rbSetup"), on("rbLive"), on("rbClosed") });
-            workflow.TimeboxStatus = TimeboxStatus.CLOSED;
-            Assert.Equal(new[] { false, true, true }, new[] { on("rbSetup"), on("rbLive"), on("rbClosed") });
-            Assert.Equal(TimeboxStatus.CLOSED, workflow.TimeboxStatus);
         }
 
         [Fact]
