@@ -341,20 +341,22 @@ namespace Alnonix.Controls
             Font font = m_Font != null ? m_Font : pr.DefaultFont;
             szPart = MeasureStringBoxWithAngle(g, m_Text, font, rPartArea.Width, fmt);
             // MaxLines clamps the size along the axis in which lines stack to at least one line
-            // and at most MaxLines lines. For example, with font.Height 15 and MaxLines 2, a
-            // measured height of 52 becomes 30, and a measured height of 0 (empty text) becomes
-            // 15.
+            // and at most MaxLines lines. A line is as high as MeasureString lays one out, which
+            // under Mono is more than font.Height, so LineLimit would draw no line in font.Height.
+            // For example, with a line of 15 and MaxLines 2, a measured height of 52 becomes 30,
+            // and a measured height of 0 (empty text) becomes 15.
             if (pr.MaxLines > 0)
             {
+                Size szLine = Size.Ceiling(g.MeasureString("X", font, int.MaxValue, fmt));
                 // With vertical text the lines stack horizontally, so the width is clamped instead
                 // of the height.
                 if ((fmt.FormatFlags & StringFormatFlags.DirectionVertical) != 0)
                 {
-                    szPart.Width = Math.Min(font.Height * pr.MaxLines, Math.Max(font.Height, szPart.Width));
+                    szPart.Width = Math.Min(szLine.Width * pr.MaxLines, Math.Max(szLine.Width, szPart.Width));
                 }
                 else
                 {
-                    szPart.Height = Math.Min(font.Height * pr.MaxLines, Math.Max(font.Height, szPart.Height));
+                    szPart.Height = Math.Min(szLine.Height * pr.MaxLines, Math.Max(szLine.Height, szPart.Height));
                 }
             }
             // The result and the area it was measured for are stored per size kind, so the checks
