@@ -84,7 +84,8 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
         }
 
         /// <summary>
-        /// Adds a column for each custom task attribute after the status's columns.
+        /// Adds a column for each custom task attribute after the status's columns, then sets the
+        /// horizontal scrolling extent to the width of all the columns.
         /// </summary>
         public void SetupCustomColumns()
         {
@@ -94,6 +95,7 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
                 Headers[0, Columns.Count - 1].Text = cta.Name;
                 Headers[0, Columns.Count - 1].TagObject = cta;
             }
+            RecalcHorizontalExtent();
         }
 
         /// <summary>
