@@ -240,7 +240,9 @@ namespace XPTable.Models
         {
             if (_editor != null && (keyData == Keys.Enter || keyData == Keys.Escape))
             {
-                StopEditing(keyData == Keys.Enter);
+                // Keys are pre-processed outside the window procedure, whose exceptions go to Application.ThreadException.
+                try { StopEditing(keyData == Keys.Enter); }
+                catch (Exception e) { Application.OnThreadException(e); }
                 Focus();
                 return true;
             }

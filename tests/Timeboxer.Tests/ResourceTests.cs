@@ -243,5 +243,23 @@ namespace Timeboxer.Tests
                 Assert.Single(Resources.GetResourceCommitments(Timeboxes.GetTimebox(_composite.Id)));   // none made for the composite
             }
         }
+
+        [Fact]
+        public void EachBadAvailabilityReachesTheErrorHandlerAndTheListStillEdits()
+        {
+            Table list = ResourceList();
+            UniErrorHandler handler = UniErrorHandler.GetInstance();
+            Form dialog = (Form)handler.ErrorDialog;
+            List<string> shown = new List<string>();
+            EventHandler ok = (s, e) => { if (dialog.Visible) { shown.Add(handler.ErrorDialog.Cause); dialog.BeginInvoke((MethodInvoker)dialog.Close); } };
+            bool display = handler.DisplayErrors;
+            handler.DisplayErrors = true;
+            dialog.VisibleChanged += ok;
+            try { EditAvailability(list, "abc"); EditAvailability(list, "x"); }
+            finally { dialog.VisibleChanged -= ok; handler.DisplayErrors = display; }
+            Assert.Equal(new[] { "Input string was not in a correct format.", "Input string was not in a correct format." }, shown);
+            EditAvailability(list, "3");
+            Assert.Equal(3, Resources.GetResourceCommitment(_leaf.Id, _ann.Id).Availability);
+        }
     }
 }
