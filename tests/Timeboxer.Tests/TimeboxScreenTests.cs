@@ -278,5 +278,19 @@ namespace Timeboxer.Tests
             _main.DisplayState.DisplayedTimeboxId = composite;
             Assert.Single(list.Items);
         }
+
+        [Fact]
+        public void ARightClickedNodesMenuActsOnThatNodeAndNotOnTheOneSelectedBefore()
+        {
+            int selected = NewLeaf(), clicked = NewLeaf();
+            Tree.SelectedNode = Node(selected);
+            Point p = Node(clicked).Bounds.Location + new Size(2, 2);
+            foreach (int msg in new[] { 0x204, 0x205 })   // WM_RBUTTONDOWN, WM_RBUTTONUP, as the tree receives them
+                Call(Tree, "WndProc", Message.Create(Tree.Handle, msg, (IntPtr)(msg == 0x204 ? 2 : 0), (IntPtr)(p.Y << 16 | p.X)));
+            ((ToolStripItem)typeof(TimeboxMenu).GetField("removeTimeboxToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Tree.ContextMenuStrip)).PerformClick();
+            Tree.ContextMenuStrip.Close();
+            Assert.NotNull(Timeboxes.GetTimebox(selected));
+            Assert.Null(Timeboxes.GetTimebox(clicked));
+        }
     }
 }

@@ -40,6 +40,8 @@ namespace Unity.TimeboxerApp.GUI
             _menu.Initialise(controller, displayState);
             _menu.Opening += new CancelEventHandler(Menu_Opening);
             tvwTimeboxes.ContextMenuStrip = _menu;
+            // Under Mono the menu opens before NodeMouseClick, so a right-click selects its node on the way down.
+            tvwTimeboxes.MouseDown += delegate(object s, MouseEventArgs e) { if (e.Button == MouseButtons.Right && tvwTimeboxes.GetNodeAt(e.Location) != null) tvwTimeboxes.SelectedNode = tvwTimeboxes.GetNodeAt(e.Location); };
             tvwTimeboxes.NodeMouseClick += new TreeNodeMouseClickEventHandler(Tree_NodeMouseClick);
             tvwTimeboxes.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(Tree_NodeMouseDoubleClick);
             tvwTimeboxes.AfterCollapse += delegate(object s, TreeViewEventArgs e) { _collapsed.Add(Key(e.Node)); };
