@@ -292,5 +292,14 @@ namespace Timeboxer.Tests
             Assert.NotNull(Timeboxes.GetTimebox(selected));
             Assert.Null(Timeboxes.GetTimebox(clicked));
         }
+
+        [Fact]
+        public void DoubleClickingATimeboxWhoseWindowIsOpenBringsThatWindowForward()
+        {
+            int first = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
+            AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");   // its window is now in front
+            Call(Tree.Parent, "Tree_NodeMouseDoubleClick", Tree, new TreeNodeMouseClickEventArgs(Node(first), MouseButtons.Left, 2, 0, 0));
+            Assert.Same(Window(first), _main.ActiveMdiChild);
+        }
     }
 }

@@ -6,9 +6,9 @@ namespace Unity.TimeboxerApp.GUI
 {
     /// <summary>
     /// The window of one timebox inside the main form, holding its project, composite or leaf view.
-    /// The active window's timebox is the displayed one.
+    /// The active window's timebox is the displayed one, and the displayed timebox's window is the active one.
     /// </summary>
-    public class FormTimebox : FormBase
+    public class FormTimebox : FormBase, IDisplayStateObserver
     {
         private int _timeboxId;
         private TimeboxerDisplayState _displayState;
@@ -21,6 +21,7 @@ namespace Unity.TimeboxerApp.GUI
             ClientSize = view.Size;
             view.Dock = DockStyle.Fill;
             Controls.Add(view);
+            displayState.Attach(this);
         }
 
         public int TimeboxId
@@ -33,6 +34,18 @@ namespace Unity.TimeboxerApp.GUI
             base.OnActivated(e);
             if (_displayState.DisplayedTimeboxId != _timeboxId)
                 _displayState.DisplayedTimeboxId = _timeboxId;
+        }
+
+        public void UpdateDisplayState()
+        {
+            if (_displayState.LastChangedEntity == TimeboxerDisplayState.ChangedEntity.DISPLAYED_TIMEBOX && _displayState.DisplayedTimeboxId == _timeboxId)
+                Activate();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            _displayState.Detach(this);
+            base.OnFormClosed(e);
         }
     }
 }
