@@ -274,5 +274,14 @@ namespace Timeboxer.Tests
             Assert.DoesNotContain("Check For Updates", _shown);
             File.Delete(installer);
         }
+
+        [Fact]
+        public void RecentFilesSurviveAReloadOfTheSettings()
+        {
+            string file = Path.Combine(_folder, "kept.tbx");
+            _main.SaveProjectAs(file);
+            Settings.Default.Reload();
+            Assert.Equal(new[] { file }, Settings.Default.RecentFiles.Cast<string>());
+        }
     }
 }

@@ -298,6 +298,8 @@ namespace Unity.TimeboxerApp.GUI
             {
                 Settings.Default.RecentFiles.RemoveAt(4);
             }
+            // Assigned back: Mono saves only a setting that was set, not one changed in place.
+            Settings.Default.RecentFiles = Settings.Default.RecentFiles;
             Settings.Default.Save();
             RefreshRecentFiles();
         }
