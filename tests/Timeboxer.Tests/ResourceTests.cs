@@ -261,5 +261,32 @@ namespace Timeboxer.Tests
             EditAvailability(list, "3");
             Assert.Equal(3, Resources.GetResourceCommitment(_leaf.Id, _ann.Id).Availability);
         }
+
+        [Fact]
+        public void AResourceDroppedOnATaskInALeafsSummaryTreeIsCommittedAndAssigned()
+        {
+            using (new BehindTheTreeLicenceCheck())
+            {
+                new TimeboxHierarchyController(_main).OpenTimebox(_leaf.Id);          // as a double-click in the Timeboxes tree does
+                Form window = _main.MdiChildren.OfType<FormTimebox>().Single(f => f.TimeboxId == _leaf.Id);
+                TaskListViewEx tree = Find<TaskListViewEx>(window, "lvwTasks");
+                Alnonix.SftTreeNET.ItemClass build = Enumerable.Range(0, tree.ItemCollection.TotalItems)
+                    .Select(i => tree.ItemCollection[i]).Single(i => ((TaskDTO)i.TagObject).Name == "Build");
+                Rectangle r = tree.GetDimensions(build.Cells[0]);
+                Point at = tree.PointToScreen(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+                // The drag as the tree gets it from the Resources view or a composite's Resources tab: that
+                // source allows All, and drops only if the tree's DragOver answers with an effect it allows.
+                DataObject data = new DataObject(_bob);
+                DragEventArgs over = new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.None);
+                Raise(tree, "OnDragOver", over);
+                Assert.NotEqual(DragDropEffects.None, over.Effect & over.AllowedEffect);
+                Raise(tree, "OnDragDrop", new DragEventArgs(data, 0, at.X, at.Y, DragDropEffects.All, over.Effect));
+
+                ResourceCommitmentDTO bob = Resources.GetResourceCommitment(_leaf.Id, _bob.Id);
+                Assert.NotNull(bob);
+                Assert.Contains(Resources.GetResourceCommitments(((TaskDTO)build.TagObject).Id), rc => rc.Id == bob.Id);
+                window.Close();
+            }
+        }
     }
 }

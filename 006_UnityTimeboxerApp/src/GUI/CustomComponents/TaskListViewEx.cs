@@ -261,7 +261,7 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
         {
             base.OnDragOver(drgevent);
             drgevent.Effect = _resourceDropPoint && DropTarget is ItemClass && drgevent.Data.GetDataPresent(typeof(ResourceDTO))
-                ? DragDropEffects.Link : DragDropEffects.None;
+                ? DragDropEffects.Move : DragDropEffects.None;
         }
 
         /// <summary>
