@@ -460,6 +460,9 @@ namespace Unity.TimeboxerApp.GUI {
         // axis, so a plain click or double-click does not start one.
         if (SystemInformation.DragSize.Height < Math.Abs(e.Location.Y - _draggingStart.Y)
           || SystemInformation.DragSize.Width < Math.Abs(e.Location.X - _draggingStart.X)) {
+          // Cleared first, even when no row is hit, so one press starts at most one drag: the
+          // moves DoDragDrop dispatches before it returns must not start another.
+          _dragging = false;
           // The row under the original press is dragged, not the row under the current pointer.
           int rowIndex = lvResources.RowIndexAt(_draggingStart);
           if (rowIndex >= 0) {
@@ -469,8 +472,6 @@ namespace Unity.TimeboxerApp.GUI {
             // back onto this list is also accepted.
             this.DoDragDrop(resource, DragDropEffects.All);
           }
-          // Cleared even when no row was hit, so one press starts at most one drag.
-          _dragging = false;
         }
       }
     }
