@@ -301,5 +301,26 @@ namespace Timeboxer.Tests
             Call(Tree.Parent, "Tree_NodeMouseDoubleClick", Tree, new TreeNodeMouseClickEventArgs(Node(first), MouseButtons.Left, 2, 0, 0));
             Assert.Same(Window(first), _main.ActiveMdiChild);
         }
+
+        [Fact]
+        public void ATaskCellOfALeafsSummaryTreeIsEditedInPlaceAndTheValueStoredInTheTask()
+        {
+            using (new BehindTheTreeLicenceCheck())
+            {
+                int leaf = NewLeaf();
+                int id = _main.Model.GetTaskFacade().CreateNewTask(leaf, 0, TaskType.TASK).Id;
+                Call(Tree.Parent, "Tree_NodeMouseDoubleClick", Tree, new TreeNodeMouseClickEventArgs(Node(leaf), MouseButtons.Left, 2, 0, 0));
+                TaskListViewEx tasks = Find<TaskListViewEx>(Window(leaf), "lvwTasks");
+
+                Assert.True(tasks.FirstItem.Cells[1].Edit());   // the estimate, as a click on it or F2 starts
+                TextBox box = tasks.Controls.OfType<TextBox>().Single();
+                box.Text = "5";
+                Call(box, "OnKeyDown", new KeyEventArgs(Keys.Return));
+                Application.DoEvents();
+
+                Assert.Equal(5, _main.Model.GetTaskFacade().GetTask(id).InitialEstimate);
+                Assert.True(box.IsDisposed);
+            }
+        }
     }
 }

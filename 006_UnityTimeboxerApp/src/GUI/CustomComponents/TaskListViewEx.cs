@@ -22,6 +22,7 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
         private bool _cellsEditable;
         private bool _resourceDropPoint;
         private bool _cascadeLoad;
+        private CellClass _pressedCell;
 
         public TaskListViewEx()
         {
@@ -75,8 +76,16 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
             ContextMenuStrip = controller.MdiForm.TaskMenu;
             ContextMenuStrip.Opening -= TaskMenu_Opening;
             ContextMenuStrip.Opening += TaskMenu_Opening;
+            ItemClick -= TaskListViewEx_ItemClick;
+            ItemClick += TaskListViewEx_ItemClick;
+            MouseUp -= TaskListViewEx_MouseUp;
+            MouseUp += TaskListViewEx_MouseUp;
+            KeyDown -= TaskListViewEx_KeyDown;
+            KeyDown += TaskListViewEx_KeyDown;
             EditAllowed -= TaskListViewEx_EditAllowed;
             EditAllowed += TaskListViewEx_EditAllowed;
+            EditSetup -= TaskListViewEx_EditSetup;
+            EditSetup += TaskListViewEx_EditSetup;
             EditEnded -= TaskListViewEx_EditEnded;
             EditEnded += TaskListViewEx_EditEnded;
             DragDetected -= TaskListViewEx_DragDetected;
@@ -218,6 +227,53 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
                 menu.Tasks.Add(task);
         }
 
+        /// <summary>
+        /// A press on a cell of the task already selected is kept, so that the click (not a drag)
+        /// edits the cell.
+        /// </summary>
+        private void TaskListViewEx_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (e.Area == ItemClickAreaEnum.CellSel && e.MouseEv.Button == MouseButtons.Left)
+                _pressedCell = e.Item.Selected ? e.Cell : null;
+        }
+
+        private void TaskListViewEx_MouseUp(object sender, MouseEventArgs e)
+        {
+            // The pointer is read from the screen: under Mono the release that ends the tree's
+            // capture comes in the pane's coordinates.
+            if (_pressedCell != null && _pressedCell == CellFromPoint(PointToClient(MousePosition), false))
+                _pressedCell.Edit();
+            _pressedCell = null;
+        }
+
+        /// <summary>
+        /// F2 edits the selected task's name.
+        /// </summary>
+        private void TaskListViewEx_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.F2 && SelectedItem != null)
+                e.Handled = SelectedItem.Cells[0].Edit();
+        }
+
+        /// <summary>
+        /// A text box over the cell edits it: Return keeps the value, Escape drops it.
+        /// </summary>
+        private void TaskListViewEx_EditSetup(object sender, EditSetupEventArgs e)
+        {
+            TextBox box = new TextBox();
+            box.Text = e.Cell.Text;
+            box.Bounds = e.CellRect;
+            box.KeyDown += delegate(object s, KeyEventArgs k)
+            {
+                if (k.KeyCode == Keys.Return || k.KeyCode == Keys.Escape)
+                    EndEdit(k.KeyCode == Keys.Return);
+            };
+            Controls.Add(box);
+            box.BringToFront();
+            box.Focus();
+            e.EditControl = box;
+        }
+
         private void TaskListViewEx_EditAllowed(object sender, EditAllowedEventArgs e)
         {
             string key = Headers[0, e.Cell.ColumnIndex].TagString;
@@ -225,15 +281,37 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
         }
 
         /// <summary>
-        /// Writes an edited name, estimate or MoSCoW letter back to the task.
+        /// Closes the edit's text box. An accepted value is stored once the tree has closed the edit:
+        /// storing may show messages (the mentor's, the error handler's), and while an edit is open
+        /// the tree's click filter takes clicks on them for clicks outside the edit.
         /// </summary>
         private void TaskListViewEx_EditEnded(object sender, EditEndedEventArgs e)
         {
+            string text = e.EditControl.Text.Trim();
+            e.EditControl.Dispose();
             if (!e.Validated)
                 return;
-            TaskDTO task = _model.GetTaskFacade().GetTask(((TaskDTO)e.Item.TagObject).Id);
-            string text = e.EditControl.Text.Trim();
-            switch (Headers[0, e.Cell.ColumnIndex].TagString)
+            BeginInvoke((MethodInvoker)delegate
+            {
+                // Mono keeps the exception of a BeginInvoke for EndInvoke, so it is handed on here.
+                try
+                {
+                    StoreEdit(e.Item, e.Cell, text);
+                }
+                catch (Exception ex)
+                {
+                    Application.OnThreadException(ex);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Writes an edited name, estimate or MoSCoW letter back to the task.
+        /// </summary>
+        private void StoreEdit(ItemClass item, CellClass cell, string text)
+        {
+            TaskDTO task = _model.GetTaskFacade().GetTask(((TaskDTO)item.TagObject).Id);
+            switch (Headers[0, cell.ColumnIndex].TagString)
             {
                 case "Name":
                     task.Name = text;
