@@ -168,13 +168,22 @@ namespace Timeboxer.Tests
             int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
             int moved = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
 
-            // The project's Timeboxes tab: the second composite is dropped on the first one's row.
+            // The project's Timeboxes tab: the second composite's row is pressed and the pointer taken onto the
+            // first one's, where the list is asked whether to go on and drops. The pointer moves a little at the
+            // drop, and those moves reach the list before the drop does.
             new TimeboxHierarchyController(_main).OpenTimebox(0);
             TimeboxListView projectList = Find<TimeboxListView>(Window(0), "lvwTimeboxes");
-            ListViewItem target = projectList.Items.Cast<ListViewItem>().First(i => ((TimeboxDTO)i.Tag).Id == composite);
-            Point p = projectList.PointToScreen(new Point(target.Bounds.X + 2, target.Bounds.Y + 2));
-            Call(projectList, "TimeboxListView_DragDrop", projectList,
-                new DragEventArgs(new DataObject(Timeboxes.GetTimebox(moved)), 0, p.X, p.Y, DragDropEffects.All, DragDropEffects.Move));
+            Point Row(int id) => projectList.PointToScreen(projectList.Items.Cast<ListViewItem>().First(i => ((TimeboxDTO)i.Tag).Id == id).Bounds.Location + new Size(2, 2));
+            int asked = 0;
+            projectList.QueryContinueDrag += (s, e) =>
+            {
+                if (asked++ == 0) { Cursor.Position += new Size(1, 0); Cursor.Position -= new Size(1, 0); }
+                e.Action = asked == 1 ? DragAction.Drop : DragAction.Cancel;   // a second drag, if one starts, is let go
+            };
+            Cursor.Position = Row(moved);
+            Call(projectList, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            projectList.BeginInvoke((Action)(() => Cursor.Position = Row(composite)));   // runs once the drag is under way
+            Call(projectList, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 0, 10, 0));
 
             Assert.Equal(composite, Timeboxes.GetTimebox(moved).ParentId);
             Assert.Single(projectList.Items);

@@ -153,6 +153,9 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
                 if ((SystemInformation.DragSize.Height < Math.Abs(e.Location.Y - _draggingStart.Y)) 
                     || (SystemInformation.DragSize.Width < Math.Abs(e.Location.X - _draggingStart.X)))
                 {
+                    // Cleared before the drag, so one press starts at most one drag: DoDragDrop returns
+                    // only when the drag ends, and under Mono a move reaches this list before its drop.
+                    _dragging = false;
                     Point p = this.PointToClient(Cursor.Position);
                     ListViewItem item = this.GetItemAt(p.X, p.Y);
 
@@ -162,9 +165,6 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
                         // checks for with the leaf and composite types.
                         this.DoDragDrop((TimeboxDTO)item.Tag, DragDropEffects.All);
                     }
-                    // DoDragDrop returns only when the drag ends. Clearing the flag here lets one
-                    // press start at most one drag, even when no item was hit.
-                    _dragging = false;
                 }
             }          
         }
