@@ -331,5 +331,25 @@ namespace Timeboxer.Tests
                 Assert.True(box.IsDisposed);
             }
         }
+
+        [Fact]
+        public void AClosedLeafWindowsViewsHearNothingMore()
+        {
+            using (new BehindTheTreeLicenceCheck())
+            {
+                int leaf = AddFromMenu(0, "leafTimeboxToolStripMenuItem");
+                TextBox title = Find<TextBox>(Window(leaf), "txtTitle");
+                AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");   // now displayed
+                TimeboxDTO tb = Timeboxes.GetTimebox(leaf);
+                tb.Title = "Sprint B";
+                Timeboxes.UpdateTimebox(tb);   // held for the leaf's views while hidden
+                Window(leaf).Close();
+
+                new TimeboxHierarchyController(_main).OpenTimebox(leaf);
+                Assert.Equal("Sprint B", Window(leaf).Text);
+                Assert.NotEqual("Sprint B", title.Text);
+                Assert.Empty(_shown);
+            }
+        }
     }
 }

@@ -14,6 +14,10 @@ namespace Unity.TimeboxerApp.GUI
             {
                 _displayState.Detach(this);
             }
+            if (_updateStrategy != null)
+            {
+                _updateStrategy.Dispose();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

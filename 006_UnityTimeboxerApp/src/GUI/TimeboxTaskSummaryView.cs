@@ -196,8 +196,8 @@ namespace Unity.TimeboxerApp.GUI
 
         public void UpdateView(Unity.MVC.ModelChangeType changeType)
         {
-            // Skips all model access while the control is being torn down.
-            if (Disposing)
+            // Skips all model access once the control is disposed.
+            if (IsDisposed)
                 return;
             
             TimeboxDTO timebox = ((Unity.TimeboxerCore.TimeboxerModel)GetModel()).GetTimeboxFacade().GetTimebox(_timeboxId);

@@ -43,6 +43,7 @@ namespace Unity.TimeboxerApp.GUI
 		        // Detaches from the shared display state so that it stops notifying a disposed
 		        // view.
 		        _displayState.Detach(this);
+		        _updateStrategy.Dispose();
 		        if( disposing )
 		        {
 		                if(components != null)
