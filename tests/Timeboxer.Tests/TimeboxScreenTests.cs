@@ -126,6 +126,10 @@ namespace Timeboxer.Tests
             Assert.Equal(composite, Timeboxes.GetTimebox(leaf).ParentId);
             Assert.Same(Node(composite), Node(leaf).Parent);
             Assert.Null(Window(leaf));
+
+            // Nothing of the refused window stays registered: a later change goes through.
+            NewLeaf(composite);
+            Assert.Single(_shown);
         }
 
         [Fact]

@@ -190,7 +190,16 @@ namespace Unity.TimeboxerApp.GUI
 			InitializeComponent();
 
 			/* Add a the Task Summary view */
-			_timeboxTaskSummaryView = new TimeboxTaskSummaryView( model, controller, mdiMain, displayState, timeboxId );
+			try
+			{
+				_timeboxTaskSummaryView = new TimeboxTaskSummaryView( model, controller, mdiMain, displayState, timeboxId );
+			}
+			catch
+			{
+				// Refused, the half-built view lets go of the model and display state.
+				Dispose();
+				throw;
+			}
 			_timeboxTaskSummaryView.AllowDrop = true;
 			_timeboxTaskSummaryView.BackColor = Color.Transparent;
 			_timeboxTaskSummaryView.Name = "_timeboxTaskSummaryView";			

@@ -26,7 +26,16 @@ namespace Unity.TimeboxerApp.GUI
             // CreateNew, so columns are built whatever status the timebox has.
             _currentStatus = TimeboxStatus.CLOSED;
 
-            InitializeComponent();
+            try
+            {
+                InitializeComponent();
+            }
+            catch
+            {
+                // A refused tree leaves the view half-built: it lets go of the model and display state.
+                Dispose();
+                throw;
+            }
 
             _timeboxId = timeboxId;
 
