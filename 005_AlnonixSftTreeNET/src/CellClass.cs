@@ -305,9 +305,8 @@ namespace Alnonix.SftTreeNET
 
 				this.OwningControl.CaptureState.ClearCaptureObject();
 
-				// Releasing outside the button cancels the action. The pointer is read from the
-				// screen: under Mono a release queued before the capture keeps the pane's coordinates.
-				if (rCaptureIfAny.Contains(this.OwningControl.PointToClient(Control.MousePosition)))
+				// Releasing outside the button cancels the action.
+				if (rCaptureIfAny.Contains(me.Location))
 				{
 					ItemClickEventArgs ce = new ItemClickEventArgs(this.OwningItem.UsageLocation,
 						ItemClickAreaEnum.ExpandCollapseButton, this.OwningItem, this, null, me);

@@ -95,6 +95,13 @@ namespace Alnonix.SftTreeNET
             // ends a capture is still reported exactly once.
             bool fOwningNotCalled = false;
             UsePermitted(true, true);
+            // A release that ends a capture is placed where the pointer is: under Mono a release
+            // queued before the tree took the capture comes in the pane's coordinates.
+            if (CaptureState.HaveCaptureObject())
+            {
+                Point pt = PointToClient(MousePosition);
+                e = new MouseEventArgs(e.Button, e.Clicks, pt.X, pt.Y, e.Delta);
+            }
 
             if (!CaptureState.HaveCaptureObject())
             {

@@ -239,9 +239,7 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
 
         private void TaskListViewEx_MouseUp(object sender, MouseEventArgs e)
         {
-            // The pointer is read from the screen: under Mono the release that ends the tree's
-            // capture comes in the pane's coordinates.
-            if (_pressedCell != null && _pressedCell == CellFromPoint(PointToClient(MousePosition), false))
+            if (_pressedCell != null && _pressedCell == CellFromPoint(e.Location, false))
                 _pressedCell.Edit();
             _pressedCell = null;
         }
