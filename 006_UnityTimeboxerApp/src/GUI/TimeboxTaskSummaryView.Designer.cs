@@ -17,6 +17,7 @@ namespace Unity.TimeboxerApp.GUI
             if (_updateStrategy != null)
             {
                 _updateStrategy.Dispose();
+                _mdiMain.TaskMenu.Copying -= lvwTasks.TaskListView_Copying;
             }
             if (disposing && (components != null))
             {
