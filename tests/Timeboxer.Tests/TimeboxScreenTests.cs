@@ -198,9 +198,24 @@ namespace Timeboxer.Tests
 
             Menu(moved, "removeTimeboxToolStripMenuItem");
             Assert.Null(Timeboxes.GetTimebox(moved));
-            _main.DisplayState.DisplayedTimeboxId = moved;   // its window, brought up, finds it gone and closes
-            Assert.Null(Window(moved));
             Assert.Null(Node(moved));
+        }
+
+        [Fact]
+        public void TheWindowsOfADeletedTimeboxAndOfItsChildrenCloseWhenAnotherWindowIsInFront()
+        {
+            using (new BehindTheTreeLicenceCheck())
+            {
+                int phase = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
+                int sprint = AddFromMenu(phase, "leafTimeboxToolStripMenuItem");
+                int other = AddFromMenu(0, "leafTimeboxToolStripMenuItem");   // its window is now in front
+
+                Menu(phase, "removeTimeboxToolStripMenuItem");
+                Assert.Null(Window(phase));
+                Assert.Null(Window(sprint));
+                Assert.Same(Window(other), _main.ActiveMdiChild);
+                Assert.Empty(_shown);
+            }
         }
 
         [Fact]

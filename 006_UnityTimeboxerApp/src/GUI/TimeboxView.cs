@@ -268,6 +268,13 @@ namespace Unity.TimeboxerApp.GUI
 		public override void ModelChanged(Unity.MVC.ModelChangeType changeType)
 		{
 			_updateStrategy.NotifiedOfChange(changeType);
+			// The window of a deleted timebox closes now, displayed or not, rather than once it is
+			// activated: a close inside its own activation leaves Mono handling a disposed form.
+			if (changeType >= Unity.MVC.ModelChangeType.REFACTOR && ParentForm != null
+				&& GetTimeboxerModel().GetTimeboxFacade().GetTimebox(TimeboxId) == null)
+			{
+				ParentForm.Close();
+			}
 			base.ModelChanged (changeType);
 		}
 
