@@ -219,6 +219,26 @@ namespace Timeboxer.Tests
         }
 
         [Fact]
+        public void AfterALeafsWindowIsRefusedTheNextClickInTheTreeIsASingleClick()
+        {
+            int refused = NewLeaf(), clicked = NewLeaf();
+            void Click(int id, params int[] messages)
+            {
+                Point p = Node(id).Bounds.Location + new Size(2, 2);
+                foreach (int msg in messages)
+                    Call(Tree, "WndProc", Message.Create(Tree.Handle, msg, (IntPtr)(msg == 0x202 ? 0 : 1), (IntPtr)(p.Y << 16 | p.X)));
+            }
+            Tree.ExpandAll();
+            Click(refused, 0x201, 0x202, 0x203, 0x202);   // WM_LBUTTONDOWN, WM_LBUTTONUP, WM_LBUTTONDBLCLK, WM_LBUTTONUP
+            Assert.Single(_shown);   // the tree's notice
+            Assert.Null(Window(refused));
+
+            Click(clicked, 0x201, 0x202);
+            Assert.Single(_shown);
+            Assert.Equal(clicked, _main.DisplayState.SelectedTimeboxId);
+        }
+
+        [Fact]
         public void WorkingDaysAndNonWorkingDatesAreSetForALeaf()
         {
             int leaf = NewLeaf();

@@ -178,16 +178,25 @@ namespace Unity.TimeboxerApp.GUI
 
         private void Tree_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            if (e.Node.Tag is TimeboxDTO)
-                _controller.OpenTimebox(((TimeboxDTO)e.Node.Tag).Id);
-            else if (e.Node.Tag is TaskDTO)
-                _controller.UpdateTaskUsingDialog(((TaskDTO)e.Node.Tag).Id);
-            else if (e.Node.Tag is ResourceDTO)
-                _controller.OpenResourceCommitment(((TimeboxDTO)e.Node.Parent.Parent.Tag).Id, ((ResourceDTO)e.Node.Tag).Id);
-            else if (TasksFolder.Equals(e.Node.Tag))
-                _controller.OpenTimeboxTaskView(((TimeboxDTO)e.Node.Parent.Tag).Id);
-            else if (ResourcesFolder.Equals(e.Node.Tag))
-                _controller.OpenTimeboxResourceView(((TimeboxDTO)e.Node.Parent.Tag).Id);
+            try
+            {
+                if (e.Node.Tag is TimeboxDTO)
+                    _controller.OpenTimebox(((TimeboxDTO)e.Node.Tag).Id);
+                else if (e.Node.Tag is TaskDTO)
+                    _controller.UpdateTaskUsingDialog(((TaskDTO)e.Node.Tag).Id);
+                else if (e.Node.Tag is ResourceDTO)
+                    _controller.OpenResourceCommitment(((TimeboxDTO)e.Node.Parent.Parent.Tag).Id, ((ResourceDTO)e.Node.Tag).Id);
+                else if (TasksFolder.Equals(e.Node.Tag))
+                    _controller.OpenTimeboxTaskView(((TimeboxDTO)e.Node.Parent.Tag).Id);
+                else if (ResourcesFolder.Equals(e.Node.Tag))
+                    _controller.OpenTimeboxResourceView(((TimeboxDTO)e.Node.Parent.Tag).Id);
+            }
+            catch (Exception ex)
+            {
+                // Shown by the error handler here: leaving the tree's mouse-up, it would keep Mono's click
+                // count at two, and every later click would be a double-click.
+                Application.OnThreadException(ex);
+            }
         }
 
         /// <summary>The menu acts on the selected timebox node, or on none.</summary>
