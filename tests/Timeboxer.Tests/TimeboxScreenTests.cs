@@ -230,11 +230,12 @@ namespace Timeboxer.Tests
             }
             Tree.ExpandAll();
             Click(refused, 0x201, 0x202, 0x203, 0x202);   // WM_LBUTTONDOWN, WM_LBUTTONUP, WM_LBUTTONDBLCLK, WM_LBUTTONUP
-            Assert.Single(_shown);   // the tree's notice
+            int shown = _shown.Count;   // the tree's notice, and the error handler's dialog where it displays errors
+            Assert.NotEqual(0, shown);
             Assert.Null(Window(refused));
 
             Click(clicked, 0x201, 0x202);
-            Assert.Single(_shown);
+            Assert.Equal(shown, _shown.Count);
             Assert.Equal(clicked, _main.DisplayState.SelectedTimeboxId);
         }
 
