@@ -59,6 +59,14 @@ namespace Unity.TimeboxerCore.DTO
             return true;
         }
 
+        /// <summary>
+        /// Consistent with Equals: DTOs that are equal share the same Id, so they hash alike.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return _id.GetHashCode();
+        }
+
 
     }
 }
