@@ -149,6 +149,9 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
                 }
                 catch (Exception)
                 {
+                    task.ResourceCommitmentAllocations.Remove(alloc);
+                    rc.TaskAllocations.Remove(alloc);
+                    throw;
                 }
             }
 
