@@ -108,13 +108,9 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
         {
         	_session.Reconnect();
         }
-        try 
-        {
-          // Any exception from the flush is swallowed, so callers get no signal that a save
-          // failed.
-          _session.Flush();
-        }
-        catch (Exception) {}
+        // Any exception from the flush is passed on, so callers learn that a save
+        // failed.
+        _session.Flush();
       }
     }
 
