@@ -123,10 +123,10 @@ namespace Unity.TimeboxerCore.DataAccess.SQLDataAccess
             {
                 // Find parent timebox, could be lurking anywhere
                 Timebox parent = GetEntityById<Timebox>(parentId);
-                // This test passes only when the loaded type is exactly CompositeTimebox or a base
-                // of it, so an unknown id or a leaf parent returns an empty list.
+                // This test passes only when the loaded type is CompositeTimebox or derives from
+                // it, so an unknown id or a leaf parent returns an empty list.
                 if (parent != null 
-                    && parent.GetType().IsAssignableFrom(typeof(CompositeTimebox)))
+                    && typeof(CompositeTimebox).IsAssignableFrom(parent.GetType()))
                 {
 
                     foreach (Timebox tb in ((CompositeTimebox)parent).ChildTimeboxes)
