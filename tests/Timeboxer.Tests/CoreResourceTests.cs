@@ -76,6 +76,7 @@ namespace Timeboxer.Tests
             string asked = null;
             Resources.AddingResource += (s, e) => { asked = e.ShortName; Resources.CreateNewResource(new ResourceDTO(e.ShortName)); };
             Model.GetDataTransferFacade().ImportTasksFromString("Login\t2\tM\tAnn,Cy\r\nHelp page\t1.5\tc\r\n", tb.Id);
+            Model.GetDataTransferFacade().ImportTasksFromString("Review\t1\tS\tCy, Ann\r\n", tb.Id);   // a space after the comma, as typed
 
             Assert.Equal("Cy", asked);
             var tasks = Tasks.GetTasks(tb.Id);
@@ -83,6 +84,7 @@ namespace Timeboxer.Tests
             Assert.Equal(2, login.InitialEstimate);
             Assert.Equal(2, Resources.GetResourceCommitmentTaskAllocations(login).Count);
             Assert.Equal(MoSCoW.COULD, tasks.Single(t => t.Name == "Help page").MoSCoW);
+            Assert.Equal(2, Resources.GetResourceCommitmentTaskAllocations(tasks.Single(t => t.Name == "Review")).Count);
         }
 
         [Theory]

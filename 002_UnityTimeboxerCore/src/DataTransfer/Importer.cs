@@ -157,7 +157,7 @@ namespace Unity.TimeboxerCore.DataTransfer
         private IList<Resource> StringToResources(String resources)
         {
             IList<Resource> resCommits = new List<Resource>();
-            string[] resourceArray = resources.Split(',');
+            string[] resourceArray = resources.Split(',').Select(r => r.Trim()).ToArray();
 
             foreach (string resource in resourceArray)
             {
@@ -166,7 +166,7 @@ namespace Unity.TimeboxerCore.DataTransfer
                     continue;
                 }
 
-                // The name is looked up untrimmed, so "a, b" searches for " b".
+                // The name is looked up trimmed, so "a, b" searches for "b".
                 Resource res = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO().GetResource(resource);
 
                 if (res == null)
