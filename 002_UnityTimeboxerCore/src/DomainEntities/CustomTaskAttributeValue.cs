@@ -89,10 +89,18 @@ namespace Unity.TimeboxerCore.DomainEntities
             }
             set 
             {
-                // causes a problem for integer attributes as the
-                // valueStr can something like 340.0000.  Convert
-                // will complain that it is not right integer
-                _value = Convert.ChangeType(value, Attribute.Type);
+                // for integer attributes the valueStr can be something
+                // like 340.0000, so it is read as a decimal first and
+                // then converted to the integer type
+                TypeCode typeCode = Type.GetTypeCode(Attribute.Type);
+                if (value != null && typeCode >= TypeCode.SByte && typeCode <= TypeCode.UInt64)
+                {
+                    _value = Convert.ChangeType(Decimal.Parse(value), Attribute.Type);
+                }
+                else
+                {
+                    _value = Convert.ChangeType(value, Attribute.Type);
+                }
 
             }
         }
