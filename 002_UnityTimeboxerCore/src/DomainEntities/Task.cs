@@ -513,11 +513,11 @@ namespace Unity.TimeboxerCore.DomainEntities
       {
         //Check there's not a closed loop
         Task ti = value;
-        // Walks up from the new parent by Id; finding this task means the new parent would be a
-        // descendant. Two unsaved tasks that share the same Id would also match.
+        // Walks up from the new parent; finding this task means the new parent would be a
+        // descendant. Unsaved tasks (Id zero) are matched by reference only.
         while (ti != null)
         {
-          if (ti.Id == this.Id) 
+          if (ti == this || (ti.Id != 0 && ti.Id == this.Id)) 
             throw new TaskHierarchyClosedLoopException("");
           ti = ti.ParentTask;
         }  
