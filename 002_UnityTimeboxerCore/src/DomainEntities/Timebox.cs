@@ -322,11 +322,11 @@ namespace Unity.TimeboxerCore.DomainEntities
 
                 // Check for timebox hierarchy closed loops before committing this move
                 Timebox t = value;
-                // Walks up from the new parent; meeting this Id again would make a cycle. New
-                // entities all have Id 0, so any unsaved ancestor also matches.
+                // Walks up from the new parent; meeting this timebox again would make a cycle.
+                // Unsaved entities all have Id 0, so they are matched by reference only.
                 while (t != null)
                 {
-                    if (t.Id == this.Id)
+                    if (t == this || (this.Id != 0 && t.Id == this.Id))
                     {
                         throw new TimeboxHierarchyClosedLoopException("");
                     }
