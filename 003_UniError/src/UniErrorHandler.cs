@@ -27,6 +27,7 @@ namespace UniError
 		private static UniErrorHandler		_uniErrorHandler; 
 		private UniMessages					_uniMessages;
 		private IUniErrorDialog				_uniErrorDialog;
+		private Control						_uiThreadControl;
 		private bool						_displayErrors;
 		private bool						_logErrors;
 		private bool						_logMessages;
@@ -146,6 +147,11 @@ namespace UniError
 			// Initialize UniErrorDialog
 			_uniErrorDialog = new UniErrorDialog();
 
+			// A control whose handle is made on this thread, so calls from other threads can be
+			// marshalled to it. The dialog's own handle is made only when it is shown.
+			_uiThreadControl = new Control();
+			IntPtr uiThreadHandle = _uiThreadControl.Handle;
+
 		}
 
 		#endregion
@@ -159,6 +165,8 @@ namespace UniError
 		// Implementation of IDisposable.Dispose 
 		public void Dispose ()
 		{
+			Application.ThreadException -= new ThreadExceptionEventHandler (UniThreadExceptionHandler);
+			GC.SuppressFinalize(this);
 			_uniErrorHandler = null;
 		}
 		#endregion
@@ -270,10 +278,18 @@ namespace UniError
 			}
 		}
 
+		private delegate void DisplayErrorCallback(string msgID, string cause, string tip, string resultOfError, Exception exception);
+
 		public void DisplayError(string msgID, string cause, string tip, string resultOfError, Exception exception)
 		{
 			if( !_displayErrors )
 				return;
+
+			if( _uiThreadControl.InvokeRequired )
+			{
+				_uiThreadControl.Invoke( new DisplayErrorCallback( DisplayError ), new object[] { msgID, cause, tip, resultOfError, exception } );
+				return;
+			}
 
 			// Properties are assigned before ShowDialog so the dialog's Load handler sees the
 			// exception. The same dialog instance is reused for every error.
