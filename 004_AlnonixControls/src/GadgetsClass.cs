@@ -686,6 +686,7 @@ namespace Alnonix.Controls
 				// bitmaps.
 				if (style == BackgroundAppearanceEnum.ThemedSystemHeader ||
 				    style == BackgroundAppearanceEnum.ThemedSystemHeaderNeverPressed ||
+				    style == BackgroundAppearanceEnum.ThemedSystemHeaderEmptyArea ||
 				    style == BackgroundAppearanceEnum.Default
 				   )
 				{
@@ -1180,11 +1181,9 @@ namespace Alnonix.Controls
 					// vertically.
 					Point ptSortIndicator = new Point(rArea.Right - m_SortIndicatorGap - sSortIndicator.Width, rArea.Y + ((rArea.Height - sSortIndicator.Height) / 2));
 					DrawSortIndicator(g, ptSortIndicator, SortStatus, fEnabled, fHot);
-					// Only the arrow width is removed here, shifting the content right.
-					// GetBackgroundContent instead trims the width by gap + arrow + gap from the
-					// right, so the two Side paths give different content rectangles.
-					rArea.X += sSortIndicator.Width;
-					rArea.Width -= sSortIndicator.Width;
+					// The width is trimmed by gap + arrow + gap from the right, the same as
+					// GetBackgroundContent, so the two Side paths give the same content rectangle.
+					rArea.Width -= (m_SortIndicatorGap + sSortIndicator.Width + m_SortIndicatorGap);
 				}
 				return rArea;
 			} //	internal Rectangle DrawBackgroundSortIndicator(SortIndicatorPositionEnum SortPos, Graphics g, Rectangle rArea, bool fEnabled, bool fHot, SortStatusEnum SortStatus)
