@@ -391,7 +391,7 @@ namespace Alnonix.Controls {
                             g, img, rPart.X, rPart.Y, Color.Transparent);
                     }
                 }
-                else if(imageIndex >= 0 && imageIndex < m_ImageList.Images.Count) {
+                else if(m_ImageList != null && imageIndex >= 0 && imageIndex < m_ImageList.Images.Count) {
                     m_ImageList.Draw(g, rPart.X, rPart.Y, rPart.Width, rPart.Height,
                         imageIndex);
                 }
@@ -409,7 +409,7 @@ namespace Alnonix.Controls {
                             g, img, rPart.X, rPart.Y, Color.Transparent);
                     }
                 }
-                else if(imageIndex >= 0 && imageIndex < m_ImageList.Images.Count) {
+                else if(m_ImageList != null && imageIndex >= 0 && imageIndex < m_ImageList.Images.Count) {
                     m_ImageList.Draw(g, rPart.X, rPart.Y, rPart.Width, rPart.Height, 
                         imageIndex);
                 }
