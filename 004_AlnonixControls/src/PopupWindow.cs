@@ -232,11 +232,15 @@ namespace Alnonix.Controls
             get
             {
                 Graphics gr = Graphics.FromHwnd(Handle);
-                IntPtr hRegion = new Region().GetHrgn(gr);
+                Region rgnTemp = new Region();
+                IntPtr hRegion = rgnTemp.GetHrgn(gr);
                 NativeMethods.GetWindowRgn(Handle, hRegion);
 
                 gr.Dispose();
-                return Region.FromHrgn(hRegion);
+                Region rgnResult = Region.FromHrgn(hRegion);
+                rgnTemp.ReleaseHrgn(hRegion);
+                rgnTemp.Dispose();
+                return rgnResult;
             }
             set
             {
