@@ -320,9 +320,8 @@ namespace Alnonix.Controls
 		[Description("Calculates the size of the part.")]
 		protected internal override Size CalcSize(PartsRenderingClass pr, Graphics g, Rectangle rPartArea, CalcSizeEnum calc)
 		{
-			// Layout uses the unrotated size, while painting at a non-zero angle covers the
-			// rotated box.
-			return MeasureProgressBarBox(g, pr);
+			// Layout uses the rotated box, matching what painting at a non-zero angle covers.
+			return MeasureProgressBarBoxWithAngle(g, pr);
 		}
 
 		/// <summary>
