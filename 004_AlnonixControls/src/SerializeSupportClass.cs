@@ -498,7 +498,8 @@ namespace Alnonix.Controls
 
 						if (mia != null)
 						{
-							string sClass = xml2.Attributes["_Class"].Value;
+							XmlAttribute xaClass = xml2.Attributes["_Class"];
+							string sClass = xaClass == null ? "" : xaClass.Value;
 							string sClassWork = sClass;
 
 							if (sClassWork.StartsWith("Class"))
@@ -510,7 +511,7 @@ namespace Alnonix.Controls
 
 							if (sClass == "")
 							{
-								sClass = pc.PropertyType.Name;
+								sClass = pc.PropertyType.AssemblyQualifiedName;
 							}
 
 							Type typeNew = Type.GetType(sClass);
