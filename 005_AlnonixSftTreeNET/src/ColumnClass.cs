@@ -592,9 +592,9 @@ namespace Alnonix.SftTreeNET
             {
                 NeedsOwner();
                 value = Math.Max(0, value);
-                // MaxWidth is raised to at least MinWidth, so setting a MaxWidth below MinWidth
-                // yields MinWidth.
-                value = Math.Max(value, MinWidth);
+                // A positive MaxWidth is raised to at least MinWidth; 0 stays, meaning no maximum.
+                if (value > 0)
+                    value = Math.Max(value, MinWidth);
                 if (m_MaxWidth == value)
                     return;
                 m_MaxWidth = value;
@@ -767,9 +767,10 @@ namespace Alnonix.SftTreeNET
 		internal int CalcWidth(System.Drawing.Graphics g, ItemClass item, int MaxScan, bool VisibleOnly)
 		{
 			int nWidth = 0;
+			bool limitScan = MaxScan != 0;
 			while (item != null)
 			{
-				if (MaxScan != 0)
+				if (limitScan)
 				{
 					// Post-decrement: with MaxScan 3, exactly three items are measured before the
 					// break.
