@@ -168,7 +168,11 @@ namespace Alnonix.SftTreeNET
                 {
                     col.PositionLoad = i;
                 }
-                // Always true after the line above. Each column is compared with every other
+                if (col.PositionLoad >= ColumnArray.Length)
+                {
+                    throw new ControlException("A column specifies a display position outside the valid range.");
+                }
+                // Always true once a negative PositionLoad is replaced above. Each column is compared with every other
                 // column, so the cost grows with the square of the array length.
                 if (col.PositionLoad >= 0)
                 {
@@ -202,8 +206,8 @@ namespace Alnonix.SftTreeNET
 
             for (i = 0; i < ColumnArray.Length; i++)
             {
-                // PositionLoad is applied only after all columns are in place. These values are
-                // unique but are not checked to lie within 0..Count-1.
+                // PositionLoad is applied only after all columns are in place. These values were
+                // checked above to be unique and within 0..Count-1.
                 this[i]._Position = this[i].PositionLoad;
             }
 
@@ -328,8 +332,7 @@ namespace Alnonix.SftTreeNET
                 // can be reused elsewhere.
                 while (base.List.Count > value)
                 {
-                    ((ColumnClass)(base.List[base.List.Count - 1])).UpdateOwner(null);
-                    base.List.RemoveAt(base.List.Count - 1);
+                    this.RemoveAt(base.List.Count - 1);
                 }
 
 
