@@ -913,11 +913,11 @@ namespace Alnonix.SftTreeNET {
 
     //------------------------------------------------------------------------
     public void SetSortStatus(SortStatusEnum status) {
-      // Every header cell in every row has its sort mark cleared.
+      // Every header cell in every row has its sort mark set to the given status.
       for (int h=0; h<Rows; h++) {
         ItemClass childItem=this[h];
         for (int i=0; i<childItem.Cells.Count; i++) {
-          childItem.Cells[i].SortStatus=SortStatusEnum.none;
+          childItem.Cells[i].SortStatus=status;
         }
       }
     }
