@@ -299,12 +299,9 @@ namespace Alnonix.SftTreeNET
      // scroll transform, so the drag threshold is measured where the user pressed.
      Rectangle rWW = HelperFunctions.RectangleWW(strat.ContainingControl, (Control)OwningControl, rArea);
      rWW.Offset(strat.XTransform, 0);
-     if (gp != null)
-     {
-      OwningControl.CaptureState.RegisterCaptureObject(OwningControl, gp, null, strat.reason, strat.evArgs.Button, rWW, ((Control)OwningControl).PointToScreen(strat.evArgs.Location), null, Item_OnCaptureMouseMove, Item_OnCaptureMouseUp, Item_OnCaptureKeyDown, null, null, Item_OnCaptureStateChangeCallback);
-      if (OwningControl.DragStyle == DragStyleEnum.Detect)
-       OwningControl.CaptureState.RegisterDragPoint();
-     }
+     OwningControl.CaptureState.RegisterCaptureObject(OwningControl, (gp != null) ? (object)gp : this, null, strat.reason, strat.evArgs.Button, rWW, ((Control)OwningControl).PointToScreen(strat.evArgs.Location), null, Item_OnCaptureMouseMove, Item_OnCaptureMouseUp, Item_OnCaptureKeyDown, null, null, Item_OnCaptureStateChangeCallback);
+     if (OwningControl.DragStyle == DragStyleEnum.Detect)
+      OwningControl.CaptureState.RegisterDragPoint();
      return true;
     }
    }
@@ -1049,13 +1046,13 @@ namespace Alnonix.SftTreeNET
 
 
   /// <summary>
-  /// A hidden item returns its nearest visible ancestor. Otherwise the predecessor is the deepest
+  /// With VisibleOnly, a hidden item returns its nearest visible ancestor. Otherwise the predecessor is the deepest
   /// last descendant of the previous sibling, stopping at collapsed items when VisibleOnly is set,
   /// or the parent when there is no previous sibling.
   /// </summary>
   internal ItemClass GetPreviousItem(bool VisibleOnly)
   {
-   if (!Visible)
+   if (!Visible && VisibleOnly)
    {
     ItemClass item = this;
     while (true)
