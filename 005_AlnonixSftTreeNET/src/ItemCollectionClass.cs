@@ -721,8 +721,8 @@ namespace Alnonix.SftTreeNET
 			//-----------------
 			OwningControl.Initializing = true;
 			ItemClass TopItemHand = OwningControl.TopItem;
-			// This reads TopItem before any null check, so it assumes the control has a top item.
-			int iTopItemHandVisibleIndex = OwningControl.TopItem.VisibleIndex;
+			// A missing top item is treated as having no visible index.
+			int iTopItemHandVisibleIndex = TopItemHand != null ? TopItemHand.VisibleIndex : -1;
 			int iFirstVisibleIndex = First.VisibleIndex;
 			int iLastVisibleIndex = Last.VisibleIndex;
 			//---------------
