@@ -399,11 +399,12 @@ namespace Alnonix.SftTreeNET {
 		/// </summary>
 		internal int CalcWidth(Graphics g, ItemClass item, int MaxScan, bool VisibleOnly) {
 			int maxwidth = 0;
+			bool fLimited = MaxScan != 0;
 			while (item != null) {
 				// MaxScan 0 disables the limit. Otherwise it counts down once per item: with
 				// MaxScan 3, items 1 to 3 are measured and the fourth iteration breaks. Skipped
 				// items still use up the count.
-				if (MaxScan != 0) {
+				if (fLimited) {
 					if (MaxScan-- <= 0) {
 						break;
 					}
