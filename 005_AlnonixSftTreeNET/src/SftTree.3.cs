@@ -162,8 +162,8 @@ namespace Alnonix.SftTreeNET
                         var item = oldItem;
                         for (int index = oldIndex; index != newIndex; index += delta)
                         {
-                            scrollY += item.RealHeight;
                             item = (delta > 0) ? item.NextVisible : item.PreviousVisible;
+                            scrollY += item.RealHeight;
                         }
                     }
                 }
@@ -730,7 +730,7 @@ namespace Alnonix.SftTreeNET
                 if (searchPoint.X >= r.Right)
                     searchPoint.X = r.Right;
                 if (searchPoint.Y >= r.Bottom)
-                    searchPoint.Y = r.Bottom;
+                    searchPoint.Y = r.Bottom - 1;
             }
             return ColumnFromPoint(searchPoint);
         }
@@ -750,7 +750,7 @@ namespace Alnonix.SftTreeNET
                 if (searchPoint.X >= r.Right)
                     searchPoint.X = r.Right;
                 if (searchPoint.Y >= r.Bottom)
-                    searchPoint.Y = r.Bottom;
+                    searchPoint.Y = r.Bottom - 1;
             }
             return ColumnFromPoint(searchPoint);
         }
