@@ -1057,7 +1057,7 @@ public partial class SftTree : AlnonixUserControl, ISupportInitialize, IOwnerCon
 			di = BottomItem;
 			FocusObject = di;
 
-			if( fSelect ) {
+			if( fSelect && di != null ) {
 				if( !fSelectCumulative || IsSingleSelection ) {
 					ClearSelections();
 					di.Selected = true;
@@ -1111,11 +1111,12 @@ public partial class SftTree : AlnonixUserControl, ISupportInitialize, IOwnerCon
 
 			// The top item becomes the bottom, so the former first row stays visible as the last
 			// row of the previous page.
-			BottomItem = TopItem;
+			if( TopItem != null )
+				BottomItem = TopItem;
 			di = TopItem;
 			FocusObject = di;
 
-			if( fSelect ) {
+			if( fSelect && di != null ) {
 				if( !fSelectCumulative || IsSingleSelection ) {
 					ClearSelections();
 					di.Selected = true;

@@ -146,6 +146,20 @@ namespace Timeboxer.Tests
         }
 
         [Fact]
+        public void PagingAnEmptyTreeByKeyIsNoError()
+        {
+            var tree = new SftTree { Dock = DockStyle.Fill, SelectionStyle = SelectionStyleEnum.SingleItem };
+            var onKeyDown = typeof(SftTree).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            using (new FormTestHelpers.BehindTheTreeLicenceCheck())
+                ShowTree(tree, () =>
+                {
+                    onKeyDown.Invoke(tree, new object[] { new KeyEventArgs(Keys.PageDown) });
+                    onKeyDown.Invoke(tree, new object[] { new KeyEventArgs(Keys.PageUp) });
+                    Assert.Null(tree.FocusObject);
+                });
+        }
+
+        [Fact]
         public void ResizingAColumnMovesTheColumnsAfterIt()
         {
             var tree = NewTree(out var root, out var child1, out var second);
