@@ -595,6 +595,8 @@ namespace Alnonix.SftTreeNET
 			if (ColumnIndex < 0 || ColumnIndex >= Columns.Count)
 				throw new ArgumentOutOfRangeException();
 
+			bool wrapped = false;
+
 			ItemClass first = StartItem;
 			if (first == null)
 				first = ItemCollection.First;
@@ -637,8 +639,9 @@ namespace Alnonix.SftTreeNET
 				{
 					// Without wrapping, the search covers only the items from the start item to
 					// the end.
-					if (first == null && StartItem != null)
+					if (first == null && StartItem != null && !wrapped)
 					{
+						wrapped = true;
 						if (DepthScan)
 							first = ItemCollection.First;
 						else
@@ -673,6 +676,8 @@ namespace Alnonix.SftTreeNET
 			bool DepthScan,
 			bool VisibleOnly)
 		{
+			bool wrapped = false;
+
 			ItemClass first = StartItem;
 			if (first == null)
 				first = ItemCollection.First;
@@ -702,8 +707,9 @@ namespace Alnonix.SftTreeNET
 
 				if (Wrap)
 				{
-					if (first == null && StartItem != null)
+					if (first == null && StartItem != null && !wrapped)
 					{
+						wrapped = true;
                         if (DepthScan)
 							first = ItemCollection.First;
 						else
@@ -745,6 +751,8 @@ namespace Alnonix.SftTreeNET
 			if (Text.Length <= 0)
 				return null;
 
+			bool wrapped = false;
+
 			ItemClass first = StartItem;
 			if (first == null)
 				first = ItemCollection.First;
@@ -777,8 +785,9 @@ namespace Alnonix.SftTreeNET
 
 				if (Wrap)
 				{
-					if (first == null && StartItem != null)
+					if (first == null && StartItem != null && !wrapped)
 					{
+						wrapped = true;
 						if (DepthScan)
 							first = ItemCollection.First;
 						else
@@ -822,6 +831,8 @@ namespace Alnonix.SftTreeNET
 			if (ColumnIndex < 0 || ColumnIndex >= Columns.Count)
 				throw new ArgumentOutOfRangeException();
 
+			bool wrapped = false;
+
 			ItemClass first = StartItem;
 			if (first == null)
 				first = ItemCollection.First;
@@ -852,8 +863,9 @@ namespace Alnonix.SftTreeNET
 
 				if (Wrap)
 				{
-					if (first == null && StartItem != null)
+					if (first == null && StartItem != null && !wrapped)
 					{
+						wrapped = true;
                         if (DepthScan)
                             first = ItemCollection.First;
                         else
@@ -900,6 +912,8 @@ namespace Alnonix.SftTreeNET
 			if (ColumnIndex < 0 || ColumnIndex >= Columns.Count)
 				throw new ArgumentOutOfRangeException();
 
+			bool wrapped = false;
+
 			ItemClass first = StartItem;
 			if (first == null)
 				first = ItemCollection.First;
@@ -935,8 +949,9 @@ namespace Alnonix.SftTreeNET
 
 				if (Wrap)
 				{
-					if (first == null && StartItem != null)
+					if (first == null && StartItem != null && !wrapped)
 					{
+						wrapped = true;
 						if (DepthScan)
 							first = ItemCollection.First;
 						else
