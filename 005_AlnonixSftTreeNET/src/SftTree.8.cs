@@ -19,11 +19,10 @@ namespace Alnonix.SftTreeNET
         [Description("Raises the MouseDown event.")]
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            // fOwningNotCalled starts as true here, and the block below also sets it to true, so
-            // the second notification at the end of this method never runs. Owner and base
-            // MouseDown handlers are raised only in the first block, before the strategy runs, and
-            // only when no capture object was active.
-            var fOwningNotCalled = true;
+            // fOwningNotCalled starts as false here. If a capture object was active at entry and
+            // has released the capture while handling the press, the owner and base MouseDown
+            // handlers run afterwards in the block at the end of this method.
+            var fOwningNotCalled = false;
             UsePermitted(true, true);
 
             // While a capture object, such as an active drag or resize, holds the mouse, the owner
@@ -67,7 +66,8 @@ namespace Alnonix.SftTreeNET
                     graphics1.Dispose();
                 }
 
-            // Unreachable as written, because fOwningNotCalled is always true by this point.
+            // Reached only when the first notification was skipped because of the capture and the
+            // capture has since ended.
             if (!fOwningNotCalled && !CaptureState.HaveCaptureObject())
             {
                 var c = new HandleCancel(this);
@@ -248,7 +248,7 @@ namespace Alnonix.SftTreeNET
                             if (IsSingleSelection)
                                 ScrollRight(true);
                             else
-                                result = NavigateRight(FocusObject, true, true, false);
+                                result = NavigateRight(FocusObject, true, false, false);
                         }
                         else
                             result = NavigateRight(FocusObject, true, true, e.Shift);
