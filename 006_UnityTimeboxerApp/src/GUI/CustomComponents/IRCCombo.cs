@@ -43,13 +43,14 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
         #endregion
 
         /// <summary>
-        /// This constructor neither creates the position map nor fills the list, and SetSelected
-        /// and GetSelected both depend on them.
+        /// This constructor creates the position map and fills the list, which SetSelected
+        /// and GetSelected both depend on.
         /// </summary>
         public IRCCombo()
         {
             InitializeComponent();
-
+            _comboPositions = new Dictionary<int, DsdmStage>();
+            LoadComboList();
         }
 
 		/// <summary>
@@ -110,9 +111,10 @@ namespace Unity.TimeboxerApp.GUI.CustomComponents
         /// <returns>The DSDMStage.</returns>
         public DsdmStage GetSelected()
         {
-            // With nothing selected, SelectedIndex is -1, which has no entry, so the indexer
-            // throws KeyNotFoundException.
-            return _comboPositions[SelectedIndex];
+            // With nothing selected, SelectedIndex is -1, which has no entry, so the undefined
+            // stage is returned.
+            DsdmStage stage;
+            return _comboPositions.TryGetValue(SelectedIndex, out stage) ? stage : DsdmStage.NOT_DSDM;
         }
 	}
 }
