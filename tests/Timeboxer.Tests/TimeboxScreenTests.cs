@@ -171,6 +171,9 @@ namespace Timeboxer.Tests
         {
             int composite = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
             int moved = AddFromMenu(0, "compsiteTimeboxToolStripMenuItem");
+            AlertPanel alerts = Find<AlertPanel>(_main, "pnlAlerts");
+            for (int i = 0; i <= DashboardView.MaxLinesInTicker; i++)   // a full ticker keeps the newest lines
+                alerts.MentorActionTickerRaised(null, new MentorEventArgs("Earlier " + i, ""));
 
             // The project's Timeboxes tab: the second composite's row is pressed and the pointer taken onto the
             // first one's, where the list is asked whether to go on and drops. The pointer moves a little at the

@@ -30,7 +30,7 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
             {
                 var l = new System.Collections.Generic.List<string>(txtTicker.Lines);
                 while (l.Count > DashboardView.MaxLinesInTicker)
-                    l.RemoveAt(0);
+                    l.RemoveAt(l.Count - 1);
                 txtTicker.Lines = l.ToArray();
             }
             txtTicker.ScrollToCaret();
