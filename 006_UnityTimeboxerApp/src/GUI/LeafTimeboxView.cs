@@ -172,11 +172,13 @@ namespace Unity.TimeboxerApp.GUI
 			set
 			{
 				_resourceStatusViewsEnabled = value;
-				// This covers every tab, including the Task Summary tab, not only the resource
-				// commitment tabs.
+				// This covers only the resource commitment tabs, not the Task Summary tab.
 				foreach(TabPage tabPage in tabCtrl.TabPages)
 				{
-					tabPage.Enabled = _resourceStatusViewsEnabled;
+					if (typeof(TimeboxResourceStatusView).IsAssignableFrom(tabPage.Control.GetType()))
+					{
+						tabPage.Enabled = _resourceStatusViewsEnabled;
+					}
 				}
 			}
 		}
