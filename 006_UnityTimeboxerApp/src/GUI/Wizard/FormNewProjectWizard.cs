@@ -197,12 +197,13 @@ namespace Unity.TimeboxerApp.GUI.Wizard
                 _model.SuppressNotification = false;
                 _mdiMain.Model.NotifyChanged(ModelChangeType.FullRefresh);
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 // The progress form is closed before the exception propagates, so it does not stay
                 // open over the wizard.
                 Invoke(new ChangeProgressFormStateHandler(this.HideProgress));
-                throw exception;
+                _model.SuppressNotification = false;
+                throw;
             }
             Invoke(new ChangeProgressFormStateHandler(this.HideProgress));
         }
