@@ -603,8 +603,8 @@ namespace Alnonix.SftTreeNET
 	//	Public event handlers
 	// ---------------------------------------------------------------------------
 
-		// ItemClick ... FocusObjectChanged are field-like events (SftTree.6.cs); the events of
-		// SftTree.7.cs are stored in the fields below.
+		// ItemClick ... FocusObjectChanged are field-like events (SftTree.ContentsAndFind.cs); the events of
+		// SftTree.Events.cs are stored in the fields below.
 		ShowToolTipEventHandler m_ShowToolTip;
 		ShowScrollTipEventHandler m_ShowScrollTip;
 		ColumnResizedEventHandler m_ColumnResized;
