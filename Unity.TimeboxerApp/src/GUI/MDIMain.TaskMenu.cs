@@ -2,8 +2,7 @@ using Unity.TimeboxerApp.GUI.Menu;
 
 namespace Unity.TimeboxerApp.GUI
 {
-    // The task menu the task lists share. Out of the build until issue 11 (TimeboxController's task
-    // members, which TaskMenu calls) lands.
+    // The task menu the task lists share.
     public partial class MDIMain
     {
         private TaskMenu _taskMenu;
