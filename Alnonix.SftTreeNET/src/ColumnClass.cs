@@ -846,11 +846,11 @@ namespace Alnonix.SftTreeNET
             NeedsOwner();
             if (InLeftPane)
             {
-                System.Drawing.Rectangle rcCien = OwningControl.m_CoreLeft.ClientRectangle;
+                System.Drawing.Rectangle rcClient = OwningControl.m_CoreLeft.ClientRectangle;
                 // Row headers cover the start of the left pane, so they are removed from the
                 // usable width.
-                rcCien.X += OwningControl.RowHeaders.Width;
-                rcCien.Width -= OwningControl.RowHeaders.Width;
+                rcClient.X += OwningControl.RowHeaders.Width;
+                rcClient.Width -= OwningControl.RowHeaders.Width;
                 int OffsetLeft = Offset;
 
                 // A column left of the view is aligned to the left edge.
@@ -859,15 +859,15 @@ namespace Alnonix.SftTreeNET
                     OwningControl.HorizontalOffset = OffsetLeft;
                     return;
                 }
-                else if (OwningControl.HorizontalOffset + rcCien.Width <= OffsetLeft + Width)
+                else if (OwningControl.HorizontalOffset + rcClient.Width <= OffsetLeft + Width)
                 {
-                    OwningControl.HorizontalOffset = OffsetLeft - rcCien.Width + System.Math.Min(rcCien.Width, Width);
+                    OwningControl.HorizontalOffset = OffsetLeft - rcClient.Width + System.Math.Min(rcClient.Width, Width);
                     return;
                 }
             }
             else
             {
-                System.Drawing.Rectangle rcCien = OwningControl.m_CoreRight.ClientRectangle;
+                System.Drawing.Rectangle rcClient = OwningControl.m_CoreRight.ClientRectangle;
                 int OffsetLeft = Offset;
 
                 if (OwningControl.HorizontalOffsetRight > OffsetLeft)
@@ -875,9 +875,9 @@ namespace Alnonix.SftTreeNET
                     OwningControl.HorizontalOffsetRight = OffsetLeft;
                     return;
                 }
-                else if (OwningControl.HorizontalOffsetRight + rcCien.Width <= OffsetLeft + Width)
+                else if (OwningControl.HorizontalOffsetRight + rcClient.Width <= OffsetLeft + Width)
                 {
-                    OwningControl.HorizontalOffsetRight = OffsetLeft - rcCien.Width + System.Math.Min(rcCien.Width, Width);
+                    OwningControl.HorizontalOffsetRight = OffsetLeft - rcClient.Width + System.Math.Min(rcClient.Width, Width);
                 }
             }
         }

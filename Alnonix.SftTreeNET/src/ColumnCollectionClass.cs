@@ -361,9 +361,7 @@ namespace Alnonix.SftTreeNET
             }
             while (ColIndex > base.List.Count)
             {
-                ColumnClass anno;
-                anno = new ColumnClass(this.OwningControl);
-                base.List.Add(anno);
+                base.List.Add(new ColumnClass(this.OwningControl));
             }
 
             // Positions are reset to list order both before and after inserting, so an insert

@@ -433,10 +433,10 @@ namespace Alnonix.SftTreeNET
 			int iPos = 0;
 			foreach (string text in CellTexts)
 			{
-				Controls.TextPartClass msp = new Controls.TextPartClass(text);
+				Controls.TextPartClass textPart = new Controls.TextPartClass(text);
 				// The i-th string goes to cell i. Supplying more strings than the item has cells
 				// fails at the indexer.
-				item.Cells[iPos++].Parts.Add(msp);
+				item.Cells[iPos++].Parts.Add(textPart);
 			}
 			return item;
 		}

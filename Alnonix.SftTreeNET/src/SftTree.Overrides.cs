@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
-using Arrow = System.Windows.Forms.Cursors;
-using Hand = System.Windows.Forms.Cursors;
 using IDataObject = System.Windows.Forms.IDataObject;
 using LayoutEventArgs = System.Windows.Forms.LayoutEventArgs;
 using MouseEventArgs = System.Windows.Forms.MouseEventArgs;

@@ -731,27 +731,27 @@ namespace Unity.TimeboxerCore
                 Timebox t = (Timebox)tDAO.GetEntityById<Timebox>(timeboxId);
                 Task task = (Task)taskDAO.GetEntityById<Task>(taskId);
 
-                IList<TaskDTO> tboxes = new List<TaskDTO>();
+                IList<TaskDTO> taskDtos = new List<TaskDTO>();
 
                 // Top level
                 if (task == null && t != null)
                 {
                     foreach (Task tT in t.GetRootLevelChildTasks())
-                        tboxes.Add((TaskDTO)tT.DTO); // Root level tasks for timeboxes must be root tasks
+                        taskDtos.Add((TaskDTO)tT.DTO); // Root level tasks for timeboxes must be root tasks
                 }
                 else
                 {
                     // This branch is also taken when the timebox is missing. The DAO then receives
                     // a null timebox.
-                    IList<Task> tmpTBoxes = taskDAO.GetTasks(t, task);
-                    foreach (Task T in tmpTBoxes)
+                    IList<Task> tmpTasks = taskDAO.GetTasks(t, task);
+                    foreach (Task T in tmpTasks)
                     {
-                        tboxes.Add((TaskDTO)T.DTO);
+                        taskDtos.Add((TaskDTO)T.DTO);
                     }
                 }
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return tboxes;
+                return taskDtos;
             }
 
             /// <summary>
@@ -766,19 +766,19 @@ namespace Unity.TimeboxerCore
 
                 Timebox t = (Timebox)tDAO.GetEntityById<Timebox>(timeboxId);
 
-                IList<TaskDTO> tboxes = new List<TaskDTO>();
+                IList<TaskDTO> taskDtos = new List<TaskDTO>();
 
                 // Only direct members of the timebox are returned. For a cascade, see
                 // CascadedGetTasks.
-                IList<Task> tmpTBoxes = taskDAO.GetTasks(t);
-                foreach (Task T in tmpTBoxes)
+                IList<Task> tmpTasks = taskDAO.GetTasks(t);
+                foreach (Task T in tmpTasks)
                 {
-                    tboxes.Add((TaskDTO)T.DTO);
+                    taskDtos.Add((TaskDTO)T.DTO);
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return tboxes;
+                return taskDtos;
             }
             #endregion
 
@@ -799,7 +799,7 @@ namespace Unity.TimeboxerCore
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
                 IList<Task> tasks = null;
 
-                IList<TaskDTO> tboxes = new List<TaskDTO>();
+                IList<TaskDTO> taskDtos = new List<TaskDTO>();
 
                 Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
 
@@ -825,7 +825,7 @@ namespace Unity.TimeboxerCore
                         // tasks whose parent lies elsewhere still show as roots.
                         if (T.ParentTask == null || !Timebox.IsTimeboxChild(tb, T.ParentTask.ParentTimebox))
                         {
-                            tboxes.Add((TaskDTO)T.DTO);
+                            taskDtos.Add((TaskDTO)T.DTO);
                         }
 
                     }
@@ -838,14 +838,14 @@ namespace Unity.TimeboxerCore
                         // instance for the same id.
                         if (T.ParentTask == task)
                         {
-                            tboxes.Add((TaskDTO)T.DTO);
+                            taskDtos.Add((TaskDTO)T.DTO);
                         }
                     }
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return tboxes;
+                return taskDtos;
             }
 
             /// <summary>
@@ -860,7 +860,7 @@ namespace Unity.TimeboxerCore
                 ITimeboxDAO tbDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
-                IList<TaskDTO> tboxes = new List<TaskDTO>();
+                IList<TaskDTO> taskDtos = new List<TaskDTO>();
 
                 Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
 
@@ -870,7 +870,7 @@ namespace Unity.TimeboxerCore
                     // get em all from the project
                     foreach(Task task in taskDAO.GetAllTasks())
                     {
-                        tboxes.Add((TaskDTO)task.DTO);
+                        taskDtos.Add((TaskDTO)task.DTO);
                     }
                 }
                 else
@@ -878,13 +878,13 @@ namespace Unity.TimeboxerCore
                     // get em from the timebox
                     foreach (Task task in tb.CascadedGetChildTasks())
                     {
-                        tboxes.Add((TaskDTO)task.DTO);
+                        taskDtos.Add((TaskDTO)task.DTO);
                     }
                 }
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
-                return tboxes;
+                return taskDtos;
             }
             #endregion
 

@@ -153,8 +153,8 @@ namespace Unity.TimeboxerApp.GUI
 
 			// The timeboxes tab and the resources tab each get their own controller. The tasks tab
 			// shares this view's controller.
-			TimeboxHierarchyController tmh = new TimeboxHierarchyController(mdiMain);
-			ChildTimeboxesView tcv = new ChildTimeboxesView( model, tmh, mdiMain, displayState, timeboxId );
+			TimeboxHierarchyController thc = new TimeboxHierarchyController(mdiMain);
+			ChildTimeboxesView tcv = new ChildTimeboxesView( model, thc, mdiMain, displayState, timeboxId );
 			this.tpTimeboxes.Controls.Add(tcv);
 			// Each child view is added to its page's Controls and also set as the page's Control.
 			this.tpTimeboxes.Control = tcv;

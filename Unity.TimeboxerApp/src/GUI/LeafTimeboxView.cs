@@ -310,7 +310,7 @@ namespace Unity.TimeboxerApp.GUI
 				&& 
 				_displayState.DisplayedTimeboxId == TimeboxId)
 			{
-				int updatedResourceCommitmendId = this._displayState.SelectedResourceCommitmentId;
+				int updatedResourceCommitmentId = this._displayState.SelectedResourceCommitmentId;
 				/* Locate the selected resource tab and make it active */
 				foreach (TabPage tabPage in tabCtrl.TabPages)
 				{
@@ -319,7 +319,7 @@ namespace Unity.TimeboxerApp.GUI
 						TimeboxResourceStatusView trsv = (TimeboxResourceStatusView) tabPage.Control;
 						// Switch only when the matching tab is not already selected. Stop at the
 						// first match.
-						if (trsv.ResourceCommitmentId == updatedResourceCommitmendId
+						if (trsv.ResourceCommitmentId == updatedResourceCommitmentId
 							&& tabPage != tabCtrl.SelectedTab)
 						{
 							tabCtrl.SelectedTab = tabPage;
