@@ -480,7 +480,7 @@ namespace Alnonix.Controls
             cPartGrid.PropertySort = m_propSort;
             cCellGrid.PropertySort = m_propSort;
 
-            Icon = (Icon)(m_OwningControl.ProductIcon);
+            Icon = m_OwningControl.ProductIcon;
 
             this.Text = "Edit " + m_TokenName;
             cPreviewLabel.Text = m_TokenName + " Preview";

@@ -114,7 +114,7 @@ namespace Alnonix.Controls
 
         protected override void WndProc(ref Message m)
         {
-            switch ((int)m.Msg)
+            switch (m.Msg)
             {
                 // Paints through BeginPaint and EndPaint, so the update region is validated;
                 // skipping EndPaint would make Windows keep sending WM_PAINT.

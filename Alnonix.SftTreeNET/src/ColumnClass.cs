@@ -751,13 +751,13 @@ namespace Alnonix.SftTreeNET
 			// Header and footer rows are always scanned in full and walked through visible items
 			// only.
 			if (Headers && OwningControl.m_HeaderParent.HasChildren)
-				nWidth = Math.Max(this.CalcWidth(g, (ItemClass) OwningControl.m_HeaderParent.Children.First, 0, true), nWidth);
+				nWidth = Math.Max(this.CalcWidth(g, OwningControl.m_HeaderParent.Children.First, 0, true), nWidth);
 
             if (Items)
                 nWidth = Math.Max(this.CalcWidth(g, OwningControl.TopItem, MaxScan, VisibleOnly), nWidth);
             
             if (Footers && OwningControl.m_FooterParent.HasChildren)
-            	nWidth = Math.Max(this.CalcWidth(g, (ItemClass) OwningControl.m_FooterParent.Children.First, 0, true), nWidth);
+            	nWidth = Math.Max(this.CalcWidth(g, OwningControl.m_FooterParent.Children.First, 0, true), nWidth);
 
             g.Dispose();
 			// The added 1 guards against text being clipped by rounding in measurement.

@@ -72,7 +72,7 @@ namespace Alnonix.SftTreeNET
             // IndexOutOfRangeException.
             for (int i = 0; i < base.List.Count; i++)
             {
-                ColumnClass col = (ColumnClass)this[i];
+                ColumnClass col = this[i];
                 this[col.Position]._IndexByPosition = i;
             }
         }
@@ -84,7 +84,7 @@ namespace Alnonix.SftTreeNET
         {
             for (int i = 0; i < base.List.Count; i++)
             {
-                ColumnClass col = (ColumnClass)this[i];
+                ColumnClass col = this[i];
                 col._Index = i;
             }
         }
@@ -96,7 +96,7 @@ namespace Alnonix.SftTreeNET
         {
             for (int i = 0; i < base.List.Count; i++)
             {
-                ColumnClass col = (ColumnClass)this[i];
+                ColumnClass col = this[i];
                 col._Position = i;
             }
         }
@@ -229,7 +229,7 @@ namespace Alnonix.SftTreeNET
                 throw new ControlException("It is not possible to remove the only remaining column.");
             }
 
-            ColumnClass col = (ColumnClass)this[ColIndex];
+            ColumnClass col = this[ColIndex];
             // The position is read before removal so the columns displayed after it can close the
             // gap.
             int colPosition = col.Position;
@@ -244,13 +244,13 @@ namespace Alnonix.SftTreeNET
 
             for (int i = 0; i < base.List.Count; i++)
             {
-                col = (ColumnClass)this[i];
+                col = this[i];
                 col._Index = i;
                 // Columns at or after the removed position move one place left. For example,
                 // removing position 1 from 0,1,2,3 turns the remaining 2,3 into 1,2.
                 if (col.Position >= colPosition)
                 {
-                    col._Position = ((ColumnClass)this[i]).Position - 1;
+                    col._Position = this[i].Position - 1;
                 }
             }
 
@@ -396,7 +396,7 @@ namespace Alnonix.SftTreeNET
                 return;
             }
 
-            ColumnClass col = (ColumnClass)this[ColIndex];
+            ColumnClass col = this[ColIndex];
             // The column is detached without releasing its owner, so the same instance can be
             // inserted again.
             this.RemoveAt(ColIndex, false);

@@ -648,7 +648,7 @@ namespace Alnonix.SftTreeNET
 							first = StartItem.FirstSibling;
 					}
 					
-					if ((ItemClass)first == StartItem)
+					if (first == StartItem)
 						break;
 				}
 			}
@@ -716,7 +716,7 @@ namespace Alnonix.SftTreeNET
 							first = StartItem.FirstSibling;
 					}
 
-					if ((ItemClass)first == StartItem)
+					if (first == StartItem)
 						break;
 				}
 			}
@@ -794,7 +794,7 @@ namespace Alnonix.SftTreeNET
 							first = StartItem.FirstSibling;
 					}
 					
-					if ((ItemClass)first == StartItem)
+					if (first == StartItem)
 						break;
 				}
 			}
@@ -844,7 +844,7 @@ namespace Alnonix.SftTreeNET
 				{
 					// TagObjects is cast to an object array, so the cell's tag objects must be
 					// stored as one.
-					foreach (object o in (object[])(first.Cells[ColumnIndex].TagObjects))
+					foreach (object o in first.Cells[ColumnIndex].TagObjects)
 					{
 						if (o.Equals(Data))
 							return first.Cells[ColumnIndex];
@@ -872,7 +872,7 @@ namespace Alnonix.SftTreeNET
                             first = StartItem.FirstSibling;
 					}
 					
-                    if ((ItemClass)first == StartItem)
+                    if (first == StartItem)
 						break;
 				}
 			}
@@ -958,7 +958,7 @@ namespace Alnonix.SftTreeNET
 							first = StartItem.FirstSibling;
 					}
 					
-					if ((ItemClass)first == StartItem)
+					if (first == StartItem)
 						break;
 				}
 			}

@@ -325,7 +325,7 @@ namespace Unity.TimeboxerCore
                 ITimeboxDAO tDao = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
                 // If the id matches no timebox, the null value is passed on to the importer
                 // unchanged.
-                Timebox tb = (Timebox)tDao.GetEntityById<Timebox>(timeboxId);
+                Timebox tb = tDao.GetEntityById<Timebox>(timeboxId);
 
                 DataTransfer.Importer importer = new DataTransfer.Importer(_tbModel);
                 importer.ImportTasksFromString(tasks, tb);
@@ -418,7 +418,7 @@ namespace Unity.TimeboxerCore
                 // a Timebox.
                 if (timeboxId != 0)
                 {
-                    Timebox timebox = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                    Timebox timebox = tbDAO.GetEntityById<Timebox>(timeboxId);
                     tb = (timebox == null) ? null : (TimeboxDTO)timebox.DTO;
                 }
                 else
@@ -441,7 +441,7 @@ namespace Unity.TimeboxerCore
             {
                 ITimeboxDAO tbDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timeboxId);
 
                 // A missing timebox gives null rather than an exception.
                 TimeboxWorkingDaysDTO wdDTO = (tb == null) ? null : new TimeboxWorkingDaysDTO(tb.Id, tb.WorkingWeek, tb.NonWorkingDays);
@@ -459,7 +459,7 @@ namespace Unity.TimeboxerCore
 
                 ITimeboxDAO tbDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timeboxId);
 
                 TimeboxMetricsDTO met = (tb == null) ? null : tb.MetricsDTO;
 
@@ -475,7 +475,7 @@ namespace Unity.TimeboxerCore
             {
                 ITimeboxDAO tbDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
                 // There is no null check. An unknown id throws at the next line.
-                Timebox timebox = (Timebox)tbDAO.GetEntityById<Timebox>(wdDto.Id);
+                Timebox timebox = tbDAO.GetEntityById<Timebox>(wdDto.Id);
 
                 // The incoming days are copied into a fresh LinkedHashSet, replacing the entity's set
                 // rather than editing it, and duplicates are dropped.
@@ -503,7 +503,7 @@ namespace Unity.TimeboxerCore
                 // Parent id 0 means no parent, so the timebox becomes top level under the project.
                 if (parentId != 0)
                 {
-                    parentT = (Timebox)tbDAO.GetEntityById<Timebox>(parentId);
+                    parentT = tbDAO.GetEntityById<Timebox>(parentId);
                 }
 
                 // This is true when the parent's type is LeafTimebox or a base of it. Such a
@@ -557,7 +557,7 @@ namespace Unity.TimeboxerCore
                     // no parent handling.
                     if (tbDto.Id == 0)
                     {
-                        Project project = (Project)tbDAO.GetEntityById<Project>(tbDto.Id);
+                        Project project = tbDAO.GetEntityById<Project>(tbDto.Id);
 
                         if (project.Name != tbDto.Title)
                         {
@@ -575,7 +575,7 @@ namespace Unity.TimeboxerCore
                     }
                     else
                     {
-                        Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(tbDto.Id);
+                        Timebox tb = tbDAO.GetEntityById<Timebox>(tbDto.Id);
 
                         // A parent change is detected in both directions, from none to some and
                         // from one parent to another. Either case ranks as REFACTOR so that trees
@@ -615,7 +615,7 @@ namespace Unity.TimeboxerCore
                         tb.Notes = tbDto.Notes;
                         // ParentId 0 resolves through the DAO. This relies on the lookup of 0
                         // giving no timebox, which makes the timebox top level.
-                        tb.ParentTimebox = (Timebox)tbDAO.GetEntityById<Timebox>(tbDto.ParentId);
+                        tb.ParentTimebox = tbDAO.GetEntityById<Timebox>(tbDto.ParentId);
                     }
                     DataAccessManager.GetInstance().CurrentSession.EndUOW();
                 }
@@ -641,7 +641,7 @@ namespace Unity.TimeboxerCore
 
                 ITimeboxDAO tbDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timeboxId);
 
                 // If the id is unknown, tb is null and is handed to the DAO as is.
                 tbDAO.DeleteTimebox(tb);
@@ -663,7 +663,7 @@ namespace Unity.TimeboxerCore
                     return;
                 ITimeboxDAO tbDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timeboxId);
 
                 // Views are notified only on a real change. The widest change type is used, so
                 // every view rebuilds and the session commits.
@@ -728,8 +728,8 @@ namespace Unity.TimeboxerCore
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
                 ITimeboxDAO tDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
 
-                Timebox t = (Timebox)tDAO.GetEntityById<Timebox>(timeboxId);
-                Task task = (Task)taskDAO.GetEntityById<Task>(taskId);
+                Timebox t = tDAO.GetEntityById<Timebox>(timeboxId);
+                Task task = taskDAO.GetEntityById<Task>(taskId);
 
                 IList<TaskDTO> taskDtos = new List<TaskDTO>();
 
@@ -764,7 +764,7 @@ namespace Unity.TimeboxerCore
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
                 ITimeboxDAO tDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
 
-                Timebox t = (Timebox)tDAO.GetEntityById<Timebox>(timeboxId);
+                Timebox t = tDAO.GetEntityById<Timebox>(timeboxId);
 
                 IList<TaskDTO> taskDtos = new List<TaskDTO>();
 
@@ -801,9 +801,9 @@ namespace Unity.TimeboxerCore
 
                 IList<TaskDTO> taskDtos = new List<TaskDTO>();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timeboxId);
 
-                Task task = (Task)taskDAO.GetEntityById<Task>(taskId);
+                Task task = taskDAO.GetEntityById<Task>(taskId);
 
                 // With no timebox (for example id 0), tasks come from the DAO filtered by the
                 // parent task alone, which may be null.
@@ -862,7 +862,7 @@ namespace Unity.TimeboxerCore
 
                 IList<TaskDTO> taskDtos = new List<TaskDTO>();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timeboxId);
 
                 // A missing timebox, including id 0, means the whole project.
                 if(tb == null)
@@ -912,7 +912,7 @@ namespace Unity.TimeboxerCore
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
 
-                Task T = (Task)taskDAO.GetEntityById<Task>(taskId);
+                Task T = taskDAO.GetEntityById<Task>(taskId);
                 TaskDTO task = null;
 
                 if (T != null)
@@ -947,7 +947,7 @@ namespace Unity.TimeboxerCore
                 ITimeboxDAO timeboxDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
                 IResourceDAO resDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
 
-                Task T = (Task)taskDAO.GetEntityById<Task>(tDto.Id);
+                Task T = taskDAO.GetEntityById<Task>(tDto.Id);
 
                 if (T.MoSCoW != tDto.MoSCoW || T.Description != tDto.Description || T.InitialEstimate != tDto.InitialEstimate
                     || T.Notes != tDto.Notes || T.Closed != tDto.Closed || T.DsdmStage != tDto.DSDMStage)
@@ -1021,8 +1021,8 @@ namespace Unity.TimeboxerCore
                 T.Closed = tDto.Closed;
                 T.DsdmStage = tDto.DSDMStage;
                 // Id 0 gives no parent task or timebox, which detaches the task.
-                T.ParentTask = (Task)taskDAO.GetEntityById<Task>(tDto.ParentTaskId);
-                T.ParentTimebox = (Timebox)timeboxDAO.GetEntityById<Timebox>(tDto.ParentTimeboxId);
+                T.ParentTask = taskDAO.GetEntityById<Task>(tDto.ParentTaskId);
+                T.ParentTimebox = timeboxDAO.GetEntityById<Timebox>(tDto.ParentTimeboxId);
 
                 // This is re-checked after ParentTimebox was reassigned. Resources are committed
                 // only when the task ends up inside a timebox. Passing null for rDtoLst leaves the
@@ -1036,7 +1036,7 @@ namespace Unity.TimeboxerCore
                     // were being committed :S )
                     IList<Resource> resources = new List<Resource>();
                     foreach (ResourceDTO rDto in rDtoLst)
-                        resources.Add((Resource)resDAO.GetEntityById<Resource>(rDto.Id));
+                        resources.Add(resDAO.GetEntityById<Resource>(rDto.Id));
                     // The whole resource list is passed in one call, rather than one call per
                     // resource.
                     T.CommitResources(resources);
@@ -1058,7 +1058,7 @@ namespace Unity.TimeboxerCore
             {
                 ITaskDAO tDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
-                CustomTaskAttribute cta = (CustomTaskAttribute)tDAO.GetEntityById<CustomTaskAttribute>(ctaDto.Id);
+                CustomTaskAttribute cta = tDAO.GetEntityById<CustomTaskAttribute>(ctaDto.Id);
 
                 cta.Name = ctaDto.Name;
                 // No notification is sent here, so views learn about the change only on their next
@@ -1083,7 +1083,7 @@ namespace Unity.TimeboxerCore
 
                   ITaskDAO tDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
-                  CustomTaskAttributeValue ctav = (CustomTaskAttributeValue)tDAO.GetEntityById<CustomTaskAttributeValue>(ctavDto.Id);
+                  CustomTaskAttributeValue ctav = tDAO.GetEntityById<CustomTaskAttributeValue>(ctavDto.Id);
 
 
                 // This throws if the stored value is null. Values are compared with Equals, so a
@@ -1117,13 +1117,13 @@ namespace Unity.TimeboxerCore
 
                 if (timeboxId != 0)
                 {
-                    parent = (Timebox)timeboxDAO.GetEntityById<Timebox>(timeboxId);
+                    parent = timeboxDAO.GetEntityById<Timebox>(timeboxId);
                 }
                 if (parentTaskId != 0)
                 {
                     // A task is looked up through the timebox DAO. This works because
                     // GetEntityById is generic over the entity type.
-                    parentT = (Task)timeboxDAO.GetEntityById<Task>(parentTaskId);
+                    parentT = timeboxDAO.GetEntityById<Task>(parentTaskId);
                 }
 
                 // Either parent may be null, giving a task with no timebox or no parent task.
@@ -1143,8 +1143,8 @@ namespace Unity.TimeboxerCore
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
                 IResourceDAO resDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
 
-                Task T = (Task)taskDAO.GetEntityById<Task>(taskId);
-                ResourceCommitment RC = (ResourceCommitment)resDAO.GetEntityById<ResourceCommitment>(resourceCommitmentId);
+                Task T = taskDAO.GetEntityById<Task>(taskId);
+                ResourceCommitment RC = resDAO.GetEntityById<ResourceCommitment>(resourceCommitmentId);
                 T.AssignResourceCommitment(RC);
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1156,8 +1156,8 @@ namespace Unity.TimeboxerCore
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
                 IResourceDAO resDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
 
-                Task T = (Task)taskDAO.GetEntityById<Task>(taskId);
-                ResourceCommitment RC = (ResourceCommitment)resDAO.GetEntityById<ResourceCommitment>(resourceCommitmentId);
+                Task T = taskDAO.GetEntityById<Task>(taskId);
+                ResourceCommitment RC = resDAO.GetEntityById<ResourceCommitment>(resourceCommitmentId);
                 T.UnassignResourceCommitment(RC);
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1176,7 +1176,7 @@ namespace Unity.TimeboxerCore
             {
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
-                Task task = (Task)taskDAO.GetEntityById<Task>(taskId);
+                Task task = taskDAO.GetEntityById<Task>(taskId);
 
                 taskDAO.DeleteTask(task);
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1195,7 +1195,7 @@ namespace Unity.TimeboxerCore
             {
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
-                CustomTaskAttribute cta = (CustomTaskAttribute)taskDAO.GetEntityById<CustomTaskAttribute>(ctaId);
+                CustomTaskAttribute cta = taskDAO.GetEntityById<CustomTaskAttribute>(ctaId);
 
                 taskDAO.DeleteCustomTaskAttribute(cta);
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1216,7 +1216,7 @@ namespace Unity.TimeboxerCore
             {
                 ITaskDAO tDao = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
-                Task tOrig = (Task)tDao.GetEntityById<Task>(taskDto.Id);
+                Task tOrig = tDao.GetEntityById<Task>(taskDto.Id);
 
                 // Only plain tasks can be split. An existing DSDM stage task would otherwise nest
                 // another triple.
@@ -1308,7 +1308,7 @@ namespace Unity.TimeboxerCore
                 IList<CustomTaskAttributeValueDTO> ctavDtos = new List<CustomTaskAttributeValueDTO>();
 
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
-                CustomTaskAttribute cta = (CustomTaskAttribute)taskDAO.GetEntityById<CustomTaskAttribute>(ctaDto.Id);
+                CustomTaskAttribute cta = taskDAO.GetEntityById<CustomTaskAttribute>(ctaDto.Id);
 
                 foreach (CustomTaskAttributeValue ctav in cta.AttributeValues)
                     ctavDtos.Add((CustomTaskAttributeValueDTO)ctav.DTO);
@@ -1328,7 +1328,7 @@ namespace Unity.TimeboxerCore
                 IList<CustomTaskAttributeValueDTO> ctavDtos = new List<CustomTaskAttributeValueDTO>();
 
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
-                Task t = (Task)taskDAO.GetEntityById<Task>(tDto.Id);
+                Task t = taskDAO.GetEntityById<Task>(tDto.Id);
 
                 foreach (CustomTaskAttributeValue ctav in t.CustomAttributeValues)
                     ctavDtos.Add((CustomTaskAttributeValueDTO)ctav.DTO);
@@ -1349,8 +1349,8 @@ namespace Unity.TimeboxerCore
             public CustomTaskAttributeValueDTO GetCTAValue(int taskId, int ctaId)
             {
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
-                Task t = (Task)taskDAO.GetEntityById<Task>(taskId);
-                CustomTaskAttribute cta = (CustomTaskAttribute)taskDAO.GetEntityById<CustomTaskAttribute>(ctaId);
+                Task t = taskDAO.GetEntityById<Task>(taskId);
+                CustomTaskAttribute cta = taskDAO.GetEntityById<CustomTaskAttribute>(ctaId);
 
                 // There is at most one value per task and attribute pair. Null means none has been
                 // set yet.
@@ -1372,7 +1372,7 @@ namespace Unity.TimeboxerCore
              public CustomTaskAttributeValueDTO GetCTAValue(int ctavId)
             {
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
-                CustomTaskAttributeValue ctav = (CustomTaskAttributeValue)taskDAO.GetEntityById<CustomTaskAttributeValue>(ctavId);
+                CustomTaskAttributeValue ctav = taskDAO.GetEntityById<CustomTaskAttributeValue>(ctavId);
 
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
 
@@ -1493,7 +1493,7 @@ namespace Unity.TimeboxerCore
             {
                 IResourceDAO rDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
                
-                Resource r = (Resource)rDAO.GetEntityById<Resource>(resourceId);
+                Resource r = rDAO.GetEntityById<Resource>(resourceId);
                 
                 // Don't actually delete, to allow resource commitment history to remain
                 r.Active = false;
@@ -1511,7 +1511,7 @@ namespace Unity.TimeboxerCore
             {
                 IResourceDAO rDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
 
-                Resource r = (Resource)rDAO.GetEntityById<Resource>(resourceId);
+                Resource r = rDAO.GetEntityById<Resource>(resourceId);
 
                 ResourceDTO rDto = (r == null) ? null : (ResourceDTO)r.DTO;
 
@@ -1548,7 +1548,7 @@ namespace Unity.TimeboxerCore
 
                 IList<ResourceDTO> resources = new List<ResourceDTO>();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timeboxId);
 
                 if (tb == null)
                 {
@@ -1604,7 +1604,7 @@ namespace Unity.TimeboxerCore
 
                 IResourceDAO rDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
 
-                Resource resource = (Resource)rDAO.GetEntityById<Resource>(rcDto.Id);
+                Resource resource = rDAO.GetEntityById<Resource>(rcDto.Id);
 
                 // Only the name is copied. With no rename, the notification is a plain MODIFY.
                 if (resource.FullName != rcDto.FullName)
@@ -1632,7 +1632,7 @@ namespace Unity.TimeboxerCore
 
                 IList<ResourceDTO> resources = new List<ResourceDTO>();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxScope);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timeboxScope);
 
                 if (tb == null)
                 {
@@ -1675,7 +1675,7 @@ namespace Unity.TimeboxerCore
             public void UpdateResourceCommitment(ResourceCommitmentDTO rcDto)
             {
                 IResourceDAO rDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
-                ResourceCommitment rcOrig = (ResourceCommitment)rDAO.GetEntityById<ResourceCommitment>(rcDto.Id);
+                ResourceCommitment rcOrig = rDAO.GetEntityById<ResourceCommitment>(rcDto.Id);
 
                 rcOrig.Availability = rcDto.Availability;
 
@@ -1699,12 +1699,12 @@ namespace Unity.TimeboxerCore
 
                 if (timeboxId != 0)
                 {
-                    timebox = (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId);
+                    timebox = tbDAO.GetEntityById<Timebox>(timeboxId);
                 }
 
                 if (resourceId != 0)
                 {
-                    resource = (Resource)rDAO.GetEntityById<Resource>(resourceId);
+                    resource = rDAO.GetEntityById<Resource>(resourceId);
                 }
 
                 // The DAO returns the commitment for this pair. A null timebox or resource passes
@@ -1725,7 +1725,7 @@ namespace Unity.TimeboxerCore
             {
                 IResourceDAO rDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
 
-                ResourceCommitment rC = (ResourceCommitment)rDAO.GetEntityById<ResourceCommitment>(resourceCommitmentId);
+                ResourceCommitment rC = rDAO.GetEntityById<ResourceCommitment>(resourceCommitmentId);
 
                 rDAO.DeleteResourceCommitment(rC);
                 DataAccessManager.GetInstance().CurrentSession.EndUOW();
@@ -1741,7 +1741,7 @@ namespace Unity.TimeboxerCore
             public ResourceCommitmentDTO GetResourceCommitment(int resourceCommitmentId)
             {
                 IResourceDAO rDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
-                ResourceCommitment rC = (ResourceCommitment)rDAO.GetEntityById<ResourceCommitment>(resourceCommitmentId);
+                ResourceCommitment rC = rDAO.GetEntityById<ResourceCommitment>(resourceCommitmentId);
                 ResourceCommitmentDTO rcDto = null;
 
                 if(rC != null)
@@ -1766,8 +1766,8 @@ namespace Unity.TimeboxerCore
                 ITimeboxDAO tbDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
 
                 ResourceCommitment rC = rDAO.GetResourceCommitment(
-                    (Timebox)tbDAO.GetEntityById<Timebox>(timeboxId),
-                    (Resource)rDAO.GetEntityById<Resource>(resourceId));
+                    tbDAO.GetEntityById<Timebox>(timeboxId),
+                    rDAO.GetEntityById<Resource>(resourceId));
 
                 ResourceCommitmentDTO rcDto = null;
 
@@ -1791,7 +1791,7 @@ namespace Unity.TimeboxerCore
 
                 IList<ResourceCommitmentDTO> rcDtos = new List<ResourceCommitmentDTO>();
 
-                foreach (ResourceCommitment rc in ((Task)taskDAO.GetEntityById<Task>(taskId)).GetResourceCommitments())
+                foreach (ResourceCommitment rc in (taskDAO.GetEntityById<Task>(taskId)).GetResourceCommitments())
                 {
                     rcDtos.Add((ResourceCommitmentDTO)rc.DTO);
                 }
@@ -1818,7 +1818,7 @@ namespace Unity.TimeboxerCore
 
                 ITimeboxDAO tbDAO = DataAccessManager.GetInstance().CurrentSession.GetTimeboxDAO();
 
-                Timebox tb = (Timebox)tbDAO.GetEntityById<Timebox>(timebox.Id);
+                Timebox tb = tbDAO.GetEntityById<Timebox>(timebox.Id);
 
                 if (tb != null)
                 {
@@ -1840,7 +1840,7 @@ namespace Unity.TimeboxerCore
             {
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
-                ResourceCommitment rC = (ResourceCommitment)taskDAO.GetEntityById<ResourceCommitment>(rcDto.Id);
+                ResourceCommitment rC = taskDAO.GetEntityById<ResourceCommitment>(rcDto.Id);
 
                 IList<ResourceCommitmentTaskAllocationDTO> rDtos = new List<ResourceCommitmentTaskAllocationDTO>();
 
@@ -1867,7 +1867,7 @@ namespace Unity.TimeboxerCore
 
                 IList<ResourceCommitmentTaskAllocationDTO> rDtos = new List<ResourceCommitmentTaskAllocationDTO>();
 
-                foreach (ResourceCommitmentTaskAllocation rta in ((Task)taskDAO.GetEntityById<Task>(taskDto.Id)).ResourceCommitmentAllocations)
+                foreach (ResourceCommitmentTaskAllocation rta in (taskDAO.GetEntityById<Task>(taskDto.Id)).ResourceCommitmentAllocations)
                 {
                     if (!rta.Task.IsDerived)
                         rDtos.Add((ResourceCommitmentTaskAllocationDTO)rta.DTO);
@@ -1888,7 +1888,7 @@ namespace Unity.TimeboxerCore
 
                 IList<ResourceCommitmentTaskAllocationDTO> rDtos = new List<ResourceCommitmentTaskAllocationDTO>();
 
-                foreach (ResourceCommitmentTaskAllocation rta in ((Task)taskDAO.GetEntityById<Task>(taskDto.Id)).ResourceCommitmentAllocations)
+                foreach (ResourceCommitmentTaskAllocation rta in (taskDAO.GetEntityById<Task>(taskDto.Id)).ResourceCommitmentAllocations)
                 {
                     rDtos.Add((ResourceCommitmentTaskAllocationDTO)rta.DTO);
                 }
@@ -1908,8 +1908,8 @@ namespace Unity.TimeboxerCore
                 IResourceDAO rDAO = DataAccessManager.GetInstance().CurrentSession.GetResourceDAO();
                 ITaskDAO taskDAO = DataAccessManager.GetInstance().CurrentSession.GetTaskDAO();
 
-                ResourceCommitment rC = (ResourceCommitment)rDAO.GetEntityById<ResourceCommitment>(rcId);
-                Task t = (Task)taskDAO.GetEntityById<Task>(taskId);
+                ResourceCommitment rC = rDAO.GetEntityById<ResourceCommitment>(rcId);
+                Task t = taskDAO.GetEntityById<Task>(taskId);
 
                 // This goes through AllocateResourceCommitment, which may create the allocation
                 // rather than only read it. Null is still handled.
@@ -1953,7 +1953,7 @@ namespace Unity.TimeboxerCore
                 foreach (ResourceCommitmentTaskAllocationDTO rta in rctaDtos)
                 {
                     // Retrieve each base object from DAO
-                    rtaOrig = (ResourceCommitmentTaskAllocation)rDAO.GetEntityById<ResourceCommitmentTaskAllocation>(rta.Id);
+                    rtaOrig = rDAO.GetEntityById<ResourceCommitmentTaskAllocation>(rta.Id);
 
                     // update remaining
                     rtaOrig.UpdateMetrics(rta.ActualDurationWorked, rta.ActualDurationRemaining);

@@ -392,8 +392,8 @@ namespace Unity.TimeboxerApp.GUI
 			// guard stops them from starting a nested update.
 			if (_inAttributeChanged) return;
 			
-			end = (DateTime) _timeboxDto.EndDate;
-			start = (DateTime) _timeboxDto.StartDate;
+			end = _timeboxDto.EndDate;
+			start = _timeboxDto.StartDate;
 
 			// Events raised during loading put the pickers back to the DTO dates and are not
 			// treated as edits.

@@ -247,7 +247,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
                     row.Editable = true;
                     row.Tag = rc;
                     row.ForeColor = CustomListHeaderRenderer.CellEditableColor;
-                    XPTable.Models.Cell cell = new XPTable.Models.Cell("", (Image)ilListIcons.Images["resource"]);
+                    XPTable.Models.Cell cell = new XPTable.Models.Cell("", ilListIcons.Images["resource"]);
                     row.Cells.Add(cell);
                     cell = new XPTable.Models.Cell(_model.GetResourceFacade().GetResource(rc.ResourceId).FullName);
                     cell.Editable = false;
@@ -314,7 +314,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
                 row.Editable = true;
                 row.Tag = _model.GetResourceFacade().GetResourceCommitment(rc.ResourceCommitmentId);
                 row.ForeColor = CustomListHeaderRenderer.CellEditableColor;
-                XPTable.Models.Cell cell = new XPTable.Models.Cell("", (Image)ilListIcons.Images["resource"]);
+                XPTable.Models.Cell cell = new XPTable.Models.Cell("", ilListIcons.Images["resource"]);
                 row.Cells.Add(cell);
                 cell = new XPTable.Models.Cell(rc.ResourceName);
                 cell.Editable = false;
@@ -345,7 +345,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
                 row.Tag = cta;
                 row.ForeColor = CustomListHeaderRenderer.CellNotEditableColor;
 
-                XPTable.Models.Cell cell = new XPTable.Models.Cell("", (Image)ilListIcons.Images["custom_task"]);
+                XPTable.Models.Cell cell = new XPTable.Models.Cell("", ilListIcons.Images["custom_task"]);
                 row.Cells.Add(cell);
 
                 cell = new XPTable.Models.Cell(cta.Name);
