@@ -720,16 +720,14 @@ namespace Alnonix.SftTreeNET
 		public void MakeOptimal(int MaxScan, bool VisibleOnly, bool Headers, bool Items, bool Footers)
 		{
             NeedsOwner();
-            int width = GetOptimalWidth(MaxScan, VisibleOnly, Headers, Items, Footers);
-            Width = width;
+            Width = GetOptimalWidth(MaxScan, VisibleOnly, Headers, Items, Footers);
         }
 		/// <summary>Sets the column's optimal width so that the cell contents in this column can be displayed without being clipped horizontally. </summary>
 		[Description("Sets the column's optimal width so that the cell contents in this column can be displayed without being clipped horizontally. ")]
 		public void MakeOptimal(int MaxScan, bool VisibleOnly)
 		{
             NeedsOwner();
-            int width = GetOptimalWidth(MaxScan, VisibleOnly, true, true, true);
-            Width = width;
+            Width = GetOptimalWidth(MaxScan, VisibleOnly, true, true, true);
         }
 		/// <summary>Calculates the column's optimal width so that the cell contents in this column can be displayed without being clipped horizontally. </summary>
 		[Description("Calculates the column's optimal width so that the cell contents in this column can be displayed without being clipped horizontally. ")]

@@ -349,8 +349,7 @@ namespace Alnonix.SftTreeNET {
 		public void MakeOptimal(int MaxScan, bool VisibleOnly) {
 			// Width applies its own checks. The measured value is never negative, so it cannot
 			// throw, and an unchanged width causes no repaint.
-			int i = GetOptimalWidth(MaxScan, VisibleOnly);
-			Width = i;
+			Width = GetOptimalWidth(MaxScan, VisibleOnly);
 		}
 
 		/// <summary>

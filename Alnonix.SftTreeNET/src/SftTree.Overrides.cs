@@ -802,7 +802,7 @@ namespace Alnonix.SftTreeNET
           // Returning HTTRANSPARENT for the grip square lets the hit test fall through to the
           // window underneath, so the parent form's sizing grip gets the mouse even though the
           // scrollbars' corner covers it.
-          m.Result = (IntPtr) (-1); // HTTRANSPARENT (-1);
+          m.Result = (IntPtr)Alnonix.Controls.NativeMethods.HTTRANSPARENT;
           return;
         }
         else

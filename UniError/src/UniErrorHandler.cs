@@ -150,7 +150,7 @@ namespace UniError
 			// A control whose handle is made on this thread, so calls from other threads can be
 			// marshalled to it. The dialog's own handle is made only when it is shown.
 			_uiThreadControl = new Control();
-			IntPtr uiThreadHandle = _uiThreadControl.Handle;
+			_ = _uiThreadControl.Handle;
 
 		}
 

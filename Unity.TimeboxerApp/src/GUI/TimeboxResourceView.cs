@@ -305,8 +305,7 @@ namespace Unity.TimeboxerApp.GUI {
         cell = new Cell(resource.FullName);
         newRow.Cells.Add(cell);
 
-        var availability = resourceCommitment.Availability;
-        cell = new Cell(availability.ToString());
+        cell = new Cell(resourceCommitment.Availability.ToString());
         cell.Editable = true;
         if (resourceCommitment.AvailabilityStatus == AlertStatus.WARNING) {
           cell.ForeColor = ResourceAlertColor;
@@ -321,8 +320,7 @@ namespace Unity.TimeboxerApp.GUI {
         }
         newRow.Cells.Add(cell);
 
-        var durationUnallocated = resourceCommitment.DurationUnallocated;
-        cell = new Cell(durationUnallocated.ToString());
+        cell = new Cell(resourceCommitment.DurationUnallocated.ToString());
         if (resourceCommitment.AllocationStatus == AlertStatus.WARNING) {
           cell.ForeColor = ResourceAlertColor;
           cell.Font = new Font(lvResources.Font, FontStyle.Bold);
@@ -330,8 +328,7 @@ namespace Unity.TimeboxerApp.GUI {
         }
         newRow.Cells.Add(cell);
 
-        var durationWorked = resourceCommitment.DurationWorked;
-        cell = new Cell(durationWorked.ToString());
+        cell = new Cell(resourceCommitment.DurationWorked.ToString());
         if (resourceCommitment.ActualsNeedUpdating) {
           cell.ForeColor = ResourceAlertColor;
           cell.Font = new Font(lvResources.Font, FontStyle.Bold);
