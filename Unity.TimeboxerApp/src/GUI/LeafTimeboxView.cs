@@ -268,7 +268,7 @@ namespace Unity.TimeboxerApp.GUI
 			{
 				if (tabPage.Control.GetType().IsAssignableFrom(typeof(TimeboxResourceStatusView)))
 				{
-					// Resource tabs stay disabled while the timebox is UnPlanned.
+					// Resource tabs stay disabled while the timebox is in SETUP.
 					tabPage.Control.Enabled = tabPage.Enabled = !(timebox.Status == TimeboxStatus.SETUP);
 					ResourceCommitmentDTO rCommit = 
 						((TimeboxerModel) GetModel()).GetResourceFacade().GetResourceCommitment(

@@ -97,7 +97,7 @@ namespace Unity.TimeboxerApp.GUI
 
             switch (status)
             {
-                // Create is the only status with editable cells.
+                // SETUP is the only status with editable cells.
                 case TimeboxStatus.SETUP:
                     lvwTasks.Headers[0, lvwTasks.Columns.Count - 1].Text = MessageLoader.GetColumnText(lvwTasks, "Name");
                     lvwTasks.Headers[0, lvwTasks.Columns.Count - 1].TagString = "Name";

@@ -117,7 +117,7 @@ namespace Unity.TimeboxerApp.GUI.Dashboard
             // Set the alert status
             if (timebox != null)
             {
-                // Any AlertStatus other than NotSet counts as an alert; no timebox means no alert.
+                // Any AlertStatus other than NORMAL counts as an alert; no timebox means no alert.
                 pbStatus.Alert = (timebox.AlertStatus == AlertStatus.NORMAL) ? false : true;
             }
             else

@@ -155,7 +155,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
 
         /// <summary>
         /// A new task is filled from a blank TaskDTO. With no timebox metrics, the status counts as
-        /// Pending, so a new task's estimate is always editable and is always saved as
+        /// SETUP, so a new task's estimate is always editable and is always saved as
         /// InitialEstimate.
         /// </summary>
         protected void LoadTextWidgits()
@@ -201,7 +201,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
                 _tbStatus = timeboxMetrics.Status;
             else
                 _tbStatus = TimeboxStatus.SETUP;
-            // The estimate stays editable only while the timebox is Pending or the task is new.
+            // The estimate stays editable only while the timebox is in SETUP or the task is new.
             txtCurrentEstimate.IsEditable = (_tbStatus == TimeboxStatus.SETUP || _taskIsNew);
         }
 
@@ -394,7 +394,7 @@ namespace Unity.TimeboxerApp.GUI.Dialog
             task.Description = txtDescription.Text;
 
             // The estimate text must parse as a double here. It is written to InitialEstimate only
-            // while the timebox is Pending, and is ignored otherwise.
+            // while the timebox is in SETUP, and is ignored otherwise.
             if (_tbStatus == TimeboxStatus.SETUP)
                 task.InitialEstimate = double.Parse(txtCurrentEstimate.Text);
 

@@ -194,7 +194,7 @@ namespace Unity.TimeboxerApp.GUI.Menu
             _mdiMain.Model.SuppressNotification = true;
             foreach (TaskDTO task in _tasks)
             {
-                // Only tasks in the DevelopmentPrototyping stage are split. Other selected tasks
+                // Only tasks in the NOT_DSDM stage are split. Other selected tasks
                 // are skipped.
                 if (task.DSDMStage == DsdmStage.NOT_DSDM)
                 {
