@@ -172,8 +172,9 @@ namespace Alnonix.SftTreeNET
                 {
                     throw new ControlException("A column specifies a display position outside the valid range.");
                 }
-                // Always true once a negative PositionLoad is replaced above. Each column is compared with every other
-                // column, so the cost grows with the square of the array length.
+                // Always true once a negative PositionLoad is replaced above. Each column is
+                // compared with every other column, so the cost grows with the square of the
+                // array length.
                 if (col.PositionLoad >= 0)
                 {
                     foreach (ColumnClass col2 in ColumnArray)
