@@ -157,9 +157,13 @@ namespace Timeboxer.Tests
             _main.Model.GetResourceFacade().CreateNewResourceCommitment(ann.Id, _leaf.Id);
             TaskDTO task = NewTask(_leaf.Id, "Report");
             TaskSummaryView list = TasksTab(_composite);
+            string refused = null;
             _dialogs.Enqueue(f =>
             {
                 Find<TextBox>(f, "txtName").Text = "Final report";
+                Find<TextBox>(f, "txtCurrentEstimate").Text = "four";   // refused, and the dialog stays open
+                _dialogs.Enqueue(e => { refused = Find<Label>(e, "lblCause").Text; Press(e, DialogResult.OK); });
+                Press(f, DialogResult.OK);
                 Find<TextBox>(f, "txtCurrentEstimate").Text = "4";
                 ComboBox moscow = Find<ComboBox>(f, "cmbMoSCoW");
                 moscow.SelectedItem = moscow.Items.Cast<object>().First(i => i.ToString().StartsWith("M"));
@@ -172,6 +176,7 @@ namespace Timeboxer.Tests
             });
             Item(OpenMenu(list, "Report", "Report"), "Amend").PerformClick();
 
+            Assert.Equal("Input string was not in a correct format.", refused);
             TaskDTO saved = Tasks.GetTask(task.Id);
             Assert.Equal(new object[] { "Final report", 4.0, MoSCoW.MUST }, new object[] { saved.Name, saved.InitialEstimate, saved.MoSCoW });
             Assert.Equal(8, Tasks.GetCTAValue(task.Id, points.Id).Value);

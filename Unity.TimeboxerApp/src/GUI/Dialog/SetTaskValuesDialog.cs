@@ -380,7 +380,12 @@ namespace Unity.TimeboxerApp.GUI.Dialog
         private void SaveTask()
         {
             TaskDTO task;
-            if (_taskIsNew)
+            // The estimate is read first, so that text that is not a number stops the save before
+            // a new task is created.
+            double estimate = _tbStatus == TimeboxStatus.SETUP ? double.Parse(txtCurrentEstimate.Text) : 0;
+            // A new task is created once: when a later value of the dialog is refused, the next OK
+            // saves into the task already created.
+            if (_taskId == -1)
             {
                 task = _model.GetTaskFacade().CreateNewTask(_timeboxId, _parentTaskId, _type);
             }
@@ -393,10 +398,10 @@ namespace Unity.TimeboxerApp.GUI.Dialog
             task.Name = txtName.Text;
             task.Description = txtDescription.Text;
 
-            // The estimate text must parse as a double here. It is written to InitialEstimate only
-            // while the timebox is in SETUP, and is ignored otherwise.
+            // The estimate is written to InitialEstimate only while the timebox is in SETUP, and is
+            // ignored otherwise.
             if (_tbStatus == TimeboxStatus.SETUP)
-                task.InitialEstimate = double.Parse(txtCurrentEstimate.Text);
+                task.InitialEstimate = estimate;
 
             task.MoSCoW = (MoSCoW)Enum.Parse(typeof(MoSCoW), MessageLoader.GetControlLabel(this, "MoSCoWEnum" + cmbMoSCoW.SelectedItem.ToString()));
             task.Closed = chkClosed.Checked;
@@ -500,49 +505,60 @@ namespace Unity.TimeboxerApp.GUI.Dialog
             // saving or asking.
             if (e.CloseReason == CloseReason.UserClosing || e.CloseReason == CloseReason.None)
             {
-                if (DialogResult == DialogResult.OK)
+                try
                 {
-                    // Notifications are held back across the three saves so that listeners get a
-                    // single change event afterwards.
-                    _model.SuppressNotification = true;
-                    SaveTask();
-                    SaveResourceCommitments();
-                    SaveCustomTaskAttributes();
-                    _model.SuppressNotification = false;
-                    _model.NotifyChanged(
-                        _taskIsNew ? ModelChangeType.Added : ModelChangeType.ChildChanged
-                        );
+                    if (DialogResult == DialogResult.OK)
+                    {
+                        // Notifications are held back across the three saves so that listeners get a
+                        // single change event afterwards.
+                        _model.SuppressNotification = true;
+                        SaveTask();
+                        SaveResourceCommitments();
+                        SaveCustomTaskAttributes();
+                        _model.SuppressNotification = false;
+                        _model.NotifyChanged(
+                            _taskIsNew ? ModelChangeType.Added : ModelChangeType.ChildChanged
+                            );
 
+                    }
+                    else
+                    {
+                        // Despite its name, cancel == false means the user chose Cancel at the prompt,
+                        // which keeps the dialog open. Yes saves and No discards.
+                        bool cancel = true;
+                        if (_taskChanged)
+                            switch (MessageBox.Show(this,
+                                MessageLoader.GetMsgBoxText(this, "cancel"),
+                                MessageLoader.GetMsgBoxTitle(this, "cancel"),
+                                MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+                            {
+                                case DialogResult.Yes:
+                                    _model.SuppressNotification = true;
+                                    SaveTask();
+                                    SaveResourceCommitments();
+                                    SaveCustomTaskAttributes();
+                                    _model.SuppressNotification = false;
+                                    _model.NotifyChanged(
+                                        ModelChangeType.ChildChanged
+                                        );
+                                    break;
+                                case DialogResult.No:
+                                    break;
+                                default:
+                                    cancel = false;
+                                    break;
+                            }
+                        if (!cancel)
+                            e.Cancel = true;
+                    }
                 }
-                else
+                catch (FormatException ex)
                 {
-                    // Despite its name, cancel == false means the user chose Cancel at the prompt,
-                    // which keeps the dialog open. Yes saves and No discards.
-                    bool cancel = true;
-                    if (_taskChanged)
-                        switch (MessageBox.Show(this,
-                            MessageLoader.GetMsgBoxText(this, "cancel"),
-                            MessageLoader.GetMsgBoxTitle(this, "cancel"),
-                            MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
-                        {
-                            case DialogResult.Yes:
-                                _model.SuppressNotification = true;
-                                SaveTask();
-                                SaveResourceCommitments();
-                                SaveCustomTaskAttributes();
-                                _model.SuppressNotification = false;
-                                _model.NotifyChanged(
-                                    ModelChangeType.ChildChanged
-                                    );
-                                break;
-                            case DialogResult.No:
-                                break;
-                            default:
-                                cancel = false;
-                                break;
-                        }
-                    if (!cancel)
-                        e.Cancel = true;
+                    // An estimate, days or attribute value that is not a number keeps the dialog
+                    // open to be corrected, and the model's notifications are turned back on.
+                    _model.SuppressNotification = false;
+                    e.Cancel = true;
+                    Application.OnThreadException(ex);
                 }
             }
         }
