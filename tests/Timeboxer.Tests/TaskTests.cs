@@ -134,6 +134,11 @@ namespace Timeboxer.Tests
             Assert.All(tasks, t => Assert.Equal(_composite.Id, t.ParentTimeboxId));
             Assert.Equal(TaskType.REQUIREMENT, tasks.Single(t => t.Name == "Goal").TaskType);
             Assert.Equal(tasks.Single(t => t.Name == "Design").Id, tasks.Single(t => t.Name == "Detail").ParentTaskId);
+
+            // A click on Add Requirement itself only opens its submenu.
+            _dialogs.Enqueue(Named("Stray"));
+            Item(OpenMenu(list, null), "Add Requirement").PerformClick();
+            Assert.Equal(4, Tasks.CascadedGetTasks(_composite.Id).Count);
         }
 
         [Fact]
@@ -248,6 +253,10 @@ namespace Timeboxer.Tests
             Item(OpenMenu(list, null), "&Paste (Ctrl+V)").PerformClick();
             Assert.Equal("The pasted tasks could not be imported: Initial estimate (column 2) not numeric.", cause);
             Assert.Equal(2, Tasks.CascadedGetTasks(_composite.Id).Count);
+
+            // With nothing to paste, Paste is off on the project's list of unallocated tasks too.
+            Clipboard.Clear();
+            Assert.False(Item(OpenMenu(TasksTab(Timeboxes.GetTimebox(0)), null), "&Paste (Ctrl+V)").Enabled);
         }
 
         [Fact]

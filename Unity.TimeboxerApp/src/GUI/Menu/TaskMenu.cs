@@ -348,17 +348,21 @@ namespace Unity.TimeboxerApp.GUI.Menu
             // Check the Timebox state; if the clipboard is empty - dont alow paste
             if (_timebox == null)
             {
-                // With no timebox there is nothing to add to or paste into.
+                // With no timebox there is nothing to add to, paste into, or amend and delete
+                // through.
                 addTaskToolStripMenuItem.Enabled = false;
                 addRequirementToolStripMenuItem.Enabled = false;
                 pasteTasksToolStripMenuItem.Enabled = false;
                 copyTasksToolStripMenuItem.Enabled = false;
                 removeTaskToolStripMenuItem.Enabled = false;
+                propertiesToolStripMenuItem.Enabled = false;
+                deleteTaskToolStripMenuItem.Enabled = false;
             }
             else if (_timebox.Id == 0)
             {
                 // Id 0 is the unallocated list, where there is no timebox to remove tasks from.
                 removeTaskToolStripMenuItem.Enabled = false;
+                pasteTasksToolStripMenuItem.Enabled = Clipboard.ContainsData(DataFormats.Text);
             }
             else if (_timebox.Status == (TimeboxStatus.LIVE) ||
                     _timebox.Status == (TimeboxStatus.CLOSED) ||
@@ -539,7 +543,6 @@ namespace Unity.TimeboxerApp.GUI.Menu
             this.addRequirementToolStripMenuItem.Name = "addRequirementToolStripMenuItem";
             this.addRequirementToolStripMenuItem.Size = new System.Drawing.Size(184, 22);
             this.addRequirementToolStripMenuItem.Text = "Add Requirement";
-            this.addRequirementToolStripMenuItem.Click += new System.EventHandler(this.addRequirementToolStripMenuItem_Click);
             // 
             // toolStripSeparator3
             // 
