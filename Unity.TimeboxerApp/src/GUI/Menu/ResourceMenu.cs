@@ -154,8 +154,8 @@ namespace Unity.TimeboxerApp.GUI.Menu
         private void mnuNewItem_Click(object sender, EventArgs e)
         {
             TimeboxResourceController controller = new TimeboxResourceController(_mdiMain);
-            // This needs a non-null timebox. Id 0 is passed through unchanged.
-            controller.AddNewResource(this._timebox.Id);
+            // With no timebox, id 0 adds the resource without committing it to a timebox.
+            controller.AddNewResource(_timebox == null ? 0 : _timebox.Id);
         }
 
         private void mnuItem_Click(object sender, EventArgs e)
