@@ -522,8 +522,7 @@ namespace Unity.TimeboxerCore.DomainEntities
         //////////////////////////////////////////////////////////////////////////
         public virtual void Abort()
         {
-            // Abort sets CLOSED, not ABORTED.
-            this.Status = TimeboxStatus.CLOSED;
+            this.Status = TimeboxStatus.ABORTED;
         }
 
 
