@@ -2641,7 +2641,7 @@ namespace Alnonix.SftTreeNET
 		{
 			get
 			{
-				return ColumnIndex == OwningControl.Splitter.Left.LastDisplayedAndVisibleIndex;
+				return ColumnIndex == OwningControl.Splitter.Right.FirstDisplayedAndVisibleIndex;
 			}
 		}
 
