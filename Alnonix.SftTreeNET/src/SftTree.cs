@@ -557,22 +557,6 @@ namespace Alnonix.SftTreeNET
 		}
 
 
-		[Description("Releases unmanaged resources and performs other cleanup operations before the SftTree instance is reclaimed by garbage collection.")]
-		~SftTree()
-		{
-			this.EndEdit(false, false);
-
-			m_AutoScrollTimer.Stop();
-			m_AutoScrollTimer.Dispose();
-
-			m_AutoScrollOnceTimer.Stop();
-			m_AutoScrollOnceTimer.Dispose();
-
-			m_DragDropHoverTimer.Stop();
-			m_DragDropHoverTimer.Dispose();
-		}
-
-
 	// ---------------------------------------------------------------------------
 	//	IOwningControl implementation
 	// ---------------------------------------------------------------------------
@@ -658,6 +642,20 @@ namespace Alnonix.SftTreeNET
 			m_IOwnerCtrl.StopTimers();
 			if (disposing)
 			{
+				// The tree's own edit and its timers end here, on the thread that owns them, and
+				// not on the finalizer thread. The edit state is shared by all trees.
+				if (m_EditTree == this)
+					this.EndEdit(false, false);
+
+				m_AutoScrollTimer.Stop();
+				m_AutoScrollTimer.Dispose();
+
+				m_AutoScrollOnceTimer.Stop();
+				m_AutoScrollOnceTimer.Dispose();
+
+				m_DragDropHoverTimer.Stop();
+				m_DragDropHoverTimer.Dispose();
+
 				// Settings are saved only on the disposing path, not when the call comes from a
 				// finalizer.
 				if (SaveSettings)
