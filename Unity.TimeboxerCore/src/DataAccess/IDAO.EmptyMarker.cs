@@ -18,7 +18,7 @@ namespace Unity.TimeboxerCore.DataAccess
     /// Marker interface with no members; it only groups the data-access contracts so the timebox,
     /// task, resource and parameter DAOs share one base type.
     /// </summary>
-    interface IDAO //CodeModelerSectionStart[colon] CodeModelerSectionEnd
+    partial interface IDAO //CodeModelerSectionStart[colon] CodeModelerSectionEnd
     {
         #region CodeModelerSectionStart[interface_member.IDAO]
         #endregion //CodeModelerSectionEnd

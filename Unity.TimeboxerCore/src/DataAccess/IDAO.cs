@@ -3,7 +3,7 @@ namespace Unity.TimeboxerCore.DataAccess
   /// <summary>
   /// Base interface for loading an entity by its integer identifier.
   /// </summary>
-  internal interface IDAO
+  internal partial interface IDAO
   {
     /// <summary>
     /// Search by ID
