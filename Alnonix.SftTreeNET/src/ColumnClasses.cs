@@ -570,8 +570,8 @@ namespace Alnonix.SftTreeNET
             OwningControl.Initializing = true;
             // The column's cell is removed from every top-level header, footer and item row before
             // the column itself, so cell indexes stay aligned with column indexes.
-            // RemoveAtIgnoreError lets rows that have fewer cells pass without an error. The loops
-            // follow only Next, so they visit top-level rows only.
+            // RemoveAtIgnoreError lets rows that have fewer cells pass without an error. Next walks
+            // the rows in tree order, so child rows are visited too.
             for (ItemClass item = SftTree.GetRootItem(OwningControl, UsageLocationEnum.header); item != null; item = item.Next)
             {
                 item.Cells.RemoveAtIgnoreError(ColIndex);
